@@ -10,8 +10,13 @@ namespace Framework
 public static class DownloadUtil
 {
 	// HOMEで行う処理
-	public static IEnumerator FirstDownload(AssetBundleData.eMODE mode, bool first = true, GameObject progressPrefab = null, System.Action additionalDownloadRequest = null)
+	// The callers name the progress prefab and the extra request progressBarPrefab/callback (home) and
+	// in_downloadSizeDispPrefab/callBack (tutorial); the progress window has no cancel button to enable.
+	public static IEnumerator FirstDownload(AssetBundleData.eMODE mode, bool first = true, GameObject progressPrefab = null, System.Action additionalDownloadRequest = null,
+		GameObject progressBarPrefab = null, System.Action callback = null, bool in_bEnablePushCancelButton = false, GameObject in_downloadSizeDispPrefab = null, System.Action callBack = null)
 	{
+		progressPrefab = progressPrefab ?? progressBarPrefab ?? in_downloadSizeDispPrefab;
+		additionalDownloadRequest = additionalDownloadRequest ?? callback ?? callBack;
 		// ダウンロード対象がいなければすぐに処理を終了する
 		if ( ResourceLoader.NeedDownloadData ) {
 			DownloadProgress assetBundleWait = null;

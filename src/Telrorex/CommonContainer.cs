@@ -815,7 +815,7 @@ namespace Telrorex
 		// バナー関連
 		public class Banner
 		{
-			public static Coroutine LoadTexture(BannerData[] in_bannerDataArray, bool in_isForceReload)
+			public static Coroutine LoadTexture(BannerData[] in_bannerDataArray, bool in_isForceReload = false)
 			{
 				List<string> tmp_list = new List<string>();
 				foreach(BannerData tmp_data in in_bannerDataArray)
@@ -825,7 +825,7 @@ namespace Telrorex
 				return Instance.StartCoroutine(Instance.routine_load_banner_texture(tmp_list.ToArray(), in_isForceReload));
 			}
 
-			public static Coroutine LoadTexture(List<BannerData> in_bannerDataList, bool in_isForceReload)
+			public static Coroutine LoadTexture(List<BannerData> in_bannerDataList, bool in_isForceReload = false)
 			{
 				List<string> tmp_list = new List<string>();
 				foreach(BannerData tmp_data in in_bannerDataList)
@@ -835,17 +835,17 @@ namespace Telrorex
 				return Instance.StartCoroutine(Instance.routine_load_banner_texture(tmp_list.ToArray(), in_isForceReload));
 			}
 
-			public static Coroutine LoadTexture(BannerData in_bannerData, bool in_isForceReload)
+			public static Coroutine LoadTexture(BannerData in_bannerData, bool in_isForceReload = false)
 			{
 				return Instance.StartCoroutine(Instance.routine_load_banner_texture(new string[] { in_bannerData.path }, in_isForceReload));
 			}
 
-			public static Coroutine LoadTexture(string in_bannerTexturePath, bool in_isForceReload)
+			public static Coroutine LoadTexture(string in_bannerTexturePath, bool in_isForceReload = false)
 			{
 				return Instance.StartCoroutine(Instance.routine_load_banner_texture(new string[] { in_bannerTexturePath }, in_isForceReload));
 			}
 
-			public static Coroutine LoadTexture(string[] in_bannerTexturePathArray, bool in_isForceReload)
+			public static Coroutine LoadTexture(string[] in_bannerTexturePathArray, bool in_isForceReload = false)
 			{
 				return Instance.StartCoroutine(Instance.routine_load_banner_texture(in_bannerTexturePathArray, in_isForceReload));
 			}

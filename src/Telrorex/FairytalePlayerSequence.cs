@@ -92,9 +92,9 @@ namespace Telrorex
 			yield return new WaitForSeconds( 0.5f );
 
 			PuzzleCutScene.Begin();
-			// Waits for the cut scene to reach ActEnd, then holds 10 seconds before closing the
-			// curtain.
-			while( PuzzleCutScene.currentAct < PuzzleCutScene.eAct.ActEnd )
+			// Waits for the cut scene to reach its last act (Revue), then holds 10 seconds before
+			// closing the curtain.
+			while( PuzzleCutScene.currentAct < PuzzleCutScene.eAct.Revue )
 			{
 				yield return null;
 			}

@@ -14,6 +14,7 @@ namespace Telrorex
 			/// Invalid is zero, the default of an unset eButtonID field.
 			/// </summary>
 			Invalid,
+			NONE = Invalid,
 			Close,
 			Puzzle,
 			Start,
@@ -46,6 +47,22 @@ namespace Telrorex
 			RoomGacha,
 		}
 
+		/// <summary>
+		/// Index into HomeContainer.m_uiStartupPrefabs, the array that eStartup also indexes:
+		/// the shared entries keep eStartup's values, the popups that have no startup follow.
+		/// </summary>
+		public enum eStartupUi
+		{
+			RankingReset = (int)eStartup.RankingReset,
+			Information = (int)eStartup.Information,
+			LoginBonus = (int)eStartup.LoginBonus,
+			Hiroba = (int)eStartup.PartyHirobaEnd,
+			Oshirase = (int)eStartup.Oshirase,
+			Goldgacha = (int)eStartup.GoldGacha,
+			TutorialEnd = (int)eStartup.RoomGacha + 1,
+			FriendRankingEventResult,
+		}
+
 		public enum eUiPrefab
 		{
 			Cracker,
@@ -72,6 +89,7 @@ namespace Telrorex
 			/// None is zero, so an unset field means no window frame.
 			/// </summary>
 			None,
+			Invalid = None,
 			Type1,
 			Type2,
 			Type3,

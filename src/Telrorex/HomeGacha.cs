@@ -35,6 +35,11 @@ namespace Telrorex
 			OnInformationEffectEnded,
 
 			/// <summary>
+			/// キャラクター登場
+			/// </summary>
+			OnAppearCharacter,
+
+			/// <summary>
 			/// ガチャ終了
 			/// </summary>
 			OnEnd

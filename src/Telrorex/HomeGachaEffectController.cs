@@ -251,6 +251,7 @@ namespace Telrorex
         private void seq_appearance_play()
         {
             this.UI.Apperance.Play();
+            HomeGacha.Notify(HomeGacha.eEvent.OnAppearCharacter);
             this.UI.Doll.Visible = !this.UI.Doll.isItem;
             // During the purchase tutorial the model stays hidden, and also cannot be tapped for
             // character info.

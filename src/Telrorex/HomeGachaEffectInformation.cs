@@ -1,5 +1,6 @@
 using System.Collections;
 using Telrorex.Network;
+using Framework;
 using UnityEngine;
 using System.Collections.Generic;
 

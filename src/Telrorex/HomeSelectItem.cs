@@ -54,7 +54,7 @@ namespace Telrorex
 
 			// On the first visit to this screen, outside events, the stored item selection is
 			// reset.
-			if (HomeManager.eventType == HomeManager.EventType.NONE) {
+			if (HomeManager.eventType == Network.GameDef.eEVENT_TYPE.NONE) {
 				m_is_firstExecute = ! TelrorexComm.networkData.CheckTutorialFlag( GameDef.eTUTORIAL_FLAG_TYPE.HOME_ITEM);
 
 				if( m_is_firstExecute){

@@ -888,7 +888,7 @@ namespace Telrorex
                 yield break;
             }
             else {
-                Debug.Log ("Success Response: " + www.text);
+                UnityEngine.Debug.Log ("Success Response: " + www.text);
                 Dictionary<string, object> resultDict = (Dictionary<string, object>)Facebook.MiniJSON.Json.Deserialize(www.text);
                 // The id is prefixed with "google_". The check coroutines rely on this prefix to
                 // recover the login method from the saved account.
@@ -902,7 +902,7 @@ namespace Telrorex
         //*-----------------------------------
         // Set/Get SN ID Methods
         //*-----------------------------------
-        public IEnumerator Coroutine_SetSnID_GooglePlay( bool in_isShowIndicator )
+        public IEnumerator Coroutine_SetSnID_GooglePlay( bool in_isShowIndicator = true, bool is_take_over = false )
         {
             // Any existing Google Play session is signed out first, so the player can pick an
             // account.
@@ -922,9 +922,9 @@ namespace Telrorex
                 yield break;
             }
 
-            // Before a game login, the social id selects which game account to load. After a game
-            // login, the id is linked to the current account instead.
-            if( LoginManager.isLoggedIn == false )
+            // Before a game login, or for a take-over, the social id selects which game account to
+            // load. Otherwise the id is linked to the current account.
+            if( LoginManager.isLoggedIn == false || is_take_over )
             {
                 yield return StartCoroutine( Coroutine_GetAccountIDFromSnID( in_isShowIndicator ) );
             }
@@ -1024,7 +1024,7 @@ namespace Telrorex
         //*-----------------------------------
         // Set/Get SN ID Methods
         //*-----------------------------------
-        public IEnumerator Coroutine_SetSnID_GameCenter( bool in_isShowIndicator )
+        public IEnumerator Coroutine_SetSnID_GameCenter( bool in_isShowIndicator = true, bool is_take_over = false )
         {
             yield return StartCoroutine( Coroutine_GCLogin( in_isShowIndicator ) );
             if( m_login_status != (int)LoginStatusType.SUCCEED )
@@ -1041,7 +1041,7 @@ namespace Telrorex
                 yield break;
             }
 
-            if( LoginManager.isLoggedIn == false )
+            if( LoginManager.isLoggedIn == false || is_take_over )
             {
                 yield return StartCoroutine( Coroutine_GetAccountIDFromSnID( in_isShowIndicator ) );
             }
@@ -1970,7 +1970,7 @@ namespace Telrorex
         //*-----------------------------------
         // Facebook Methods
         //*-----------------------------------
-        public IEnumerator Coroutine_SetSnID_Facebook( bool in_isShowIndicator )
+        public IEnumerator Coroutine_SetSnID_Facebook( bool in_isShowIndicator = true, bool is_take_over = false )
         {
             yield return StartCoroutine( Logout( LoginMethodType.FACEBOOK ) );
 
@@ -1988,7 +1988,7 @@ namespace Telrorex
                 yield break;
             }
 
-            if( LoginManager.isLoggedIn == false )
+            if( LoginManager.isLoggedIn == false || is_take_over )
             {
                 yield return StartCoroutine( Coroutine_GetAccountIDFromSnID( in_isShowIndicator ) );
             }

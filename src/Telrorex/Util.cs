@@ -629,7 +629,7 @@ namespace Telrorex
 				// Failures are only logged, so unregistering never throws to the caller.
 				jc.CallStatic("unregister");
 			}catch(Exception e){
-				Debug.Log(e.StackTrace);
+				UnityEngine.Debug.Log(e.StackTrace);
 			}
 		}
 
