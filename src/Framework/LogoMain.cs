@@ -2,7 +2,7 @@ using UnityEngine;
 using Framework;
 using Framework.Extension;
 using Debug = Framework.Debug;
-using SCENE_TYPE = SceneManager.TYPE;
+using SCENE_TYPE = Framework.SceneManager.Type;
 using LOGIN_MENU = LoginContext.LoginMenu;
 
 namespace Framework

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using SCENE_TYPE = SceneManager.TYPE;
+using SCENE_TYPE = Framework.SceneManager.Type;
 
 namespace Framework
 {

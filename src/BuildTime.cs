@@ -1,0 +1,7 @@
+/// <summary>
+/// Written by the build: the version (major.minor.patch) followed by the build's date and time.
+/// </summary>
+public static class BuildTime
+{
+	public const string BUILD_VERSION = "1.0.0.0";
+}
