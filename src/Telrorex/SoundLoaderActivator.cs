@@ -14,23 +14,23 @@ namespace Telrorex
 
 		void Start () {
 			if (TelrorexComm.isFirstCommAndDownloadFinished) {		// 初回起動時はダウンロード(ロード)しない
-				activate (sound.eKind.SE);
+				activate (Framework.sound.eKind.SE);
 			}
 		}
 
-		public static void Activate(sound.eKind in_soundKind) {
+		public static void Activate(Framework.sound.eKind in_soundKind) {
 			if (SoundLoaderActivator.Instance != null) {
 				SoundLoaderActivator.Instance.activate(in_soundKind);
 			}
 		}
 	
-		private void activate(sound.eKind in_soundKind) {
+		private void activate(Framework.sound.eKind in_soundKind) {
 			foreach (GameObject it in m_soundLoaderObjArray) {
 				// Already active loaders are skipped. SE activates objects with a SoundLoader, and
 				// BGM activates objects with a BGM.
 				if (!it.activeSelf){
-					if (in_soundKind == sound.eKind.SE && it.GetComponent<SoundLoader>() != null || 
-					    in_soundKind == sound.eKind.BGM && it.GetComponent<BGM>() != null) {
+					if (in_soundKind == Framework.sound.eKind.SE && it.GetComponent<SoundLoader>() != null || 
+					    in_soundKind == Framework.sound.eKind.BGM && it.GetComponent<BGM>() != null) {
 						it.SetActive(true);
 					}
 				}
