@@ -47,6 +47,8 @@ namespace Framework
             DLMAIN_TEXT                             = (0x41 << 24) + 0x000000,
             DLMAIN_CONTENTS                         = (0x42 << 24) + 0x000000,
             DLMAIN_FIXEDTEXT                        = (0x43 << 24) + 0x000000,
+            DLMAIN_FIRST_DATA                       = (0x44 << 24) + 0x000000,
+            DlMAIN_FIXED_DATA                       = (0x45 << 24) + 0x000000,
 
             // AssetBundleManager
             ABMGR_DL                                = (0x50 << 24) + 0x000000,
@@ -125,7 +127,7 @@ namespace Framework
         /// <param name="in_noDelegate"></param>
         /// <param name="in_noText"></param>
         public static void Request(CALLER_ID in_callerId, Exception in_exception, Action in_closeDelegate, Action in_yesDelegate, string in_yesText
-                                , Action in_noDelegate, string in_noText, string title = null)
+                                , Action in_noDelegate, string in_noText = null, string title = null)
         {
             // While Disabled is set every request is dropped silently and no dialog opens, so
             // callers waiting on in_closeDelegate are never called back.
