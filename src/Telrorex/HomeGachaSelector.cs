@@ -703,7 +703,7 @@ namespace Telrorex
 				reset_response = null;
 
 				SimServerComm comm = gameObject.AddComponent<SimServerComm>();
-				comm.RequestComm(GameGoldGachaReset.Create(gacha_id), delegate (bool success, ServerWebResponse response)
+				comm.RequestComm(GameGoldGachaResetRequest.Create(gacha_id), delegate (bool success, ServerWebResponse response)
 				{
 					if (success)
 					{

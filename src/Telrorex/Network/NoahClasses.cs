@@ -234,6 +234,20 @@ namespace Telrorex.Network {
 			
 			CP_SHOP						= 20,				//ハートと交換イベント
 			IN_PLAY						= 21,				//期間限定アイテムイベント
+
+			/// <summary>
+			/// A play that belongs to no event: the same value as NONE.
+			/// </summary>
+			OTHER						= NONE,
+		}
+
+		/// <summary>
+		/// イベントランキングの種類 (GameEventRankingInfoRequest)
+		/// </summary>
+		public enum eEVENT_RANKING_TYPE : int
+		{
+			TOP_RANKING					= 0,				//上位ランキング
+			MY_RANKING					= 1,				//自分の順位の周り
 		}
 
 
@@ -336,6 +350,18 @@ namespace Telrorex.Network {
 		}
 
 		/// <summary>
+		/// アイテム種類 (prize_id of an ePRIZE_TYPE.ITEM prize); the values are those of ItemDef.
+		/// </summary>
+		public enum eITEM : int
+		{
+			SKILL						= ItemDef.SKILL_UP_TICKET,				//スキルアップチケット
+			NORMAL_GACHA				= ItemDef.NORMAL_GACHA_TICKET,			//ノーマルガチャチケット
+			PREMIUM_GACHA				= ItemDef.PREMIUM_GACHA_TICKET,			//プレミアムガチャチケット
+			EVENT_GACHA					= ItemDef.EVENT_GACHA_TICKET,			//イベントガチャチケット
+			SUPER_PREMIUM_GACHA_TICKET	= ItemDef.SUPER_PREMIUM_GACHA_TICKET,	//スーパープレミアムガチャチケット
+		}
+
+		/// <summary>
 		/// アイテム単位種類
 		/// </summary>
 		public enum eITEM_UNIT : int
@@ -360,6 +386,11 @@ namespace Telrorex.Network {
 			TC							= 3,
 			TH							= 4,
 			MAX,
+
+			/// <summary>
+			/// The same value as EN; declared after MAX so that MAX stays the language count.
+			/// </summary>
+			ENGLISH						= EN,
 		};
 
 		/// <summary>
@@ -463,6 +494,14 @@ namespace Telrorex.Network {
 		};
 
 		/// <summary>
+		/// 保護者の同意が必要か (need_parental_confirm); any other value asks for consent.
+		/// </summary>
+		public enum eNEED_PARENTAL_CONFIRM_FLAG : int
+		{
+			OFF							= 0,				//同意不要
+		}
+
+		/// <summary>
 		/// 適用NGワードの範囲
 		/// </summary>
 		public enum eNG_WORD_SCOPE : int
@@ -477,6 +516,7 @@ namespace Telrorex.Network {
 		public enum ePARTY_HIROBA_CATEGORY : int
 		{
 			NONE						= 0,
+			NORMAL						= NONE,				//広場でない通常のプレイ
 			INVITATION					= 1,				//友達招待広場（招待される側から招待する側へ）
 			QUICK						= 2,				//直近広場
 			HIGHSCORE					= 3,				//最高スコア広場
@@ -533,6 +573,17 @@ namespace Telrorex.Network {
 			CHARACTER					= 800,				//キャラクター
 			FSPOINT						= 900,				//過去所持していたその他のポイント
 			ROOM_ITEM					= 1000,				//ルームアイテム
+			EVENT_COIN					= 1100,				//イベントコイン
+			EVENT_JEWEL					= 1200,				//イベントジュエル
+
+			/// <summary>
+			/// Other names the gacha and mailbox code uses for the types above.
+			/// </summary>
+			HP							= STAMINA,			//ハート
+			DOLLER						= COIN,				//コイン
+			CHARGE						= CP,				//ダイヤ
+			GACHA_ITEM					= CHARACTER,		//ガチャのキャラクター
+			ROOMITEM					= ROOM_ITEM,		//ルームアイテム
 		}
 
         /// <summary>
@@ -641,6 +692,16 @@ namespace Telrorex.Network {
             CARPET                      = 5,
         }
 
+
+		/// <summary>
+		/// プレイのルール種類 (rule_category of a hiroba play result); the values are those of
+		/// ePARTY_HIROBA_CATEGORY.
+		/// </summary>
+		public enum eRULE_CATEGORY : int
+		{
+			NORMAL						= (int)ePARTY_HIROBA_CATEGORY.NONE,			//通常プレイ
+			INVITATION					= (int)ePARTY_HIROBA_CATEGORY.INVITATION,	//招待広場
+		}
 
 		/// <summary>
 		/// 値引き品目種類
