@@ -1,0 +1,92 @@
+// Engine stand-in (UnityEngine): what a host program or a test calls to play the engine's part: a fresh world,
+// frames on the virtual clock, scene builders, the prefab table, taps and the Back key.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class EngineHost
+	{
+		/// <summary>The virtual time one frame takes (the phone's 30 frames a second).</summary>
+		public const float FrameTime = 1f / 30f;
+
+		/// <summary>A fresh world: all objects gone (resident ones too), clock at 0, input clear, PlayerPrefs loaded from
+		/// the folder, Application.persistentDataPath set to it. Registered scenes and prefabs stay registered.</summary>
+		public static void Reset(string persistentDataPath)
+		{
+			World.Reset();
+			Resources.Reset();
+			Application.Reset(persistentDataPath);
+			PlayerPrefs.Load();
+			SystemInfo.Reset();
+			Social.Reset();
+			Random.InitState(0);
+		}
+
+		public static void Frame() { World.Frame(FrameTime); }
+
+		public static void RunFrames(int n)
+		{
+			for (int i = 0; i < n; i++) Frame();
+		}
+
+		/// <summary>Runs frames until done() is true (checked before each frame); false if maxFrames ran out first.</summary>
+		public static bool RunUntil(Func<bool> done, int maxFrames = 20000)
+		{
+			for (int i = 0; i < maxFrames; i++)
+			{
+				if (done()) return true;
+				Frame();
+			}
+			return done();
+		}
+
+		/// <summary>True once the game has called Application.Quit.</summary>
+		public static bool QuitRequested { get { return Application.s_quit; } }
+
+		/// <summary>The addresses the game asked Application.OpenURL to open, in order.</summary>
+		public static IReadOnlyList<string> OpenedUrls { get { return Application.s_openedUrls; } }
+
+		public static void RegisterScene(string name, Action builder) { World.sceneBuilders[name] = builder; }
+
+		/// <summary>An asset whose file name (no folder, no extension) is assetName becomes a placeholder carrying these components.</summary>
+		public static void RegisterPrefab(string assetName, params Type[] components) { Resources.prefabTable[assetName] = components; }
+
+		/// <summary>The placeholder prefab for an asset path (cached; an asset, not in the scene: Instantiate copies it in).</summary>
+		public static GameObject Placeholder(string path) { return Resources.Placeholder(path); }
+
+		/// <summary>Gives each empty serialized field of go's components a blank value, as prefab data would: a blank
+		/// child carrying the component for component and GameObject fields (three levels deep), "" for strings,
+		/// empty arrays and lists.</summary>
+		public static void FillSerializedFields(GameObject go) { Cloner.Fill(go, 0); }
+
+		/// <summary>Sends OnClick to the object's scripts and presses the mouse button / first touch during the next
+		/// frame (released the frame after).</summary>
+		public static void Tap(GameObject go)
+		{
+			if (!go || !go.activeInHierarchy)
+			{
+				Debug.LogWarning("Tap: " + (go ? go.name : "null") + " is not active");
+				return;
+			}
+			Input.QueueTap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>Taps the first active object of that name, in tree order; false if there is none.</summary>
+		public static bool Tap(string name)
+		{
+			foreach (GameObject go in World.ActiveObjects())
+			{
+				if (go.name == name) { Tap(go); return true; }
+			}
+			return false;
+		}
+
+		/// <summary>Input.GetKeyDown(KeyCode.Escape) is true during the next frame.</summary>
+		public static void PressBack() { Input.QueueBack(); }
+
+		/// <summary>The objects active in the scene, in tree order (roots in creation order, children by sibling index).</summary>
+		public static IEnumerable<GameObject> ActiveObjects() { return World.ActiveObjects(); }
+	}
+}

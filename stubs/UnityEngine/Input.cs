@@ -1,0 +1,76 @@
+// Engine stand-in (UnityEngine): Input, fed by EngineHost. A tap presses the mouse button / first touch during the
+// next frame and releases it the frame after; PressBack makes GetKeyDown(KeyCode.Escape) true during the next frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
+
+	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public TouchPhase phase { get; set; }
+		public int tapCount { get; set; }
+	}
+
+	public static class Input
+	{
+		static readonly Queue<Vector3> s_taps = new Queue<Vector3>();
+		static bool s_backPending, s_releasePending;
+		static bool s_down, s_held, s_up, s_escape;
+		static Vector3 s_mousePosition;
+		static Touch[] s_touches = new Touch[0];
+
+		public static Vector3 mousePosition { get { return s_mousePosition; } }
+		public static int touchCount { get { return s_touches.Length; } }
+		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
+		public static Touch GetTouch(int index) { return s_touches[index]; }
+
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_down; }
+		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && s_up; }
+
+		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape ? s_escape : key == KeyCode.Mouse0 && s_down; }
+		public static bool GetKey(KeyCode key) { return key == KeyCode.Escape ? s_escape : key == KeyCode.Mouse0 && s_held; }
+		public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 && s_up; }
+
+		internal static void QueueTap(Vector3 screenPosition) { s_taps.Enqueue(screenPosition); }
+		internal static void QueueBack() { s_backPending = true; }
+
+		internal static void Reset()
+		{
+			s_taps.Clear();
+			s_backPending = s_releasePending = s_down = s_held = s_up = s_escape = false;
+			s_mousePosition = Vector3.zero;
+			s_touches = new Touch[0];
+		}
+
+		internal static void BeginFrame()
+		{
+			s_down = s_held = s_up = s_escape = false;
+			s_touches = new Touch[0];
+			if (s_releasePending)
+			{
+				s_releasePending = false;
+				s_up = true;
+				s_touches = new[] { new Touch { position = s_mousePosition, phase = TouchPhase.Ended, tapCount = 1 } };
+			}
+			else if (s_taps.Count > 0)
+			{
+				s_mousePosition = s_taps.Dequeue();
+				s_down = s_held = true;
+				s_releasePending = true;
+				s_touches = new[] { new Touch { position = s_mousePosition, phase = TouchPhase.Began, tapCount = 1 } };
+			}
+			if (s_backPending)
+			{
+				s_backPending = false;
+				s_escape = true;
+			}
+		}
+	}
+}
