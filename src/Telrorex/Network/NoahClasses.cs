@@ -577,7 +577,7 @@ namespace Telrorex.Network {
 			EVENT_JEWEL					= 1200,				//イベントジュエル
 
 			/// <summary>
-			/// Other names the gacha and mailbox code uses for the types above.
+			/// Other names that the gacha code uses for the types above.
 			/// </summary>
 			HP							= STAMINA,			//ハート
 			DOLLER						= COIN,				//コイン
