@@ -14,6 +14,7 @@ namespace UnityEngine
 		internal bool m_activeSelf = true;
 		internal bool m_isAsset;
 		internal bool m_dontDestroy;
+		internal string m_scene = World.loadingScene ?? World.activeScene;
 
 		public int layer;
 		public string tag = "Untagged";

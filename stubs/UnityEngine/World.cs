@@ -25,6 +25,7 @@ namespace UnityEngine
 		static readonly List<(string name, bool additive, AsyncOperation op)> s_sceneLoads = new List<(string, bool, AsyncOperation)>();
 		internal static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
 		internal static string activeScene = "";
+		internal static string loadingScene;
 		internal static Phase phase = Phase.Outside;
 		static int s_realWork;
 
@@ -229,6 +230,7 @@ namespace UnityEngine
 					}
 					activeScene = name;
 				}
+				loadingScene = name;
 				try
 				{
 					builder();
@@ -237,8 +239,21 @@ namespace UnityEngine
 				{
 					Debug.LogException(e);
 				}
+				finally
+				{
+					loadingScene = null;
+				}
 				op.m_isDone = true;
 			}
+		}
+
+		internal static AsyncOperation UnloadScene(string name)
+		{
+			foreach (GameObject r in roots.ToArray())
+			{
+				if (r.m_scene == name && !r.m_dontDestroy) DestroyNow(r);
+			}
+			return new AsyncOperation { m_isDone = true };
 		}
 
 		// ---- the frame ----
@@ -313,6 +328,7 @@ namespace UnityEngine
 			s_sceneLoads.Clear();
 			Coroutines.all.Clear();
 			activeScene = "";
+			loadingScene = null;
 			phase = Phase.Outside;
 			Time.Reset();
 			Input.Reset();
