@@ -160,7 +160,7 @@ namespace Telrorex
 		}
 
 		// ホーム画面で下の方に使われている構造体
-		public HomeInformation homeInformation
+		public Network.HomeInformation homeInformation
 		{
 			get{ return home_information; }
 		}
@@ -1523,7 +1523,7 @@ namespace Telrorex
 		// ゲーム拡張情報
 		private GameExtension game_extension = new GameExtension();
 		// ホーム情報
-		private HomeInformation home_information = new HomeInformation();
+		private Network.HomeInformation home_information = new Network.HomeInformation();
 		// ログインボーナス
 		private login_bonus_t login_bonus = new login_bonus_t();
 		// イベント情報（コレクション、プレリリース）
