@@ -61,26 +61,39 @@ namespace UnityEngine
 		public static void FillSerializedFields(GameObject go) { Cloner.Fill(go, 0); }
 
 		/// <summary>Sends OnClick to the object's scripts and presses the mouse button / first touch during the next
-		/// frame (released the frame after).</summary>
-		public static void Tap(GameObject go)
-		{
-			if (!go || !go.activeInHierarchy)
-			{
-				Debug.LogWarning("Tap: " + (go ? go.name : "null") + " is not active");
-				return;
-			}
-			Input.QueueTap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
-			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		}
+		/// frame (released the frame after). As on the phone, an inactive object, or one whose colliders are all
+		/// disabled, cannot be tapped (a warning says so).</summary>
+		public static void Tap(GameObject go) { TapObject(go); }
 
-		/// <summary>Taps the first active object of that name, in tree order; false if there is none.</summary>
+		/// <summary>Taps the first active object of that name, in tree order; false if there is none or it cannot be tapped.</summary>
 		public static bool Tap(string name)
 		{
 			foreach (GameObject go in World.ActiveObjects())
 			{
-				if (go.name == name) { Tap(go); return true; }
+				if (go.name == name) return TapObject(go);
 			}
 			return false;
+		}
+
+		static bool TapObject(GameObject go)
+		{
+			bool hasCollider = false, colliderOn = false;
+			if (go)
+			{
+				foreach (Component c in go.GetComponents<Component>())
+				{
+					if (c is Collider col) { hasCollider = true; colliderOn |= col.enabled; }
+					else if (c is Collider2D col2) { hasCollider = true; colliderOn |= col2.enabled; }
+				}
+			}
+			if (!go || !go.activeInHierarchy || (hasCollider && !colliderOn))
+			{
+				Debug.LogWarning("Tap: " + (go ? go.name : "null") + (go && go.activeInHierarchy ? " has its colliders disabled" : " is not active"));
+				return false;
+			}
+			Input.QueueTap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			return true;
 		}
 
 		/// <summary>Input.GetKeyDown(KeyCode.Escape) is true during the next frame.</summary>
