@@ -1,4 +1,5 @@
 using UnityEngine;
+using Framework;
 using System.Collections.Generic;
 
 namespace Telrorex

@@ -233,7 +233,7 @@ namespace Telrorex
 			                                               in_open_param.tag, null );
 			// Uses the base UiDialog instance directly, so any dialog prefab works here without a
 			// GetComponent check.
-			UiDialog instance = handle.Instance;
+			Framework.UiDialog instance = handle.Instance;
 
 			// テキスト設定.
 			instance.title = localize_string( in_open_param.title );
@@ -417,7 +417,7 @@ namespace Telrorex
 			// Bypasses the builders: the popup flag, tag and runtime option all take
 			// CreateDialog's defaults, and the message is shown without localization.
 			UiDialogHandle dialogH = UiManager.CreateDialog( getPrefab( eDialog.Gacha ), in_ePanel );
-			UiDialog dialog = dialogH.Instance;
+			Framework.UiDialog dialog = dialogH.Instance;
 			dialog.message = in_message;
 			// The "as" cast gives null if the Gacha prefab is not a HomeGachaDialog, and the next
 			// line would then throw.
@@ -459,7 +459,7 @@ namespace Telrorex
 		{
 			// The mission message is shown as stored, without localization or purification.
 			UiDialogHandle dialogH = UiManager.CreateDialog( getPrefab( eDialog.Order ), in_ePanel );
-			UiDialog dialog = dialogH.Instance;
+			Framework.UiDialog dialog = dialogH.Instance;
 			dialog.message = in_missionData.message;
 			// Relies on the Order prefab being a HomeOrderDialog; otherwise the "as" cast gives
 			// null and the next line throws.
@@ -666,7 +666,7 @@ namespace Telrorex
 		static public UiDialogHandle OpenNameChangeComplete( string in_playerNewName, bool in_partyNameChange, UiManager.ePanel in_ePanel = UiManager.ePanel.Middle, bool in_bAsPopupWindow = false )
 		{
 			UiDialogHandle dialogH = UiManager.CreateDialog( getPrefab( eDialog.NameChangeComplete ), in_ePanel );
-			UiDialog dialog = dialogH.Instance;
+			Framework.UiDialog dialog = dialogH.Instance;
 			UIPlayerNameChange nameChangeDialog = dialog as UIPlayerNameChange;
 			nameChangeDialog.NewPlayerName = in_playerNewName;
 			nameChangeDialog.isPartyNameChage = in_partyNameChange;
@@ -870,7 +870,7 @@ namespace Telrorex
 		/// <param name="in_open_param">生成パラメータ.</param>
 		/// <typeparam name="T">UiDialog派生クラス.</typeparam>
 		/// <returns>生成したダイアログのハンドル.</returns>
-		static private UiDialogHandle open<T>( out T out_dialog, BuildParam in_open_param, bool is_already_localized = false ) where T : UiDialog
+		static private UiDialogHandle open<T>( out T out_dialog, BuildParam in_open_param, bool is_already_localized = false ) where T : Framework.UiDialog
 		{
 			// Unlike Open(BuildParam), this path honors asPopupWindow, tag and uiRuntimeOption.
 			UiDialogHandle handle = UiManager.CreateDialog( getPrefab( in_open_param.dialogType ), in_open_param.panel, in_open_param.asPopupWindow,
