@@ -206,6 +206,11 @@ namespace UnityEngine
 		// ---- scenes ----
 		internal static AsyncOperation LoadScene(string name, bool additive)
 		{
+			if (name == null || !sceneBuilders.ContainsKey(name))
+			{
+				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings (no builder registered).");
+				return null;
+			}
 			AsyncOperation op = new AsyncOperation();
 			s_sceneLoads.Add((name, additive, op));
 			return op;
@@ -217,11 +222,7 @@ namespace UnityEngine
 			{
 				var (name, additive, op) = s_sceneLoads[0];
 				s_sceneLoads.RemoveAt(0);
-				if (!sceneBuilders.TryGetValue(name, out Action builder))
-				{
-					Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings (no builder registered).");
-					continue;
-				}
+				Action builder = sceneBuilders[name];
 				if (!additive)
 				{
 					foreach (GameObject r in roots.ToArray())
