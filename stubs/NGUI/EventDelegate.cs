@@ -35,16 +35,6 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	public MonoBehaviour target
-	{
-		get { return mTarget; }
-	}
-
-	public string methodName
-	{
-		get { return mMethodName; }
-	}
-
 	/// <summary>False once the target object is destroyed or when nothing is set.</summary>
 	public bool isValid
 	{
@@ -102,8 +92,7 @@ public class EventDelegate
 				}
 				catch (Exception ex)
 				{
-					Exception inner = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
-					Debug.LogError(inner.ToString());
+					Debug.LogException(ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex);
 				}
 				// The callback may have changed the list.
 				if (i >= list.Count)
@@ -131,28 +120,16 @@ public class EventDelegate
 		{
 			return false;
 		}
-		if (mCallback != null || other.mCallback != null)
+		if (mCallback != null && other.mCallback != null)
 		{
 			return Equals(mCallback, other.mCallback);
 		}
-		return ReferenceEquals(mTarget, other.mTarget) && mMethodName == other.mMethodName;
+		// A copy keeps only the target and method name, so it equals a callback on the same method.
+		return mTarget != null && ReferenceEquals(mTarget, other.mTarget) && mMethodName == other.mMethodName;
 	}
 
 	public override int GetHashCode()
 	{
-		if (mCallback != null)
-		{
-			return mCallback.GetHashCode();
-		}
 		return mMethodName != null ? mMethodName.GetHashCode() : 0;
-	}
-
-	public override string ToString()
-	{
-		if (mTarget != null)
-		{
-			return mTarget.GetType() + "/" + mMethodName;
-		}
-		return mMethodName ?? "[delegate]";
 	}
 }

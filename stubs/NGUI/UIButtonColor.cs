@@ -48,12 +48,6 @@ public class UIButtonColor : MonoBehaviour
 		}
 	}
 
-	public State state
-	{
-		get { return mState; }
-		set { SetState(value, false); }
-	}
-
 	protected virtual void OnInit()
 	{
 		mInitDone = true;

@@ -15,11 +15,6 @@ public class UISpriteAnimation : MonoBehaviour
 	float mDelta;
 	bool mActive = true;
 
-	public bool isPlaying
-	{
-		get { return mActive; }
-	}
-
 	/// <summary>Plays again from the first frame.</summary>
 	public void ResetToBeginning()
 	{
