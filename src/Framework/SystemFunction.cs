@@ -4,8 +4,8 @@ namespace Framework
 {
 	/// <summary>
 	/// Saved values (kept in PlayerPrefs and written out at once) and the loading indicator.
-	/// ShowIndicator(true/false) are counted, so the indicator stays while any request holds it;
-	/// ShowIndicatorForce(false) hides it whatever the count until ShowIndicatorForce(true).
+	/// ShowIndicator(true/false) are counted, so the LoadingIndicator stays while any request holds
+	/// it; ShowIndicatorForce(false) hides it whatever the count until ShowIndicatorForce(true).
 	/// </summary>
 	public static class SystemFunction
 	{
@@ -66,7 +66,14 @@ namespace Framework
 			{
 				return;
 			}
-			// TODO LoadingIndicator
+			if (indicatorShown)
+			{
+				LoadingIndicator.Show();
+			}
+			else
+			{
+				LoadingIndicator.Hide();
+			}
 		}
 	}
 }
