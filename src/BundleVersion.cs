@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// What the native side tells about the installed app: its bundle identifier and the device's
-/// id for the game. RequestUUID asks for the id, which GetUUID gives once it is there.
+/// id for the game. RequestUUID asks for the id, which GetUUID gives once it has been answered.
 /// </summary>
 public static class BundleVersion
 {
@@ -10,10 +10,7 @@ public static class BundleVersion
 
 	public static void RequestUUID()
 	{
-		if (string.IsNullOrEmpty(s_uuid))
-		{
-			s_uuid = System.Guid.NewGuid().ToString();
-		}
+		s_uuid = SystemInfo.deviceUniqueIdentifier;
 	}
 
 	/// <summary>The id, or null until RequestUUID has been answered.</summary>
