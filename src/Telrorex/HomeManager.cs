@@ -1505,7 +1505,7 @@ public class HomeManager : SingletonBase< HomeManager >
 			}
 			else if(Input.GetKeyDown(KeyCode.Escape) && !UiManager.IsExecutingCommand)
 			{
-				UiDialog dialog = m_dialog_handle.Instance;
+				Framework.UiDialog dialog = m_dialog_handle.Instance;
 
 				if(dialog != null && dialog.Opened )
 				{

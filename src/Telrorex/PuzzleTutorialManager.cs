@@ -2180,7 +2180,7 @@ namespace Telrorex
 						"REGISTER_KIYAKU_ERROR_TITLE",
 						"REGISTER_KIYAKU_ERROR",
 						"REGISTER_KIYAKU_ERROR_BUTTON",
-						in_panel		: Framework.UiManager.ePanel.MiddleHigh
+						in_ePanel	: Framework.UiManager.ePanel.MiddleHigh
 					);
 
 					yield return StartCoroutine( errorHandle.WaitForResponse() );
