@@ -3,30 +3,40 @@ using UnityEngine;
 namespace Framework
 {
 	/// <summary>
-	/// The full-screen fade colour. Start moves the colour from where it is to the target over the
-	/// given seconds of the (unscaled) game clock, so a fade also runs while the game is paused;
-	/// SetColor jumps there. Color.clear means nothing covers the screen.
+	/// The full-screen fade colour, held by a resident object made on first use (so a new world
+	/// starts uncovered). Start moves the colour from where it is to the target over the given
+	/// seconds of the unscaled clock, so a fade also runs while the game is paused; SetColor
+	/// jumps there. Color.clear means nothing covers the screen.
 	/// </summary>
-	public static class Fade
+	public class Fade : MonoBehaviour
 	{
 		const float DEFAULT_TIME = 0.5f;
 
-		static Color s_from = Color.clear;
-		static Color s_to = Color.clear;
-		static float s_startTime;
-		static float s_time;
+		static Fade s_instance;
+
+		Color m_from = Color.clear;
+		Color m_to = Color.clear;
+		float m_startTime;
+		float m_time;
 
 		public static bool IsDone
 		{
-			get { return progress() >= 1.0f; }
+			get { return s_instance == null || s_instance.progress() >= 1.0f; }
 		}
 
 		public static void Start(Color in_color, float in_time = DEFAULT_TIME)
 		{
-			s_from = GetColor();
-			s_to = in_color;
-			s_startTime = Time.unscaledTime;
-			s_time = in_time;
+			Color from = GetColor();
+			if (s_instance == null)
+			{
+				GameObject obj = new GameObject("Fade");
+				DontDestroyOnLoad(obj);
+				s_instance = obj.AddComponent<Fade>();
+			}
+			s_instance.m_from = from;
+			s_instance.m_to = in_color;
+			s_instance.m_startTime = Time.unscaledTime;
+			s_instance.m_time = in_time;
 		}
 
 		public static void SetColor(Color in_color)
@@ -36,12 +46,14 @@ namespace Framework
 
 		public static Color GetColor()
 		{
-			float t = progress();
-			return new Color(
-				s_from.r + (s_to.r - s_from.r) * t,
-				s_from.g + (s_to.g - s_from.g) * t,
-				s_from.b + (s_to.b - s_from.b) * t,
-				s_from.a + (s_to.a - s_from.a) * t);
+			if (s_instance == null)
+			{
+				return Color.clear;
+			}
+			Color from = s_instance.m_from;
+			Color to = s_instance.m_to;
+			float t = s_instance.progress();
+			return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
 		}
 
 		public static float GetAlpha()
@@ -49,19 +61,13 @@ namespace Framework
 			return GetColor().a;
 		}
 
-		static float progress()
+		float progress()
 		{
-			if (s_time <= 0.0f)
+			if (m_time <= 0.0f)
 			{
 				return 1.0f;
 			}
-			float elapsed = Time.unscaledTime - s_startTime;
-			// A clock that went back (a new run of the engine) leaves no fade pending.
-			if (elapsed < 0.0f)
-			{
-				return 1.0f;
-			}
-			return Mathf.Clamp01(elapsed / s_time);
+			return Mathf.Clamp01((Time.unscaledTime - m_startTime) / m_time);
 		}
 	}
 }
