@@ -23,10 +23,6 @@ namespace HTTP
 			Timeout = Timeout.InfiniteTimeSpan,
 		};
 
-		// Requests sent and not yet done, so a frame loop can tell that real work is pending.
-		private static int pendingCount;
-		internal static bool AnyPending { get { return Volatile.Read(ref pendingCount) > 0; } }
-
 		public Headers headers = new Headers();
 
 		// Seconds; 0 or less means no limit.
@@ -72,7 +68,8 @@ namespace HTTP
 			{
 				cancel.CancelAfter(TimeSpan.FromSeconds(timeout));
 			}
-			Interlocked.Increment(ref pendingCount);
+			// While a request is out, each engine frame waits a little real time for it.
+			UnityEngine.World.RealWorkBegin();
 			Task.Run(() => Run(message, cancel.Token));
 		}
 
@@ -156,7 +153,7 @@ namespace HTTP
 			finally
 			{
 				done = true;
-				Interlocked.Decrement(ref pendingCount);
+				UnityEngine.World.RealWorkEnd();
 			}
 		}
 	}
