@@ -6,6 +6,44 @@ namespace Telrorex
     {
         public static string TAG_HOME { get { return "home"; } }
 
+        protected override void OnSingletonAwake()
+        {
+            base.OnSingletonAwake();
+            // NetworkExceptionDialog shows its errors through the game's own dialogs.
+            Framework.NetworkExceptionDialog.OpenDialogDelegate = info => StartCoroutine( open_network_exception_dialog( info ) );
+        }
+
+        private System.Collections.IEnumerator open_network_exception_dialog( Framework.NetworkExceptionDialog.NetworkExceptionInfo info )
+        {
+            Framework.UiDialogHandle handle;
+            if( info.noDelegate != null )
+            {
+                handle = UiDialogFactory.OpenYesNo( info.title, info.message, info.noText ?? "DIALOG_NO", info.yesText ?? "DIALOG_YES", ePanel.Overlay );
+            }
+            else if( info.yesText != null )
+            {
+                handle = UiDialogFactory.OpenError( info.title, info.message, info.yesText, ePanel.Overlay );
+            }
+            else
+            {
+                handle = UiDialogFactory.OpenConfirmation( info.title, info.message, ePanel.Overlay );
+            }
+            yield return StartCoroutine( handle.WaitForResponse() );
+
+            if( handle.Result == Framework.UiDialogHandle.eResult.No )
+            {
+                info.noDelegate();
+            }
+            else if( info.yesDelegate != null )
+            {
+                info.yesDelegate();
+            }
+            if( info.closeDelegate != null )
+            {
+                info.closeDelegate();
+            }
+        }
+
         /// <summary>
         /// Moves an attached object onto the parent's layer only when the parent sits on layers 8
         /// to 12.
