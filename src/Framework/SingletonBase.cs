@@ -26,7 +26,9 @@ namespace Framework
 		{
 			if (s_instance != null && s_instance != this)
 			{
-				// A second copy (for example from a reloaded scene) gives way to the first.
+				// A second copy (for example from a reloaded scene) gives way to the first and does
+				// not run.
+				enabled = false;
 				Destroy(this);
 				return;
 			}
