@@ -77,5 +77,7 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-	// Imported by the game's files; the game uses no type from it.
+	// Imported by the game's files; the game uses no type from it. An empty namespace does not
+	// reach another assembly, so it holds one internal type.
+	internal static class NamespaceAnchor { }
 }
