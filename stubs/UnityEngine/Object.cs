@@ -14,8 +14,8 @@ namespace UnityEngine
 
 		public string name
 		{
-			get { return this is Component c && c.m_go != null ? c.m_go.m_name : m_name; }
-			set { if (this is Component c && c.m_go != null) c.m_go.m_name = value; else m_name = value; }
+			get { return this is Component c && (object)c.m_go != null ? c.m_go.m_name : m_name; }
+			set { if (this is Component c && (object)c.m_go != null) c.m_go.m_name = value; else m_name = value; }
 		}
 
 		public int GetInstanceID() { return m_id; }
