@@ -4,17 +4,17 @@ namespace Framework
 {
 	/// <summary>
 	/// Loads assets by their project path ("Assets/Resources/Prefabs/X.prefab", also written with
-	/// backslashes, or a path under Resources without its extension). This build takes every
-	/// asset from the engine's Resources, none from a downloaded bundle.
+	/// backslashes, or a path under Resources without its extension). Assets come as bundles
+	/// downloaded from the asset URL (AssetBundleManager); a loaded asset is the engine's.
 	/// </summary>
 	public static class ResourceLoader
 	{
 		const string RESOURCES_FOLDER = "Resources/";
 
-		/// <summary>Whether assets have to be downloaded (as bundles) before they can be loaded: never in this build.</summary>
+		/// <summary>Whether assets have to be downloaded (as bundles) before they can be loaded.</summary>
 		public static bool NeedDownloadData
 		{
-			get { return false; }
+			get { return true; }
 		}
 
 		public static T Load<T>(string in_path) where T : Object
