@@ -123,6 +123,11 @@ namespace Telrorex
 		private static ePreLogin s_preLogin = ePreLogin.NotStarted;
 		private static bool s_isFirstCommAndDownloadFinished = false;
 
+		// The network error dialogs open now, counted through NetworkExceptionDialog.OpenDialogDelegate.
+		private static int s_networkExceptionDialogs = 0;
+		private static Action<NetworkExceptionDialog.NetworkExceptionInfo> s_dialogWatcher = null;
+		private static Action<NetworkExceptionDialog.NetworkExceptionInfo> s_dialogOpener = null;
+
 		/// <summary>Whether the start asks the social network again (set by the title: a linked account was saved).</summary>
 		public static bool m_needLoginOnStart = false;
 
@@ -505,9 +510,55 @@ namespace Telrorex
 			StartCoroutine(game_start(in_onSuccess, in_onFailure, in_isTutorial, in_eventType));
 		}
 
+		/// <summary>Whether a network error dialog is open.</summary>
+		public bool has_network_exception_dialog()
+		{
+			watch_network_exception_dialog();
+			return s_networkExceptionDialogs > 0;
+		}
+
 		//==========================================
 		//		Private
 		//------------------------------------------
+
+		protected override void OnSingletonAwake()
+		{
+			watch_network_exception_dialog();
+		}
+
+		void Update()
+		{
+			watch_network_exception_dialog();
+		}
+
+		/// <summary>
+		/// Puts a counter in front of the opener of the network error dialogs (the UI sets the
+		/// opener, and may set it again): the count goes up when one opens and down when it closes.
+		/// </summary>
+		private static void watch_network_exception_dialog()
+		{
+			Action<NetworkExceptionDialog.NetworkExceptionInfo> opener = NetworkExceptionDialog.OpenDialogDelegate;
+			if (opener == null || opener == s_dialogWatcher)
+			{
+				return;
+			}
+			s_dialogOpener = opener;
+			s_dialogWatcher = info =>
+			{
+				++s_networkExceptionDialogs;
+				Action close = info.closeDelegate;
+				info.closeDelegate = () =>
+				{
+					--s_networkExceptionDialogs;
+					if (close != null)
+					{
+						close();
+					}
+				};
+				s_dialogOpener(info);
+			};
+			NetworkExceptionDialog.OpenDialogDelegate = s_dialogWatcher;
+		}
 
 		/// <summary>The TelrorexComm of the scene, or a resident one made now.</summary>
 		private static TelrorexComm host
