@@ -20,7 +20,8 @@ namespace Telrorex
 
 		public static void ChangeCastSelection()
 		{
-			SceneManager.ChangeScene(SCENE_NAME, SceneManager.Type.AdditiveObject, true, 0.5f, true, false, false, true);
+			// The scene fades itself in once the casts are laid out.
+			SceneManager.ChangeScene(SCENE_NAME, SceneManager.Type.AdditiveObject, true, 0.5f, false, false, false, true);
 		}
 
 		IEnumerator Start()
