@@ -213,7 +213,7 @@ namespace Framework
             this.ServerType = serverType;
             this.Config = config;
 
-            if(instanceDic.ContainsKey(serverType))
+            if(instanceDic.ContainsKey(serverType) && instanceDic[serverType] != null)
             {
                 this.gameObject.CallDestroy();
                 return null;

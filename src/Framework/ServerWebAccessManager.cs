@@ -417,7 +417,7 @@ namespace Framework
 
             mController = controller;
 
-            if (instanceDic.ContainsKey(serverType)) {
+            if (instanceDic.ContainsKey(serverType) && instanceDic[serverType] != null) {
                 this.gameObject.CallDestroy();
                 return null;
             }
