@@ -347,6 +347,12 @@ namespace Telrorex
 				response =>
 				{
 					networkData.Set(response);
+					// The asset bundles come from the URL and version folder that the server names.
+					if (!string.IsNullOrEmpty(response.url_list.asset_bundle_url))
+					{
+						NetworkContext.assetURL = response.url_list.asset_bundle_url;
+					}
+					ABD.serverDataDirectory = response.url_list.asset_bundle_ver ?? string.Empty;
 					s_isUrlValid = true;
 				}));
 		}
