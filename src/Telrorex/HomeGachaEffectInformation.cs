@@ -139,6 +139,54 @@ namespace Telrorex
 		
 		}
 
+		/// <summary>
+		/// Fills the card for one result: a cast member shows its name and skill, with the gauge set
+		/// to move from the skill exp before the draw to the one after; any other prize shows the item
+		/// panel (a room item also its stars and description) and no gauge.
+		/// </summary>
+		public void Set( GachaResultData data )
+		{
+			bool is_room_item = data.prize != null && data.prize.prize_type == ( int )GameDef.ePRIZE_TYPE.ROOMITEM;
+			bool is_chara = data.prize_type == ( int )GameDef.ePRIZE_TYPE.GACHA_ITEM && !is_room_item;
+			_top_info.SetActive( is_chara );
+			_bottom_info.SetActive( is_chara );
+			_top_item_info.SetActive( !is_chara );
+			_bottom_item_info.SetActive( !is_chara );
+			_BackButton = is_chara ? _BackButtonChara : _BackButtonItem;
+			_OKButton = is_chara ? _OKButtonChara : _OKButtonItem;
+			_RetryButton = is_chara ? _RetryButtonChara : _RetryButtonItem;
+			_skill_info.gameObject.SetActive( is_chara );
+			_room_item_info.gameObject.SetActive( is_room_item );
+			after_exp = -1;
+			if( is_chara ) {
+				_character_base = TelrorexComm.GetCharacterBase( data.character_id );
+				_character_name.text = _character_base.names[ LocalizationManager.GetLanguageId() ];
+				_skill_info.Name = _character_base.skill_name;
+				_skill_info.New = data.new_flg == 1;
+				_skill_info.LvUp = data.skill_lv > data.old_skill_lv;
+				_skill_info.SetLevel( data.skill_lv, _character_base.skill_level_max );
+				var borders = new List<int>();
+				foreach( SkillExpBase exp_base in data.skill_exp_base_list ?? new SkillExpBase[0] ) {
+					if( exp_base.lv >= 2 ) borders.Add( exp_base.acc_exp );
+				}
+				borders.Sort();
+				_skill_gauge.m_phaseBorders = borders.ToArray();
+				_skill_gauge.Begin( data.old_skill_exp, 0.0f );
+				_skill_gauge.End();
+				after_exp = data.skill_exp;
+			} else {
+				_item_name.text = string.IsNullOrEmpty( data.prize_name ) ? HomeGacha.PrizeDataToName( data.prize_type, data.prize_id ) : data.prize_name;
+				_item_num.text = data.prize_num.ToString( "#,0" );
+				_item_type.text = HomeGacha.PrizeDataToType( data.prize_type );
+				if( is_room_item ) {
+					RoomItemBase item_base = MasterDataManagerFenvebex.FindRoomItemBase( data.prize.prize_id );
+					_room_item_info.Description = item_base != null ? item_base.descs[ LocalizationManager.GetLanguageId() ] : data.prize_description;
+					_room_item_info.Rarity = data.rarity;
+					_room_item_info.New = data.new_flg == 1;
+				}
+			}
+		}
+
 		public void Play( float speed = 1.0f )
 		{
 			gameObject.SetActive( true );
