@@ -14,6 +14,15 @@ namespace Telrorex
 			Right,
 		};
 
+		/// <summary>
+		/// The skill button positions under the name the puzzle UI compares with; the values are
+		/// eSkillButtonPosition's, so they compare with skillButtonPosition.
+		/// </summary>
+		public static class eButtonPosition
+		{
+			public const eSkillButtonPosition Left = eSkillButtonPosition.Left;
+		}
+
 		public string m_ruleDefinitionFile;             // ルール定義のファイルパス
 		public float m_gameTime;                        // ゲーム いんしょく時間
 		public GameDef.ePUZZLE_ITEM[] m_useItemArray;   // 使用アイテム定義
