@@ -42,7 +42,7 @@ namespace Telrorex
 
 			foreach (GachaResultData result in in_resultArray)
 			{
-				GameObject obj = SingletonBase<UiManager>.Instance.Instantiate(m_cellPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
+				GameObject obj = UiManager.Instance.Instantiate(m_cellPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
 				set_cell(obj.GetComponent<HomeGachaListInformationItem>(), result);
 				m_cellList.Add(obj);
 			}

@@ -28,7 +28,7 @@ namespace Telrorex
 		{
 			foreach (AwardBase award in TelrorexComm.networkData.awardBaseList)
 			{
-				GameObject obj = SingletonBase<UiManager>.Instance.Instantiate(m_iconPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
+				GameObject obj = UiManager.Instance.Instantiate(m_iconPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
 				UiAwardIcon icon = obj.GetComponent<UiAwardIcon>();
 				icon.Id = award.id;
 				icon.Parent = this;

@@ -80,7 +80,7 @@ namespace Telrorex
 			int main_cast_id = TelrorexComm.currentCharaId;
 			foreach (CharacterData data in TelrorexComm.ownCharacterDataList)
 			{
-				GameObject obj = SingletonBase<UiManager>.Instance.Instantiate(m_cellPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
+				GameObject obj = UiManager.Instance.Instantiate(m_cellPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
 				Cell cell = obj.GetComponent<Cell>();
 				cell.Initialize(this, data);
 				cell.SetMainCast(data.character_id == main_cast_id);

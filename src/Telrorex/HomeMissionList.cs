@@ -36,7 +36,7 @@ namespace Telrorex
 			List<MissionData> list = MissionDataList ?? new List<MissionData>();
 			foreach (MissionData data in list)
 			{
-				GameObject obj = SingletonBase<UiManager>.Instance.Instantiate(m_cellPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
+				GameObject obj = UiManager.Instance.Instantiate(m_cellPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
 				obj.GetComponent<HomeOrderCell>().SetMissionData(MissionType, data);
 			}
 			m_emptyObj.SetActive(list.Count == 0);

@@ -57,7 +57,7 @@ namespace Telrorex
 			NetworkData.SetRankingData(ref rows, RankingTable);
 			for (int i = 0; i < rows.Count; i++)
 			{
-				GameObject obj = SingletonBase<UiManager>.Instance.Instantiate(m_cellPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
+				GameObject obj = UiManager.Instance.Instantiate(m_cellPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
 				HomeFriendCell cell = obj.GetComponent<HomeFriendCell>();
 				cell.m_ref_data = rows[i];
 				cell.rankingKind = TelrorexHome.eRankingKind.Friend;

@@ -20,7 +20,7 @@ namespace Telrorex
 		/// <summary>Makes a UI part under parent; it belongs to the room scene.</summary>
 		public static GameObject CreateUi(RoomDef.eUiPrefab uiPrefab, Transform parent)
 		{
-			return SingletonBase<UiManager>.Instance.Instantiate(GetUiPrefab(uiPrefab), UiManager.TAG_DEFAULT, parent);
+			return UiManager.Instance.Instantiate(GetUiPrefab(uiPrefab), UiManager.TAG_DEFAULT, parent);
 		}
 
 		/// <summary>

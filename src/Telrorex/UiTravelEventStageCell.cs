@@ -33,7 +33,7 @@ namespace Telrorex
 		public static UiTravelEventStageCell Create(Transform in_parent, int in_depth)
 		{
 			GameObject prefab = CommonContainer.GetPrefab(CommonContainer.ePrefab.TravelEventStageCell);
-			GameObject obj = SingletonBase<UiManager>.Instance.Instantiate(prefab, UiManager.TAG_DEFAULT, in_parent);
+			GameObject obj = UiManager.Instance.Instantiate(prefab, UiManager.TAG_DEFAULT, in_parent);
 
 			foreach (UIWidget widget in obj.GetComponentsInChildren<UIWidget>(true))
 			{
@@ -72,7 +72,7 @@ namespace Telrorex
 			bool is_cast_prize = (in_stageData.prize_data != null) && (in_stageData.prize_data.prize_type == (int)GameDef.ePRIZE_TYPE.CHARACTER);
 			if (is_cast_prize && CommonContainer.Event.Travel.identifier != null)
 			{
-				m_castIconObj = SingletonBase<UiManager>.Instance.Instantiate(CommonContainer.Event.Travel.StageCastIconFile, UiManager.TAG_DEFAULT, m_castIconRoot);
+				m_castIconObj = UiManager.Instance.Instantiate(CommonContainer.Event.Travel.StageCastIconFile, UiManager.TAG_DEFAULT, m_castIconRoot);
 			}
 		}
 	}
