@@ -99,6 +99,10 @@ public abstract class InAppPurchaseControl : TALVORA.Common.Singleton<InAppPurch
 		info.cbPurchaseSuccess = CB_PURCHASE_SUCCESS;
 		info.cbPurchaseFailure = CB_PURCHASE_FAILURE;
 		m_productIDs.Clear();	// Create forgets the products it was given
+		// Create subscribes to the store's events for the whole process: a subscription that an
+		// earlier control left (one that went without its OnDestroy) is dropped first, so that each
+		// answer of the store comes once.
+		InAppPurchase.Destroy();
 		m_created = true;
 		InAppPurchase.Create(info);
 	}
