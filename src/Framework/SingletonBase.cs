@@ -14,12 +14,21 @@ namespace Framework
 		/// <summary>The live copy, or null when there is none (or it has been destroyed).</summary>
 		public static T Instance
 		{
-			get { return s_instance == null ? null : s_instance; }
+			get
+			{
+				if (s_instance == null)
+				{
+					// A subclass of a singleton (Telrorex.UiManager of Framework.UiManager) registers
+					// under its base; asked for by its own type, the live copy is looked up.
+					s_instance = FindObjectOfType<T>();
+				}
+				return s_instance == null ? null : s_instance;
+			}
 		}
 
 		public static bool Exists
 		{
-			get { return s_instance != null; }
+			get { return Instance != null; }
 		}
 
 		void Awake()

@@ -428,12 +428,23 @@ namespace Framework
 					UiHandle handle = command.targets[0];
 					if (!handle.m_closed && handle.m_instance != null)
 					{
+						if (command.command == eCommand.Push)
+						{
+							// The window it covers goes to sleep.
+							send_to_top_window("OnUiWindowSleep", handle);
+						}
 						yield return handle.m_instance.open_routine();
 					}
 				}
 				else
 				{
+					bool popped = command.targets.Exists(h => h.m_pushed);
 					yield return close(command.targets);
+					if (popped)
+					{
+						// The window below becomes the top again and wakes.
+						send_to_top_window("OnUiWindowWake", null);
+					}
 				}
 				m_commands.Dequeue();
 			}
@@ -503,6 +514,23 @@ namespace Framework
 				}
 			}
 			return (in_opened && opened != null) ? opened : pushed;
+		}
+
+		/// <summary>Sends in_message to the top window of the stack other than in_except.</summary>
+		private void send_to_top_window(string in_message, UiHandle in_except)
+		{
+			UiHandle top_window = null;
+			foreach (UiHandle handle in m_uis)
+			{
+				if (handle.m_pushed && !handle.m_closing && handle != in_except && handle.m_instance != null && is_before(top_window, handle))
+				{
+					top_window = handle;
+				}
+			}
+			if (top_window != null)
+			{
+				top_window.m_instance.gameObject.SendMessage(in_message, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 
 		/// <summary>Whether b is drawn in front of a (a null a is behind everything).</summary>
