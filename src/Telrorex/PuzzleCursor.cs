@@ -280,7 +280,8 @@ namespace Telrorex
 				case eAction.Swipe:
 				{
 					PuzzleRiver.Swipe( move.y, Util.deltaTime );
-					float swipe_length = Mathf.Abs( move.y );
+					// Only the downward part pages the river, so only it counts as swiped.
+					float swipe_length = Mathf.Max( 0f, -move.y );
 					if( PuzzleStatics.PlayData.isRecord )
 					{
 						PuzzleStatics.playData.m_swipeLength += swipe_length;

@@ -226,19 +226,17 @@ namespace Telrorex
 			return found;
 		}
 
-		/// <summary>The player swiped the river by in_deltaY (only downward pages it on).</summary>
+		/// <summary>
+		/// The player's finger swiped in_deltaY in in_deltaTime seconds: a downward swipe pages the
+		/// river on at the finger's speed (up to the maximum), slowing down once the finger stops.
+		/// </summary>
 		public static void Swipe( float in_deltaY, float in_deltaTime )
 		{
-			if( !Exists || Instance.m_flowStopMask != 0 || in_deltaY >= 0f )
+			if( !Exists || Instance.m_flowStopMask != 0 || in_deltaY >= 0f || in_deltaTime <= 0f )
 			{
 				return;
 			}
-			Instance.move_all( in_deltaY );
-			if( in_deltaTime > 0f )
-			{
-				float max_speed = RuleDefinition.flow.m_swipePaging.m_maxSpeed;
-				Instance.m_pagingSpeed = Mathf.Min( -in_deltaY / in_deltaTime, max_speed );
-			}
+			Instance.m_pagingSpeed = Mathf.Min( -in_deltaY / in_deltaTime, RuleDefinition.flow.m_swipePaging.m_maxSpeed );
 		}
 
 		/// <summary>Stops the paging a swipe started.</summary>
