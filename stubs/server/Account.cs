@@ -37,6 +37,7 @@ namespace Telrorex.ServerStandIn
 		public long tutorial_flag;
 		public int tutorial_chara_id;
 		public int tutorial_character_id;
+		public bool lesson_draw_done;
 
 		public List<OwnedCharacter> characters = new List<OwnedCharacter>();
 		public List<Present> presents = new List<Present>();

@@ -7,6 +7,8 @@ namespace Telrorex.ServerStandIn
 {
 	public partial class Game
 	{
+		private const int GACHA_TYPE_NORMAL = 1;
+
 		private void GachaApis()
 		{
 			Api("GameGachaBanner", true, c =>
@@ -29,8 +31,10 @@ namespace Telrorex.ServerStandIn
 				{
 					throw new ApiError(ResCode.NOT_ALLOWED, "No more draws of this gacha today.");
 				}
-				// The draw of the purchase tutorial is free, and brings the cast chosen there when it has not joined.
-				bool lesson = c.p.Int("is_tutorial") == 1 && a.tutorial_step < 2 && a.tutorial_character_id > 0;
+				// The one draw of the purchase tutorial (a normal gacha) is free, and brings the cast chosen
+				// there when it has not joined.
+				bool lesson = c.p.Int("is_tutorial") == 1 && g.gacha_type == GACHA_TYPE_NORMAL && a.tutorial_step < 2 && a.tutorial_character_id > 0 && !a.lesson_draw_done;
+				a.lesson_draw_done |= lesson;
 				if (!lesson)
 				{
 					SpendCp(a, price.price_cp);

@@ -96,6 +96,7 @@ namespace Telrorex.ServerStandIn
 						throw new ApiError(ResCode.NOT_FOUND, "That cast is not yours.");
 					}
 					GiveCharacter(a, id);
+					a.tutorial_character_id = id;
 				}
 				a.use_character_id = id;
 				c["user_data"] = UserData(a);
@@ -117,6 +118,10 @@ namespace Telrorex.ServerStandIn
 				// The level cap lesson raises it once for free.
 				bool lesson = c.p.Int("is_tutorial") == 1 && !HasFlag(a, TUTORIAL_LEVEL_CAP);
 				SpendCoin(a, lesson ? 0 : cap.need_coin);
+				if (lesson)
+				{
+					a.tutorial_flag |= 1L << TUTORIAL_LEVEL_CAP;
+				}
 				oc.max_level = cap.next_max_level;
 				oc.cap_step++;
 				c["user_data"] = UserData(a);
@@ -253,14 +258,11 @@ namespace Telrorex.ServerStandIn
 				{
 					case "choose_main_cast":
 						int id = c.p.Int("character_id");
-						if (a.Character(id) == null)
+						if (a.Character(id) == null || (a.tutorial_character_id != 0 && a.tutorial_character_id != id))
 						{
-							throw new ApiError(ResCode.NOT_FOUND, "That cast is not yours.");
+							throw new ApiError(ResCode.NOT_ALLOWED, "That cast is not the one chosen.");
 						}
-						if (a.tutorial_character_id == 0)
-						{
-							a.tutorial_character_id = id;
-						}
+						a.tutorial_character_id = id;
 						break;
 					case "setup":
 						if (a.tutorial_step == 0)

@@ -46,7 +46,7 @@ namespace Telrorex.ServerStandIn
 				}
 				Play play = new Play { play_id = a.next_play_id++, started_ms = c.now };
 				// The first play of the tutorial costs nothing.
-				play.is_tutorial = c.p.Int("is_tutorial") == 1 && !HasFlag(a, TUTORIAL_PUZZLE_HIGH_SCORE) ? 1 : 0;
+				play.is_tutorial = c.p.Int("is_tutorial") == 1 && !HasFlag(a, TUTORIAL_PUZZLE_HIGH_SCORE) && a.totals.plays == 0 ? 1 : 0;
 				foreach (int id in c.p.Ints("buy_item_list"))
 				{
 					PuzzleItemBase item = m_data.puzzleItems.Find(i => i.puzzle_item_id == id);
