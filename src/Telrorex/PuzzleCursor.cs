@@ -102,6 +102,7 @@ namespace Telrorex
 		}
 
 		bool				m_isControllable;
+		bool				m_isFakeFinger;
 		eAction				m_action = eAction.None;
 		List<PuzzlePiece>	m_chainList = new List<PuzzlePiece>();
 		PuzzlePiece			m_specialPiece;
@@ -193,6 +194,12 @@ namespace Telrorex
 			bool down, held, up;
 			Vector2 position;
 			ReadTouch( out down, out held, out up, out position );
+			// A finger that is switched for the other one lets go of what it held.
+			if( m_isFakeFinger != FakeTouch.Enabled )
+			{
+				m_isFakeFinger = FakeTouch.Enabled;
+				cancel_action();
+			}
 			if( !m_isControllable )
 			{
 				return;
