@@ -11,10 +11,7 @@ namespace Telrorex.ServerStandIn
 		public int user_id;
 		public string name;
 		public string sn_id = "";
-		public int platform;
 		public int language_id;
-		public string country_code = "";
-		public long created_ms;
 
 		public int coin_buy;
 		public int coin_free;
@@ -89,7 +86,6 @@ namespace Telrorex.ServerStandIn
 		public int character_id;
 		public int exp;
 		public int max_level;
-		public int cap_step;
 		public int skill_exp;
 		public int new_flg = 1;
 		public int review_stage;
@@ -109,7 +105,6 @@ namespace Telrorex.ServerStandIn
 	public class Play
 	{
 		public int play_id;
-		public long started_ms;
 		public int is_tutorial;
 		public List<int> items = new List<int>();
 	}
@@ -129,7 +124,6 @@ namespace Telrorex.ServerStandIn
 	{
 		public string uniq_id;
 		public string product_id;
-		public long started_ms;
 		public bool need_parental_confirm;
 		public bool parental_confirmed;
 		/// <summary>The store's order id once credited; a credited purchase is not credited again.</summary>

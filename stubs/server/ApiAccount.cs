@@ -46,10 +46,7 @@ namespace Telrorex.ServerStandIn
 				Account a = m_store.Create();
 				a.uuid = uuid;
 				a.name = CheckName(c.p.Str("nickname"));
-				a.platform = c.p.Int("platform");
 				a.language_id = c.p.Int("language_id");
-				a.country_code = c.p.Str("country_code", "");
-				a.created_ms = c.now;
 				a.coin_free = rules.new_account_coin;
 				a.cp_free = rules.new_account_cp;
 				a.stamina = rules.stamina_max;
@@ -71,8 +68,6 @@ namespace Telrorex.ServerStandIn
 					throw new ApiError(ResCode.DEVICE_MISMATCH, "This account belongs to another device.");
 				}
 				a.language_id = c.p.Int("language_id");
-				a.platform = c.p.Int("platform");
-				a.country_code = c.p.Str("country_code", "");
 				c.account = a;
 				Refresh(a, c.now);
 				c.newSession = m_store.OpenSession(a);

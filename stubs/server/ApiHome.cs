@@ -123,7 +123,6 @@ namespace Telrorex.ServerStandIn
 					a.tutorial_flag |= 1L << TUTORIAL_LEVEL_CAP;
 				}
 				oc.max_level = cap.next_max_level;
-				oc.cap_step++;
 				c["user_data"] = UserData(a);
 				c["characters"] = Characters(a);
 				c["enable_character_id_list"] = EnableCharacterIds();

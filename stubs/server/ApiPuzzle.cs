@@ -44,7 +44,7 @@ namespace Telrorex.ServerStandIn
 				{
 					throw new ApiError(ResCode.NOT_ALLOWED, "No main cast is chosen.");
 				}
-				Play play = new Play { play_id = a.next_play_id++, started_ms = c.now };
+				Play play = new Play { play_id = a.next_play_id++ };
 				// The first play of the tutorial costs nothing.
 				play.is_tutorial = c.p.Int("is_tutorial") == 1 && !HasFlag(a, TUTORIAL_PUZZLE_HIGH_SCORE) && a.totals.plays == 0 ? 1 : 0;
 				foreach (int id in c.p.Ints("buy_item_list"))

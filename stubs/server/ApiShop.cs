@@ -80,7 +80,7 @@ namespace Telrorex.ServerStandIn
 				{
 					throw new ApiError(ResCode.AGE_NOT_REGISTERED, "Register your age before buying.");
 				}
-				Purchase purchase = new Purchase { uniq_id = Guid.NewGuid().ToString("N"), product_id = product.product_id, started_ms = c.now };
+				Purchase purchase = new Purchase { uniq_id = Guid.NewGuid().ToString("N"), product_id = product.product_id };
 				purchase.need_parental_confirm = Age(a, c.now) < rules.adult_age;
 				a.purchases.Add(purchase);
 				c["need_parental_confirm"] = purchase.need_parental_confirm ? 1 : 0;

@@ -16,8 +16,6 @@ namespace Telrorex.ServerStandIn
 		public const int NO_SESSION = 106;
 		/// <summary>A receipt that no purchase of this account stands behind (InAppPurchaseControlTelrorex).</summary>
 		public const int INVALID_RECEIPT = 301;
-		/// <summary>A purchase not yet allowed, e.g. parental consent missing (InAppPurchaseControlTelrorex: pending).</summary>
-		public const int PURCHASE_PENDING = 400;
 		/// <summary>The receipt of a purchase another account started (InAppPurchaseControlTelrorex).</summary>
 		public const int RECEIPT_OF_OTHER_ACCOUNT = 50201;
 		/// <summary>GamePreRegistration's code: no such code (HomeMailBox).</summary>
