@@ -4,9 +4,9 @@ using Framework;
 namespace Telrorex
 {
 	/// <summary>
-	/// The combo: each erase within RuleDefinition.basic.m_comboSpan seconds of the last one adds
-	/// one to it; when that time runs out the combo is broken and starts again from 0. Shows the
-	/// count while there is a combo.
+	/// The combo: each erase within RuleDefinition.basic.m_comboSpan seconds (of running play) of
+	/// the last one adds one to it; when that time runs out the combo is broken and starts again
+	/// from 0. Shows the count while there is a combo.
 	/// </summary>
 	public class UiCombo : SingletonBase<UiCombo>
 	{
@@ -56,7 +56,9 @@ namespace Telrorex
 
 		void Update()
 		{
-			if( PauseManager.isPaused || m_count == 0 )
+			// The combo's time runs only while the game does (the river flows): it holds through
+			// a lesson's talk, a skill's cut-in and the time-up.
+			if( PauseManager.isPaused || m_count == 0 || !PuzzleRiver.isFlowing )
 			{
 				return;
 			}
