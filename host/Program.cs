@@ -1,0 +1,158 @@
+// The start: plays the engine's part for the game. It takes its settings from the command line
+// (--server URL, the game server; --save DIR, the device's save folder), builds the boot objects and
+// lets the game route to its first scene, then reads typed commands on standard input:
+//   tap NAME   the active object of that name gets a tap
+//   back       the Back key
+//   frames N   N more frames
+//   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ]
+//   quit
+// After each command it runs frames until the game is idle, so that what `show` prints is stable.
+// The game's log goes to standard error, what the host prints to standard output.
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+namespace Host
+{
+	static class Program
+	{
+		/// <summary>Frames in a row with nothing changing and nothing in progress that count as idle (5 s of game time).</summary>
+		const int IdleFrames = 150;
+		/// <summary>At most this many frames after one command (10 min of game time).</summary>
+		const int MaxFrames = 18000;
+
+		static int Main(string[] args)
+		{
+			string server = null, save = null;
+			for (int i = 0; i + 1 < args.Length; i += 2)
+			{
+				switch (args[i])
+				{
+					case "--server": server = args[i + 1]; break;
+					case "--save": save = args[i + 1]; break;
+					default: return usage("unknown option " + args[i]);
+				}
+			}
+			if (string.IsNullOrEmpty(server) || string.IsNullOrEmpty(save))
+			{
+				return usage("--server and --save are needed");
+			}
+
+			Framework.NetworkContext.baseURL = server;
+			save = Path.GetFullPath(save);
+			Directory.CreateDirectory(save);
+			EngineHost.Reset(save);
+			Scenes.Register();
+			Scenes.Boot();
+			settle();
+
+			string line;
+			while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+			{
+				string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+				if (words.Length == 0)
+				{
+					continue;
+				}
+				string arg = words.Length > 1 ? words[1].Trim() : "";
+				switch (words[0])
+				{
+					case "tap":
+						if (!EngineHost.Tap(arg))
+						{
+							Console.WriteLine("no active object can be tapped by that name: " + arg);
+						}
+						settle();
+						break;
+					case "back":
+						EngineHost.PressBack();
+						settle();
+						break;
+					case "frames":
+						int n;
+						if (!int.TryParse(arg, out n) || n < 0)
+						{
+							Console.WriteLine("frames N: N is a count of frames");
+							break;
+						}
+						EngineHost.RunFrames(n);
+						settle();
+						break;
+					case "show":
+						Console.Write(screen());
+						Console.WriteLine("--");
+						break;
+					case "quit":
+						return 0;
+					default:
+						Console.WriteLine("commands: tap NAME, back, frames N, show, quit");
+						break;
+				}
+			}
+			if (EngineHost.QuitRequested)
+			{
+				Console.WriteLine("the game has quit");
+			}
+			return 0;
+		}
+
+		static int usage(string why)
+		{
+			Console.Error.WriteLine(why);
+			Console.Error.WriteLine("usage: TelrorexHost --server http://127.0.0.1:PORT/ --save DIR");
+			return 2;
+		}
+
+		/// <summary>Runs frames until the screen has stayed the same, with nothing in progress, for IdleFrames frames.</summary>
+		static void settle()
+		{
+			string last = screen();
+			int still = 0;
+			for (int i = 0; i < MaxFrames && still < IdleFrames && !EngineHost.QuitRequested; i++)
+			{
+				EngineHost.Frame();
+				string now = screen();
+				still = now == last && idle() ? still + 1 : 0;
+				last = now;
+			}
+		}
+
+		/// <summary>No scene change, fade, UI command or server request is in progress.</summary>
+		static bool idle()
+		{
+			if (!Framework.SceneManager.IsDone || !Framework.Fade.IsDone || Framework.UiManager.IsExecutingCommand)
+			{
+				return false;
+			}
+			foreach (Framework.SimServerComm comm in UnityEngine.Object.FindObjectsOfType<Framework.SimServerComm>())
+			{
+				if (comm.isCommunicating)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>The label texts of the active objects in tree order ("name: text"), and their buttons ("[name]").</summary>
+		static string screen()
+		{
+			StringBuilder text = new StringBuilder("scene: " + Framework.SceneManager.CurrentScene.name + "\n");
+			foreach (GameObject go in EngineHost.ActiveObjects())
+			{
+				UILabel label = go.GetComponent<UILabel>();
+				if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+				{
+					text.Append(go.name).Append(": ").Append(label.text.Replace("\n", " / ")).Append('\n');
+				}
+				UIButton button = go.GetComponent<UIButton>();
+				if (button != null && button.enabled)
+				{
+					text.Append('[').Append(go.name).Append("]\n");
+				}
+			}
+			return text.ToString();
+		}
+	}
+}
