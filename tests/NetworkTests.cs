@@ -250,14 +250,12 @@ namespace Tests
 		[Fact]
 		public void ResCodeMinusOneAfterTheServiceEndClosesTheAppInsteadOfRetrying()
 		{
-			bool closed = false;
-			ServerWebAccessManager.Instance(SERVER_TYPE.SIM).CloseAppDelegate += () => closed = true;
 			server.answer = (hit, n) => Listener.Json("{\"res_code\":-1,\"client_wait\":0}");
 			Call call = Send(GameSelectTutorialCharacterRequest.Create(3));
 
 			AnswerTheAnnouncement(null);
 			Assert.True(EngineHost.RunUntil(() => call.done, 300));
-			Assert.True(closed);
+			Assert.True(EngineHost.QuitRequested);
 			Assert.False(call.ok);
 			EngineHost.RunFrames(30);
 			Assert.Single(server.Hits());

@@ -26,7 +26,12 @@ namespace Framework
                 }
 
                 var controller = accessObj.AddComponent<ServerWebAccessControl>().Init((SERVER_TYPE)i, wacConf);
-                accessObj.AddComponent<ServerWebAccessManager>().Init((SERVER_TYPE)i, controller, wamConf);
+                var manager = accessObj.AddComponent<ServerWebAccessManager>().Init((SERVER_TYPE)i, controller, wamConf);
+                if (manager != null)
+                {
+                    // After the service end the announcement's button closes the app.
+                    manager.CloseAppDelegate += Application.Quit;
+                }
                 accessObj.transform.parent = facadeObj.transform;
             }
 
