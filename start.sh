@@ -15,8 +15,9 @@ save="${1:-$base/save}"
 data="${2:-$base/server}"
 mkdir -p "$save" "$data"
 
-dotnet build stubs/server/Server.csproj -v q -nologo -clp:NoSummary >&2
-dotnet build host/Host.csproj -v q -nologo -clp:NoSummary >&2
+build="$data/build.log"
+{ dotnet build stubs/server/Server.csproj -v q -nologo && dotnet build host/Host.csproj -v q -nologo; } >"$build" 2>&1 \
+	|| { cat "$build" >&2; exit 1; }
 
 log="$data/server.log"
 dotnet stubs/server/bin/Debug/net10.0/TelrorexServer.dll --port 0 --data "$data" >"$log" 2>&1 &
