@@ -1,7 +1,8 @@
 // The start: plays the engine's part for the game. It takes its settings from the command line
 // (--server URL, the game server; --save DIR, the device's save folder), builds the boot objects and
 // lets the game route to its first scene, then reads typed commands on standard input:
-//   tap NAME   the active object of that name gets a tap
+//   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps)
+//   type NAME TEXT   the text input (UIInput) of the active object of that name gets the text, as typed
 //   back       the Back key
 //   frames N   N more frames
 //   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ]
@@ -59,10 +60,24 @@ namespace Host
 				switch (words[0])
 				{
 					case "tap":
-						if (!EngineHost.Tap(arg))
+						GameObject target = tappable(arg);
+						if (target == null)
 						{
 							Console.WriteLine("no active object can be tapped by that name: " + arg);
+							break;
 						}
+						EngineHost.Tap(target);
+						settle();
+						break;
+					case "type":
+						string[] input = arg.Split(' ', 2);
+						UIInput field = find<UIInput>(input[0]);
+						if (field == null || input.Length < 2)
+						{
+							Console.WriteLine("type NAME TEXT: no active text input by that name: " + input[0]);
+							break;
+						}
+						field.value = input[1];
 						settle();
 						break;
 					case "back":
@@ -86,7 +101,7 @@ namespace Host
 					case "quit":
 						return 0;
 					default:
-						Console.WriteLine("commands: tap NAME, back, frames N, show, quit");
+						Console.WriteLine("commands: tap NAME, type NAME TEXT, back, frames N, show, quit");
 						break;
 				}
 			}
@@ -102,6 +117,37 @@ namespace Host
 			Console.Error.WriteLine(why);
 			Console.Error.WriteLine("usage: TelrorexHost --server http://127.0.0.1:PORT/ --save DIR");
 			return 2;
+		}
+
+		/// <summary>The first active object of that name, in tree order, that takes taps (it has no collider, or one switched on).</summary>
+		static GameObject tappable(string in_name)
+		{
+			foreach (GameObject go in EngineHost.ActiveObjects())
+			{
+				if (go.name != in_name)
+				{
+					continue;
+				}
+				Collider[] colliders = go.GetComponents<Collider>();
+				if (colliders.Length == 0 || Array.Exists(colliders, c => c.enabled))
+				{
+					return go;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>The component of the first active object of that name, in tree order.</summary>
+		static T find<T>(string in_name) where T : Component
+		{
+			foreach (GameObject go in EngineHost.ActiveObjects())
+			{
+				if (go.name == in_name && go.GetComponent<T>() != null)
+				{
+					return go.GetComponent<T>();
+				}
+			}
+			return null;
 		}
 
 		/// <summary>Runs frames until the screen has stayed the same, with nothing in progress, for IdleFrames frames.</summary>
