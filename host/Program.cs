@@ -1,7 +1,7 @@
 // The start: plays the engine's part for the game. It takes its settings from the command line
 // (--server URL, the game server; --save DIR, the device's save folder), builds the boot objects and
 // lets the game route to its first scene, then reads typed commands on standard input:
-//   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps)
+//   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps; NAME#k the k-th)
 //   type NAME TEXT   the text input (UIInput) of the active object of that name gets the text, as typed
 //   back       the Back key
 //   frames N   N more frames
@@ -122,6 +122,12 @@ namespace Host
 		/// <summary>The first active object of that name, in tree order, that takes taps (it has no collider, or one switched on).</summary>
 		static GameObject tappable(string in_name)
 		{
+			// "NAME#k": the k-th of the objects of that name that take taps.
+			int hash = in_name.LastIndexOf('#'), k = 1;
+			if (hash > 0 && int.TryParse(in_name.Substring(hash + 1), out k))
+			{
+				in_name = in_name.Substring(0, hash);
+			}
 			foreach (GameObject go in EngineHost.ActiveObjects())
 			{
 				if (go.name != in_name)
@@ -129,7 +135,7 @@ namespace Host
 					continue;
 				}
 				Collider[] colliders = go.GetComponents<Collider>();
-				if (colliders.Length == 0 || Array.Exists(colliders, c => c.enabled))
+				if ((colliders.Length == 0 || Array.Exists(colliders, c => c.enabled)) && --k == 0)
 				{
 					return go;
 				}
