@@ -3,6 +3,7 @@
 // lets the game route to its first scene, then reads typed commands on standard input:
 //   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps; NAME#k the k-th)
 //   type NAME TEXT   the text input (UIInput) of the active object of that name gets the text, as typed
+//   swipe DIR  a finger swiped across the middle of the screen to the left, right, up or down
 //   back       the Back key
 //   frames N   N more frames
 //   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ]
@@ -80,6 +81,17 @@ namespace Host
 						field.value = input[1];
 						settle();
 						break;
+					case "swipe":
+						Vector2 middle = new Vector2(Screen.width / 2f, Screen.height / 2f);
+						Vector2 way = arg == "left" ? Vector2.left : arg == "right" ? Vector2.right : arg == "up" ? Vector2.up : arg == "down" ? Vector2.down : Vector2.zero;
+						if (way == Vector2.zero)
+						{
+							Console.WriteLine("swipe left|right|up|down");
+							break;
+						}
+						EngineHost.Drag(middle - way * 150f, middle - way * 50f, middle + way * 50f, middle + way * 150f);
+						settle();
+						break;
 					case "back":
 						EngineHost.PressBack();
 						settle();
@@ -101,7 +113,7 @@ namespace Host
 					case "quit":
 						return 0;
 					default:
-						Console.WriteLine("commands: tap NAME, type NAME TEXT, back, frames N, show, quit");
+						Console.WriteLine("commands: tap NAME, type NAME TEXT, swipe DIR, back, frames N, show, quit");
 						break;
 				}
 			}

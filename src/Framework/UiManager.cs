@@ -428,7 +428,7 @@ namespace Framework
 					UiHandle handle = command.targets[0];
 					if (!handle.m_closed && handle.m_instance != null)
 					{
-						if (command.command == eCommand.Push)
+						if (!(handle is UiDialogHandle))
 						{
 							// The window it covers goes to sleep.
 							send_to_top_window("OnUiWindowSleep", handle);
@@ -438,9 +438,9 @@ namespace Framework
 				}
 				else
 				{
-					bool popped = command.targets.Exists(h => h.m_pushed);
+					bool window_closed = command.targets.Exists(h => !(h is UiDialogHandle));
 					yield return close(command.targets);
-					if (popped)
+					if (window_closed)
 					{
 						// The window below becomes the top again and wakes.
 						send_to_top_window("OnUiWindowWake", null);
@@ -516,13 +516,13 @@ namespace Framework
 			return (in_opened && opened != null) ? opened : pushed;
 		}
 
-		/// <summary>Sends in_message to the top window of the stack other than in_except.</summary>
+		/// <summary>Sends in_message to the foremost window (not a dialog) other than in_except.</summary>
 		private void send_to_top_window(string in_message, UiHandle in_except)
 		{
 			UiHandle top_window = null;
 			foreach (UiHandle handle in m_uis)
 			{
-				if (handle.m_pushed && !handle.m_closing && handle != in_except && handle.m_instance != null && is_before(top_window, handle))
+				if (!(handle is UiDialogHandle) && !handle.m_closing && handle != in_except && handle.m_instance != null && is_before(top_window, handle))
 				{
 					top_window = handle;
 				}

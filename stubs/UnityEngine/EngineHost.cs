@@ -91,9 +91,17 @@ namespace UnityEngine
 				Debug.LogWarning("Tap: " + (go ? go.name : "null") + (go && go.activeInHierarchy ? " has its colliders disabled" : " is not active"));
 				return false;
 			}
-			Input.QueueTap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
+			Input.QueueStroke(new[] { new Vector3(Screen.width / 2f, Screen.height / 2f, 0f) });
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			return true;
+		}
+
+		/// <summary>A finger put down at the first screen position, moved one position a frame and lifted after the last.</summary>
+		public static void Drag(params Vector2[] screenPositions)
+		{
+			Vector3[] points = new Vector3[screenPositions.Length];
+			for (int i = 0; i < points.Length; i++) points[i] = screenPositions[i];
+			Input.QueueStroke(points);
 		}
 
 		/// <summary>Input.GetKeyDown(KeyCode.Escape) is true during the next frame.</summary>

@@ -1,5 +1,6 @@
-// Engine stand-in (UnityEngine): Input, fed by EngineHost. A tap presses the mouse button / first touch during the
-// next frame and releases it the frame after; PressBack makes GetKeyDown(KeyCode.Escape) true during the next frame.
+// Engine stand-in (UnityEngine): Input, fed by EngineHost. A stroke (a tap is a stroke of one point) presses the mouse
+// button / first touch at its first point during the next frame, moves it one point a frame and releases it the frame
+// after its last point; PressBack makes GetKeyDown(KeyCode.Escape) true during the next frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,8 +20,10 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly Queue<Vector3> s_taps = new Queue<Vector3>();
-		static bool s_backPending, s_releasePending;
+		static readonly Queue<Vector3[]> s_strokes = new Queue<Vector3[]>();
+		static Vector3[] s_stroke;
+		static int s_strokeIndex;
+		static bool s_backPending;
 		static bool s_down, s_held, s_up, s_escape;
 		static Vector3 s_mousePosition;
 		static Touch[] s_touches = new Touch[0];
@@ -38,13 +41,14 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return key == KeyCode.Escape ? s_escape : key == KeyCode.Mouse0 && s_held; }
 		public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 && s_up; }
 
-		internal static void QueueTap(Vector3 screenPosition) { s_taps.Enqueue(screenPosition); }
+		internal static void QueueStroke(Vector3[] screenPositions) { s_strokes.Enqueue(screenPositions); }
 		internal static void QueueBack() { s_backPending = true; }
 
 		internal static void Reset()
 		{
-			s_taps.Clear();
-			s_backPending = s_releasePending = s_down = s_held = s_up = s_escape = false;
+			s_strokes.Clear();
+			s_stroke = null;
+			s_backPending = s_down = s_held = s_up = s_escape = false;
 			s_mousePosition = Vector3.zero;
 			s_touches = new Touch[0];
 		}
@@ -53,18 +57,30 @@ namespace UnityEngine
 		{
 			s_down = s_held = s_up = s_escape = false;
 			s_touches = new Touch[0];
-			if (s_releasePending)
+			if (s_stroke == null && s_strokes.Count > 0)
 			{
-				s_releasePending = false;
-				s_up = true;
-				s_touches = new[] { new Touch { position = s_mousePosition, phase = TouchPhase.Ended, tapCount = 1 } };
+				s_stroke = s_strokes.Dequeue();
+				s_strokeIndex = 0;
 			}
-			else if (s_taps.Count > 0)
+			if (s_stroke != null)
 			{
-				s_mousePosition = s_taps.Dequeue();
-				s_down = s_held = true;
-				s_releasePending = true;
-				s_touches = new[] { new Touch { position = s_mousePosition, phase = TouchPhase.Began, tapCount = 1 } };
+				Vector3 last = s_mousePosition;
+				TouchPhase phase;
+				if (s_strokeIndex >= s_stroke.Length)
+				{
+					s_up = true;
+					phase = TouchPhase.Ended;
+					s_stroke = null;
+				}
+				else
+				{
+					s_mousePosition = s_stroke[s_strokeIndex];
+					s_held = true;
+					s_down = s_strokeIndex == 0;
+					phase = s_down ? TouchPhase.Began : TouchPhase.Moved;
+					s_strokeIndex++;
+				}
+				s_touches = new[] { new Touch { position = s_mousePosition, deltaPosition = s_mousePosition - last, phase = phase, tapCount = 1 } };
 			}
 			if (s_backPending)
 			{
