@@ -321,11 +321,14 @@ namespace Telrorex
 			// Run within the caller, so that going back to the title ends the caller with it.
 			yield return self.RequestTopPage(true, in_isBackToTitleOnError);
 
+			// The common atlases given by file are loaded with the caller's files.
+			CommonContainer.AtlasFileLoadReq();
 			if (in_loadReq != null)
 			{
 				in_loadReq();
 			}
 			yield return self.StartCoroutine(AssetBundleManager.LoadStorageOrDownloadExec());
+			CommonContainer.AtlasFileInitiallize();
 
 			s_isFirstCommAndDownloadFinished = true;
 		}
