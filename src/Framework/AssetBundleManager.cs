@@ -137,10 +137,12 @@ namespace Framework
 		public static IEnumerator LoadStorageOrDownloadExec(Action in_onComplete = null, Action<Exception> in_onError = null, bool exec = false)
 		{
 			WaitForLoadingCombined wait = manager.start(in_onError, exec);
-			while (!wait.isDone)
+			// The engine loads asynchronously: a load ends in a later frame, also when all it names is loaded already.
+			do
 			{
 				yield return null;
 			}
+			while (!wait.isDone);
 			if (wait.error != null)
 			{
 				in_onError(wait.error);

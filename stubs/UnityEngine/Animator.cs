@@ -3,7 +3,8 @@
 // is named after them and runs from normalizedTime 0 to 1 in ClipFrames frames (times speed, on the scaled or unscaled
 // clock by updateMode). The controller's states are not known here: once a started clip has ended, the animator
 // stands in whatever state comes next, so IsName/IsTag answer true for any name, and code that waits for an
-// animation to reach a state or to end goes on.
+// animation to reach a state or to end goes on. A clip's animation events (engine data: EngineHost.RegisterAnimationEvent)
+// are sent to the animator's object (SendMessage) when the clip's time passes theirs.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -76,8 +77,27 @@ namespace UnityEngine
 			return new AnimatorStateInfo { m_name = m_state, m_normalizedTime = t, m_anyState = m_cued && t >= 1f };
 		}
 
-		/// <summary>Moves the current clip on by deltaTime seconds (times speed).</summary>
-		public void Update(float deltaTime) { m_clipTime += deltaTime * speed; }
+		/// <summary>The clips' events by clip (state) name: the normalized time and the function each sends.</summary>
+		internal static readonly Dictionary<string, List<(float time, string function)>> s_events = new Dictionary<string, List<(float, string)>>();
+
+		/// <summary>Moves the current clip on by deltaTime seconds (times speed), sending the events it passes.</summary>
+		public void Update(float deltaTime)
+		{
+			float before = m_clipTime / (ClipFrames * EngineHost.FrameTime);
+			m_clipTime += deltaTime * speed;
+			float after = m_clipTime / (ClipFrames * EngineHost.FrameTime);
+			if (m_state != null && after > before && s_events.TryGetValue(m_state, out var events))
+			{
+				string state = m_state;
+				foreach (var e in events.ToArray())
+				{
+					if (before <= e.time && e.time < after && m_state == state)
+					{
+						gameObject.SendMessage(e.function, SendMessageOptions.DontRequireReceiver);
+					}
+				}
+			}
+		}
 
 		internal void Tick() { Update(updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime); }
 	}

@@ -52,6 +52,14 @@ namespace UnityEngine
 		/// <summary>An asset whose file name (no folder, no extension) is assetName becomes a placeholder carrying these components.</summary>
 		public static void RegisterPrefab(string assetName, params Type[] components) { Resources.prefabTable[assetName] = components; }
 
+		/// <summary>The clip (state) of that name, wherever an animator plays it, sends the function to the animator's object
+		/// (SendMessage) when its normalized time passes normalizedTime (0 at its start, 1 at its end).</summary>
+		public static void RegisterAnimationEvent(string state, float normalizedTime, string function)
+		{
+			if (!Animator.s_events.TryGetValue(state, out var events)) Animator.s_events[state] = events = new List<(float, string)>();
+			events.Add((normalizedTime, function));
+		}
+
 		/// <summary>The placeholder prefab for an asset path (cached; an asset, not in the scene: Instantiate copies it in).</summary>
 		public static GameObject Placeholder(string path) { return Resources.Placeholder(path); }
 
