@@ -45,6 +45,8 @@ namespace Telrorex.ServerStandIn
 		/// <summary>Draws by gacha group, all and today's.</summary>
 		public Dictionary<int, int> draws = new Dictionary<int, int>();
 		public Dictionary<int, int> daily_draws = new Dictionary<int, int>();
+		/// <summary>Plays reported today (the daily missions count them).</summary>
+		public int daily_plays;
 		public string gacha_day = "";
 		public Dictionary<int, int> options = new Dictionary<int, int>();
 		public string achievement = "";

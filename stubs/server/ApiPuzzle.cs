@@ -1,4 +1,4 @@
-// APIs of a play: item selection, start, time extension, clear; missions (none on this server).
+// APIs of a play: item selection, start, time extension, clear; the daily missions (plays of the day).
 using System;
 using System.Collections.Generic;
 
@@ -28,7 +28,7 @@ namespace Telrorex.ServerStandIn
 						"name", Localized(item.names, c.account), "description", Localized(item.descriptions, c.account)));
 				}
 				c["puzzle_item_list"] = items;
-				c["daily_mission_list"] = L();
+				c["daily_mission_list"] = DailyMissions(c.account, c.now);
 				c["limited_mission_list"] = L();
 				c["hiroba_status"] = D("rule_category", 0, "text", "", "target_score", 0);
 				c["hiroba_onechance_played"] = 0;
@@ -108,7 +108,7 @@ namespace Telrorex.ServerStandIn
 			Api("GameMissionList", true, c =>
 			{
 				c["regular_mission_list"] = L();
-				c["daily_mission_list"] = L();
+				c["daily_mission_list"] = DailyMissions(c.account, c.now);
 				c["limited_mission_list"] = L();
 				c["poster_list"] = L();
 				c["regular_mission_clear_num"] = 0;
@@ -220,6 +220,17 @@ namespace Telrorex.ServerStandIn
 			t.sp_match += spMatch;
 			t.broken_combo += broken;
 			a.play = null;
+			// A daily mission is cleared by the play that reaches its count; its prize goes to the mailbox.
+			a.daily_plays++;
+			List<object> clearedDaily = new List<object>();
+			foreach (DailyMission m in rules.daily_missions)
+			{
+				if (a.daily_plays == m.clear_value)
+				{
+					AddPresent(a, m.prize_type, m.prize_id, m.prize_num, m.title, c.now);
+					clearedDaily.Add(MissionData(a, m, c.now));
+				}
+			}
 
 			c["user_data"] = UserData(a);
 			c["stamina"] = Stamina(c);
@@ -235,7 +246,7 @@ namespace Telrorex.ServerStandIn
 			c["character_level_list"] = levels;
 			c["clear_sub_mission_list"] = L();
 			c["clear_regular_mission_list"] = L();
-			c["clear_daily_mission_list"] = L();
+			c["clear_daily_mission_list"] = clearedDaily;
 			c["clear_limited_mission_list"] = L();
 			c["clear_beginner_mission_list"] = L();
 			c["is_all_area_clear_now"] = 0;
@@ -259,6 +270,22 @@ namespace Telrorex.ServerStandIn
 			c["is_first_mission_clear_all"] = 1;
 			c["travel_medal_box_list"] = L();
 			c["force_disp_beginner_tutorial"] = 0;
+		}
+
+		/// <summary>The daily missions with today's plays counted.</summary>
+		private List<object> DailyMissions(Account a, long now)
+		{
+			return rules.daily_missions.ConvertAll(m => (object)MissionData(a, m, now));
+		}
+
+		private static Dictionary<string, object> MissionData(Account a, DailyMission m, long now)
+		{
+			DateTime local = DateTimeOffset.FromUnixTimeMilliseconds(now).LocalDateTime;
+			long left = (long)(local.Date.AddDays(1) - local).TotalMilliseconds;
+			int done = a.daily_plays >= m.clear_value ? 1 : 0;
+			return D("id", m.id, "event_type", 0, "title", m.title, "message", m.message, "count_type", 0, "level", 0, "is_lock", 0,
+				"is_clear", done, "is_complete", done, "value", Math.Min(a.daily_plays, m.clear_value), "clear_value", m.clear_value, "character_id", 0,
+				"remain_time_milli", left, "prize_type", m.prize_type, "prize_id", m.prize_id, "prize_num", m.prize_num, "sale_flg", 0, "poster_id", 0);
 		}
 
 		private static Dictionary<string, object> PlayData(int maxCombo, int miss, int fever, int skill, int spMatch, int timePlus, int magnet, int pinball)

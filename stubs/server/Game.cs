@@ -138,7 +138,7 @@ namespace Telrorex.ServerStandIn
 			throw new ApiError(ResCode.FATAL, "The request's parameters cannot be read.");
 		}
 
-		/// <summary>Time-driven state: stamina recovery, the week of the weekly score, the day of the daily draws.</summary>
+		/// <summary>Time-driven state: stamina recovery, the week of the weekly score, the day of the daily draws and missions.</summary>
 		private void Refresh(Account a, long now)
 		{
 			if (a.stamina >= rules.stamina_max)
@@ -165,6 +165,7 @@ namespace Telrorex.ServerStandIn
 			{
 				a.gacha_day = day;
 				a.daily_draws.Clear();
+				a.daily_plays = 0;
 			}
 		}
 

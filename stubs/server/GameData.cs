@@ -89,6 +89,8 @@ namespace Telrorex.ServerStandIn
 		public int[] main_cast_candidates;
 		/// <summary>The login bonus of each day in turn (given at the day's first top page).</summary>
 		public List<Prize> login_bonus = new List<Prize>();
+		/// <summary>The daily missions: each is cleared by as many plays in a day as its clear_value.</summary>
+		public List<DailyMission> daily_missions = new List<DailyMission>();
 		public int score_per_level;
 		public List<LevelCap> level_caps = new List<LevelCap>();
 		public PlayRules play;
@@ -107,6 +109,13 @@ namespace Telrorex.ServerStandIn
 		public Dictionary<string, string> urls = new Dictionary<string, string>();
 		/// <summary>GameLogin's url_list (name, url), the same way.</summary>
 		public Dictionary<string, string> login_urls = new Dictionary<string, string>();
+	}
+
+	public class DailyMission : Prize
+	{
+		public int id;
+		public string message;
+		public int clear_value;
 	}
 
 	public class TutorialPrize : Prize
