@@ -4,9 +4,11 @@
 //   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps; NAME#k the k-th)
 //   type NAME TEXT   the text input (UIInput) of the active object of that name gets the text, as typed
 //   swipe DIR  a finger swiped across the middle of the screen to the left, right, up or down
+//   slide NAME VALUE   the slider (UISlider) of the active object of that name is dragged to VALUE (0 to 1)
 //   back       the Back key
 //   frames N   N more frames
-//   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ]
+//   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ],
+//              a web view's page address
 //   quit
 // After each command it runs frames until the game is idle, so that what `show` prints is stable.
 // The game's log goes to standard error, what the host prints to standard output.
@@ -21,6 +23,9 @@ namespace Host
 	{
 		/// <summary>Frames in a row with nothing changing and nothing in progress that count as idle (5 s of game time).</summary>
 		const int IdleFrames = 150;
+		/// <summary>While the player holds the board in a puzzle round, whose clock runs on, half a second of stillness
+		/// is enough: the player gets the turn (a swipe, the pause button; `frames N` lets the time run).</summary>
+		const int PlayIdleFrames = 15;
 		/// <summary>At most this many frames after one command (10 min of game time).</summary>
 		const int MaxFrames = 18000;
 
@@ -81,6 +86,18 @@ namespace Host
 						field.value = input[1];
 						settle();
 						break;
+					case "slide":
+						string[] slide = arg.Split(' ', 2);
+						UISlider bar = find<UISlider>(slide[0]);
+						float to;
+						if (bar == null || slide.Length < 2 || !float.TryParse(slide[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out to))
+						{
+							Console.WriteLine("slide NAME VALUE: no active slider by that name, or VALUE is not a number: " + arg);
+							break;
+						}
+						bar.value = to;
+						settle();
+						break;
 					case "swipe":
 						Vector2 middle = new Vector2(Screen.width / 2f, Screen.height / 2f);
 						Vector2 way = arg == "left" ? Vector2.left : arg == "right" ? Vector2.right : arg == "up" ? Vector2.up : arg == "down" ? Vector2.down : Vector2.zero;
@@ -113,7 +130,7 @@ namespace Host
 					case "quit":
 						return 0;
 					default:
-						Console.WriteLine("commands: tap NAME, type NAME TEXT, swipe DIR, back, frames N, show, quit");
+						Console.WriteLine("commands: tap NAME, type NAME TEXT, slide NAME VALUE, swipe DIR, back, frames N, show, quit");
 						break;
 				}
 			}
@@ -168,12 +185,13 @@ namespace Host
 			return null;
 		}
 
-		/// <summary>Runs frames until the screen has stayed the same, with nothing in progress, for IdleFrames frames.</summary>
+		/// <summary>Runs frames until the screen has stayed the same, with nothing in progress, for IdleFrames frames
+		/// (PlayIdleFrames while the player holds the board).</summary>
 		static void settle()
 		{
 			string last = screen();
 			int still = 0;
-			for (int i = 0; i < MaxFrames && still < IdleFrames && !EngineHost.QuitRequested; i++)
+			for (int i = 0; i < MaxFrames && still < (Telrorex.PuzzleCursor.isControllable ? PlayIdleFrames : IdleFrames) && !EngineHost.QuitRequested; i++)
 			{
 				EngineHost.Frame();
 				string now = screen();
@@ -209,6 +227,12 @@ namespace Host
 				if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
 				{
 					text.Append(go.name).Append(": ").Append(label.text.Replace("\n", " / ")).Append('\n');
+				}
+				// A web view shows its page (no page is drawn here: its address stands for it).
+				Telrorex.ActionWebView page = go.GetComponent<Telrorex.ActionWebView>();
+				if (page != null && page.Visibility)
+				{
+					text.Append(go.name).Append(": page ").Append(page.m_URL).Append('\n');
 				}
 				UIButton button = go.GetComponent<UIButton>();
 				if (button != null && button.enabled)
