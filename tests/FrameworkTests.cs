@@ -196,16 +196,16 @@ namespace Tests
 			Assert.Equal("gacha", Framework.SceneManager.CurrentScene.name);
 			Assert.Equal(HomeGacha.eSequence.GetFirstCharacter, HomeGacha.Sequence);
 			Assert.True(home != null);
-			Assert.False(notice.Instance.gameObject.activeSelf);
+			Assert.DoesNotContain(notice.Instance.GetComponentsInChildren<UIWidget>(), w => w.enabled);
 
 			// The server refuses the draw: its error answered, the gacha scene leaves and home is as it was.
 			Assert.True(EngineHost.RunUntil(() => GameObject.Find("DialogError(Clone)") != null, 600));
 			EngineHost.RunFrames(2);
-			Assert.True(EngineHost.Tap("_yesButton"));
+			EngineHost.Tap(System.Array.Find(GameObject.Find("DialogError(Clone)").GetComponentsInChildren<Transform>(), t => t.name == "_yesButton").gameObject);
 			Assert.True(EngineHost.RunUntil(() => HomeGacha.Instance == null && Framework.SceneManager.IsDone, 300));
 			Assert.Equal("home", Framework.SceneManager.CurrentScene.name);
 			Assert.True(home != null);
-			Assert.True(notice.Instance.gameObject.activeSelf);
+			Assert.Contains(notice.Instance.GetComponentsInChildren<UIWidget>(), w => w.enabled);
 			Assert.Empty(errors);
 		}
 

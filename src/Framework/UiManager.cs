@@ -70,6 +70,7 @@ namespace Framework
 		private readonly Queue<command_t> m_commands = new Queue<command_t>();
 		private readonly List<tagged_t> m_tagged = new List<tagged_t>();
 		private readonly List<UiHandle> m_hidden = new List<UiHandle>();
+		private readonly List<Component> m_hiddenParts = new List<Component>();
 		private bool m_executing;
 		private int m_order;
 		/// <summary>An empty object of the loaded scene; when it is gone, another scene has been loaded.</summary>
@@ -152,7 +153,9 @@ namespace Framework
 			}
 		}
 
-		/// <summary>Hides the UIs shown now (they are turned off) until Show.</summary>
+		/// <summary>Hides the UIs shown now until Show: their widgets, buttons and colliders are switched off, so that
+		/// nothing of them is drawn or touched, while they stay active and their routines run on (a window's routine
+		/// may wait for what happens in the scene shown over it).</summary>
 		public static void Hide()
 		{
 			UiManager manager = Instance;
@@ -160,7 +163,13 @@ namespace Framework
 			{
 				if (handle.m_instance != null && handle.m_instance.gameObject.activeSelf)
 				{
-					handle.m_instance.gameObject.SetActive(false);
+					foreach (Component part in handle.m_instance.GetComponentsInChildren<Component>())
+					{
+						if (switch_part(part, false))
+						{
+							manager.m_hiddenParts.Add(part);
+						}
+					}
 					manager.m_hidden.Add(handle);
 				}
 			}
@@ -170,14 +179,36 @@ namespace Framework
 		public static void Show()
 		{
 			UiManager manager = Instance;
-			foreach (UiHandle handle in manager.m_hidden)
+			foreach (Component part in manager.m_hiddenParts)
 			{
-				if (!handle.m_closed && handle.m_instance != null)
+				if (part != null)
 				{
-					handle.m_instance.gameObject.SetActive(true);
+					switch_part(part, true);
 				}
 			}
+			manager.m_hiddenParts.Clear();
 			manager.m_hidden.Clear();
+		}
+
+		/// <summary>Switches a widget, button or collider on or off; false when the part is none of them or already so.</summary>
+		private static bool switch_part(Component in_part, bool in_on)
+		{
+			if (in_part is UIWidget widget && widget.enabled != in_on)
+			{
+				widget.enabled = in_on;
+				return true;
+			}
+			if (in_part is UIButtonColor button && button.enabled != in_on)
+			{
+				button.enabled = in_on;
+				return true;
+			}
+			if (in_part is Collider collider && collider.enabled != in_on)
+			{
+				collider.enabled = in_on;
+				return true;
+			}
+			return false;
 		}
 
 		//============================================
