@@ -341,6 +341,12 @@ namespace Framework
 			check_scene();
 		}
 
+		/// <summary>A level has been loaded: the UIs of the scene that went go before anything of theirs runs again.</summary>
+		void OnLevelWasLoaded(int in_level)
+		{
+			check_scene();
+		}
+
 		//============================================
 		//		Internal
 		//--------------------------------------------
@@ -593,6 +599,8 @@ namespace Framework
 					m_hidden.Remove(handle);
 					if (handle.m_instance != null)
 					{
+						// Off at once: it goes at the frame's end and runs no more before.
+						handle.m_instance.gameObject.SetActive(false);
 						Destroy(handle.m_instance.gameObject);
 					}
 				}
@@ -608,10 +616,13 @@ namespace Framework
 					m_tagged.Remove(tagged);
 					if (!tagged.pooled)
 					{
+						tagged.obj.SetActive(false);
 						Destroy(tagged.obj);
 					}
-					else if (PoolManager.IsActive(tagged.obj))
+					else
 					{
+						// Back to the pool (a copy given back already stays idle; one the pool has forgotten, as
+						// ClearAll does at a puzzle's end, is destroyed).
 						GameObject obj = tagged.obj;
 						PoolManager.SafePushInstance(ref obj);
 					}

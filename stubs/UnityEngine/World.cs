@@ -1,6 +1,7 @@
-// Engine stand-in (UnityEngine): the scene and its frame loop. One frame: pending scene loads, clock, input,
-// Start (before a script's first Update), Update, Animator ticks, Invoke calls, coroutines, LateUpdate,
-// end-of-frame coroutines, then the objects that Destroy asked for go. All state is static; EngineHost.Reset clears it.
+// Engine stand-in (UnityEngine): the scene and its frame loop. One frame: pending scene loads (a level's load ends with
+// OnLevelWasLoaded to every script), clock, input, Start (before a script's first Update), Update, Animator ticks,
+// Invoke calls, coroutines, LateUpdate, end-of-frame coroutines, then the objects that Destroy asked for go. All state
+// is static; EngineHost.Reset clears it.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -243,6 +244,19 @@ namespace UnityEngine
 				finally
 				{
 					loadingScene = null;
+				}
+				if (!additive)
+				{
+					// After a level's load, every script in the world is told its index (the order the builders were registered in).
+					object[] level = { new List<string>(sceneBuilders.Keys).IndexOf(name) };
+					foreach (GameObject g in ActiveObjects())
+					{
+						foreach (Component c in g.m_components.ToArray())
+						{
+							System.Reflection.MethodInfo m = c is MonoBehaviour mb && Live(mb) ? Messages.Find(mb.GetType(), "OnLevelWasLoaded", 1) : null;
+							if (m != null) Messages.Invoke(m, c, level);
+						}
+					}
 				}
 				op.m_isDone = true;
 			}
