@@ -58,6 +58,11 @@ namespace Telrorex.ServerStandIn
 		public string login_day = "";
 		public int login_days;
 
+		/// <summary>The collection event's box: its round and the items collected in it.</summary>
+		public int collection_round = 1;
+		public List<int> collection_have = new List<int>();
+		public bool collection_complete;
+
 		public Play play;
 		public int next_play_id = 1;
 		public PlayTotals totals = new PlayTotals();
@@ -108,6 +113,8 @@ namespace Telrorex.ServerStandIn
 	{
 		public int play_id;
 		public int is_tutorial;
+		/// <summary>The event the play is for (0: a normal play).</summary>
+		public int event_id;
 		public List<int> items = new List<int>();
 	}
 

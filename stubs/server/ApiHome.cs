@@ -49,7 +49,7 @@ namespace Telrorex.ServerStandIn
 				c["home_information"] = D("disp_uid", 0, "disp_uid_info_list", 0);
 				c["login_bonus_list"] = loginBonus;
 				c["login_bonus_sp_list"] = L();
-				c["event_base"] = NoEvent();
+				c["event_base"] = EventBase(c);
 				c["enable_character_id_list"] = EnableCharacterIds();
 				c["banner_list"] = L();
 				c["party_friend_request_num"] = 0;

@@ -62,7 +62,9 @@ namespace Telrorex.ServerStandIn
 			Api("GameCollectionEventInfo", true, c =>
 			{
 				NoEventOrPlaza(c);
-				c["collection_event_info"] = D("is_enable", 0, "status", NoCollectionStatus(), "event_base", NoEvent());
+				c["collection_event_info"] = rules.collection_event != null && c.p.Int("event_id") == rules.collection_event.event_id
+					? D("is_enable", 1, "status", CollectionStatus(c.account, false), "event_base", EventBase(c))
+					: D("is_enable", 0, "status", NoCollectionStatus(), "event_base", NoEvent());
 			});
 			Api("GameEventRankingInfo", true, c => NoEventOrPlaza(c));
 

@@ -47,6 +47,7 @@ namespace Telrorex.ServerStandIn
 				Play play = new Play { play_id = a.next_play_id++ };
 				// The first play of the tutorial costs nothing.
 				play.is_tutorial = c.p.Int("is_tutorial") == 1 && !HasFlag(a, TUTORIAL_PUZZLE_HIGH_SCORE) && a.totals.plays == 0 ? 1 : 0;
+				play.event_id = c.p.Has("event_id") ? c.p.Int("event_id") : 0;
 				foreach (int id in c.p.Ints("buy_item_list"))
 				{
 					PuzzleItemBase item = m_data.puzzleItems.Find(i => i.puzzle_item_id == id);
@@ -66,7 +67,7 @@ namespace Telrorex.ServerStandIn
 				}
 				if (play.is_tutorial == 0)
 				{
-					SpendStamina(a, rules.play.stamina_cost, c.now);
+					SpendStamina(a, play.event_id != 0 ? rules.collection_event.need_heart_num : rules.play.stamina_cost, c.now);
 				}
 				a.play = play;
 
@@ -119,10 +120,10 @@ namespace Telrorex.ServerStandIn
 			});
 		}
 
-		/// <summary>This server holds no event and no plaza.</summary>
-		private static void NoEventOrPlaza(Call c)
+		/// <summary>This server holds no plaza, and no event but the collection event of its data.</summary>
+		private void NoEventOrPlaza(Call c)
 		{
-			if (c.p.Has("event_id") && c.p.Long("event_id") != 0)
+			if (c.p.Has("event_id") && c.p.Long("event_id") != 0 && (rules.collection_event == null || c.p.Long("event_id") != rules.collection_event.event_id))
 			{
 				throw new ApiError(ResCode.NOT_FOUND, "There is no such event.");
 			}
@@ -257,8 +258,8 @@ namespace Telrorex.ServerStandIn
 			c["is_first_start_review_stage"] = 0;
 			c["review_stage_info"] = D("character_id", 0, "character_name", "", "fairytale_name", "");
 			c["is_tutorial"] = play.is_tutorial;
-			c["collection_event_drop"] = D("is_enable", 0, "drop_data", D("text_drop", "", "drop_list", L(), "bonus_list", L()), "status", NoCollectionStatus(),
-				"event_base", NoEvent(), "drop_data_list", L(), "status_list", L());
+			c["collection_event_drop"] = play.event_id != 0 ? CollectionDrop(c) : D("is_enable", 0, "drop_data", D("text_drop", "", "drop_list", L(), "bonus_list", L()),
+				"status", NoCollectionStatus(), "event_base", NoEvent(), "drop_data_list", L(), "status_list", L());
 			c["critic_event_complete"] = D("is_complete", 0, "award_id", 0, "text_award", "", "text_mission", "", "prize_list", L());
 			c["pre_release_event_result"] = D("event_base", NoEvent(), "round", 0, "is_clear", 0);
 			c["hiroba_play_result"] = D("rule_category", 0, "text", "", "target_score", 0, "target_user_name", "", "is_success", 0, "prize_data", PrizeData(0, 0, 0));
@@ -270,6 +271,46 @@ namespace Telrorex.ServerStandIn
 			c["is_first_mission_clear_all"] = 1;
 			c["travel_medal_box_list"] = L();
 			c["force_disp_beginner_tutorial"] = 0;
+		}
+
+		/// <summary>
+		/// An event play of the collection event drops the first item the box lacks; a full box gives its prize
+		/// (to the mailbox) and the next round's empty box, until the last round's box is full.
+		/// </summary>
+		private Dictionary<string, object> CollectionDrop(Call c)
+		{
+			Account a = c.account;
+			CollectionEvent e = rules.collection_event;
+			List<object> drops = new List<object>();
+			bool roundClear = false;
+			if (!a.collection_complete)
+			{
+				int item = 1;
+				while (a.collection_have.Contains(item))
+				{
+					item++;
+				}
+				a.collection_have.Add(item);
+				drops.Add(item);
+				if (a.collection_have.Count >= e.collection_max)
+				{
+					roundClear = true;
+					AddPresent(a, e.prize.prize_type, e.prize.prize_id, e.prize.prize_num, e.prize.title, c.now);
+				}
+			}
+			Dictionary<string, object> drop = D("text_drop", e.text_drop, "drop_list", drops, "bonus_list", L());
+			Dictionary<string, object> status = CollectionStatus(a, roundClear);
+			if (roundClear)
+			{
+				// The next box (or none after the last round).
+				a.collection_complete = a.collection_round >= e.round_max;
+				if (!a.collection_complete)
+				{
+					a.collection_round++;
+					a.collection_have.Clear();
+				}
+			}
+			return D("is_enable", 1, "drop_data", drop, "status", status, "event_base", EventBase(c), "drop_data_list", L(drop), "status_list", L(status));
 		}
 
 		/// <summary>The daily missions with today's plays counted.</summary>

@@ -38,6 +38,8 @@ namespace Telrorex.ServerStandIn
 		private const int PRIZE_COIN = 600;
 		private const int PRIZE_CP = 700;
 		private const int PRIZE_CHARACTER = 800;
+		// GameDef.eEVENT_TYPE.
+		private const int EVENT_COLLECTION = 1;
 		private const int PRIZE_POINT = 900;
 		private const int PRIZE_ROOM_ITEM = 1000;
 

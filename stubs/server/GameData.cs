@@ -89,6 +89,8 @@ namespace Telrorex.ServerStandIn
 		public int[] main_cast_candidates;
 		/// <summary>The login bonus of each day in turn (given at the day's first top page).</summary>
 		public List<Prize> login_bonus = new List<Prize>();
+		/// <summary>The collection event held now, or none.</summary>
+		public CollectionEvent collection_event;
 		/// <summary>The daily missions: each is cleared by as many plays in a day as its clear_value.</summary>
 		public List<DailyMission> daily_missions = new List<DailyMission>();
 		public int score_per_level;
@@ -109,6 +111,26 @@ namespace Telrorex.ServerStandIn
 		public Dictionary<string, string> urls = new Dictionary<string, string>();
 		/// <summary>GameLogin's url_list (name, url), the same way.</summary>
 		public Dictionary<string, string> login_urls = new Dictionary<string, string>();
+	}
+
+	/// <summary>
+	/// A collection event: each event play drops one of the box's items not yet collected; a full box
+	/// gives the prize and the next round's box, up to round_max boxes.
+	/// </summary>
+	public class CollectionEvent
+	{
+		public int event_id;
+		/// <summary>The folder of the event's resources (EventBase.root).</summary>
+		public string root;
+		public string end_tm;
+		public int need_heart_num;
+		public string url_help;
+		public string url_reward;
+		public int collection_max;
+		public int round_max;
+		public string text_reword;
+		public string text_drop;
+		public Prize prize;
 	}
 
 	public class DailyMission : Prize

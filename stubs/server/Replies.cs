@@ -127,6 +127,34 @@ namespace Telrorex.ServerStandIn
 				"boost_character_id", 0, "boost_character_id_list", L(), "banner", Banner(), "dialog_flg", 0, "icon_flg", 0);
 		}
 
+		/// <summary>The event held now: the collection event of the data, else none.</summary>
+		private Dictionary<string, object> EventBase(Call c)
+		{
+			CollectionEvent e = rules.collection_event;
+			if (e == null)
+			{
+				return NoEvent();
+			}
+			return D("is_complete", c.account.collection_complete ? 1 : 0, "is_enable", 1, "view_flg", 1, "event_id", e.event_id, "new_character_id", 0,
+				"end_tm", e.end_tm, "root", e.root, "event_type", EVENT_COLLECTION, "url_help", Url(c, e.url_help), "url_reward", Url(c, e.url_reward),
+				"url_reward_ranking", "", "unit_str", "", "need_heart_num", e.need_heart_num, "boost_character_id", 0, "boost_character_id_list", L(),
+				"banner", Banner(), "dialog_flg", 1, "icon_flg", 1);
+		}
+
+		/// <summary>The player's box of the collection event.</summary>
+		private Dictionary<string, object> CollectionStatus(Account a, bool roundClear)
+		{
+			CollectionEvent e = rules.collection_event;
+			if (e == null)
+			{
+				return NoCollectionStatus();
+			}
+			return D("now_round", a.collection_round, "round_max", e.round_max, "round_clear", roundClear ? 1 : 0, "all_complete", a.collection_complete ? 1 : 0,
+				"text_reword", e.text_reword, "collection_max", e.collection_max, "have_collection_list", a.collection_have.ConvertAll(i => (object)i),
+				"prize_list", L(PrizeData(e.prize.prize_type, e.prize.prize_id, e.prize.prize_num)), "ranking_enable", 0,
+				"my_ranking", D("rank", 0, "user_id", a.user_id, "chara", a.use_character_id, "name", a.name, "point", 0));
+		}
+
 		private static Dictionary<string, object> NoCollectionStatus()
 		{
 			return D("now_round", 0, "round_max", 0, "round_clear", 0, "all_complete", 0, "text_reword", "", "collection_max", 0,
