@@ -5,6 +5,8 @@
 //   type NAME TEXT   the text input (UIInput) of the active object of that name gets the text, as typed
 //   swipe DIR  a finger swiped across the middle of the screen to the left, right, up or down
 //   slide NAME VALUE   the slider (UISlider) of the active object of that name is dragged to VALUE (0 to 1)
+//   drag X,Y X,Y ...   a finger put down at the first screen point (pixels from the bottom left), moved through the
+//              others, one a frame, and lifted at the last
 //   back       the Back key
 //   frames N   N more frames
 //   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ],
@@ -109,6 +111,26 @@ namespace Host
 						EngineHost.Drag(middle - way * 150f, middle - way * 50f, middle + way * 50f, middle + way * 150f);
 						settle();
 						break;
+					case "drag":
+						string[] points = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+						Vector2[] stroke = new Vector2[points.Length];
+						bool read = points.Length > 0;
+						for (int i = 0; i < points.Length && read; i++)
+						{
+							string[] xy = points[i].Split(',');
+							float x = 0f, y = 0f;
+							read = xy.Length == 2 && float.TryParse(xy[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
+								&& float.TryParse(xy[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y);
+							stroke[i] = new Vector2(x, y);
+						}
+						if (!read)
+						{
+							Console.WriteLine("drag X,Y X,Y ...: screen points in pixels");
+							break;
+						}
+						EngineHost.Drag(stroke);
+						settle();
+						break;
 					case "back":
 						EngineHost.PressBack();
 						settle();
@@ -130,7 +152,7 @@ namespace Host
 					case "quit":
 						return 0;
 					default:
-						Console.WriteLine("commands: tap NAME, type NAME TEXT, slide NAME VALUE, swipe DIR, back, frames N, show, quit");
+						Console.WriteLine("commands: tap NAME, type NAME TEXT, slide NAME VALUE, swipe DIR, drag X,Y X,Y ..., back, frames N, show, quit");
 						break;
 				}
 			}
@@ -200,10 +222,10 @@ namespace Host
 			}
 		}
 
-		/// <summary>No scene change, fade, UI command or server request is in progress.</summary>
+		/// <summary>No scene change, fade, UI command, finger on the screen or server request is in progress.</summary>
 		static bool idle()
 		{
-			if (!Framework.SceneManager.IsDone || !Framework.Fade.IsDone || Framework.UiManager.IsExecutingCommand)
+			if (!Framework.SceneManager.IsDone || !Framework.Fade.IsDone || Framework.UiManager.IsExecutingCommand || EngineHost.Touching)
 			{
 				return false;
 			}

@@ -1,5 +1,6 @@
 // Engine stand-in (UnityEngine): colliders, Physics2D and Camera without any physics or rendering. Colliders keep
-// enabled and size/center; Physics2D finds nothing; the camera maps screen and world points one to one.
+// enabled and size/center; Physics2D finds nothing; an orthographic camera maps the screen onto the world around its
+// position (the screen's height is twice orthographicSize world units), any other camera screen and world points one to one.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -27,7 +28,24 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public static Camera main { get { return FindObjectOfType<Camera>(); } }
-		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
+		public bool orthographic { get; set; }
+		public float orthographicSize { get; set; } = 5f;
+
+		/// <summary>World units a screen pixel spans (orthographic cameras).</summary>
+		float unit { get { return 2f * orthographicSize / Screen.height; } }
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			if (!orthographic) return position;
+			Vector3 c = transform.position;
+			return new Vector3((position.x - c.x) / unit + Screen.width / 2f, (position.y - c.y) / unit + Screen.height / 2f, position.z - c.z);
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			if (!orthographic) return position;
+			Vector3 c = transform.position;
+			return new Vector3(c.x + (position.x - Screen.width / 2f) * unit, c.y + (position.y - Screen.height / 2f) * unit, c.z + position.z);
+		}
 	}
 }

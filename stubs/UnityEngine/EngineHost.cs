@@ -112,6 +112,9 @@ namespace UnityEngine
 			Input.QueueStroke(points);
 		}
 
+		/// <summary>A finger is on the screen, or a stroke that Tap or Drag gave has yet to begin.</summary>
+		public static bool Touching { get { return Input.touching; } }
+
 		/// <summary>Input.GetKeyDown(KeyCode.Escape) is true during the next frame.</summary>
 		public static void PressBack() { Input.QueueBack(); }
 

@@ -42,6 +42,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 && s_up; }
 
 		internal static void QueueStroke(Vector3[] screenPositions) { s_strokes.Enqueue(screenPositions); }
+		internal static bool touching { get { return s_stroke != null || s_strokes.Count > 0; } }
 		internal static void QueueBack() { s_backPending = true; }
 
 		internal static void Reset()
