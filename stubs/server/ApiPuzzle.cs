@@ -171,6 +171,8 @@ namespace Telrorex.ServerStandIn
 			long itemBonus = played * itemBonusPercent / 100;
 			long score = played + itemBonus;
 			bool highScore = score > a.high_score;
+			int rankBeforePlay = WeeklyRank(a);
+			long weeklyBeforePlay = a.weekly_high_score;
 			a.high_score = Math.Max(a.high_score, score);
 			a.weekly_high_score = Math.Max(a.weekly_high_score, score);
 
@@ -253,8 +255,8 @@ namespace Telrorex.ServerStandIn
 			c["is_all_area_clear_now"] = 0;
 			c["active_poster_list"] = L();
 			c["present_num"] = LivePresents(c).Count;
-			c["weekly_ranking"] = RankingTable(a, false);
-			c["rival_ranking"] = RankingTable(a, true);
+			c["weekly_ranking"] = RankingTable(a, false, rankBeforePlay, weeklyBeforePlay);
+			c["rival_ranking"] = RankingTable(a, true, rankBeforePlay, weeklyBeforePlay);
 			c["is_first_start_review_stage"] = 0;
 			c["review_stage_info"] = D("character_id", 0, "character_name", "", "fairytale_name", "");
 			c["is_tutorial"] = play.is_tutorial;

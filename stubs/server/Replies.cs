@@ -88,10 +88,27 @@ namespace Telrorex.ServerStandIn
 		/// The weekly ranking of all accounts of this server (top 30), or with rival the ten around
 		/// the player.
 		/// </summary>
-		private Dictionary<string, object> RankingTable(Account a, bool rival)
+		/// <summary>The accounts in weekly ranking order (best weekly score first, then the older account).</summary>
+		private List<Account> WeeklyOrder()
 		{
 			List<Account> all = new List<Account>(m_store.accounts);
 			all.Sort((x, y) => y.weekly_high_score != x.weekly_high_score ? y.weekly_high_score.CompareTo(x.weekly_high_score) : x.user_id.CompareTo(y.user_id));
+			return all;
+		}
+
+		/// <summary>The player's place in the weekly ranking (1 the first).</summary>
+		private int WeeklyRank(Account a)
+		{
+			return WeeklyOrder().FindIndex(x => x.user_id == a.user_id) + 1;
+		}
+
+		/// <summary>
+		/// The weekly ranking table around the player (rivals) or from the top (friends). A play's reply gives the
+		/// player's place and weekly score before the play (beforeRank, beforeScore); other replies give them as now.
+		/// </summary>
+		private Dictionary<string, object> RankingTable(Account a, bool rival, int beforeRank = 0, long beforeScore = -1)
+		{
+			List<Account> all = WeeklyOrder();
 			int mine = all.FindIndex(x => x.user_id == a.user_id);
 			int from = rival ? Math.Max(0, mine - 5) : 0;
 			int to = rival ? Math.Min(all.Count, mine + 6) : Math.Min(all.Count, 30);
@@ -108,8 +125,10 @@ namespace Telrorex.ServerStandIn
 				presents.Add(0);
 			}
 			int index = mine >= from && mine < to ? mine - from : -1;
-			return D("high_score", a.weekly_high_score, "before_score", a.weekly_high_score, "before_ranking", mine + 1, "now_ranking", mine + 1,
-				"user_index", index, "before_index", index, "ranking_tbl_user_id", ids, "ranking_tbl_score", scores, "ranking_tbl_ranking", ranks,
+			int before = beforeRank > 0 ? beforeRank : mine + 1;
+			int beforeIndex = before - 1 >= from && before - 1 < to ? before - 1 - from : -1;
+			return D("high_score", a.weekly_high_score, "before_score", beforeScore >= 0 ? beforeScore : a.weekly_high_score, "before_ranking", before, "now_ranking", mine + 1,
+				"user_index", index, "before_index", beforeIndex, "ranking_tbl_user_id", ids, "ranking_tbl_score", scores, "ranking_tbl_ranking", ranks,
 				"ranking_tbl_name", names, "ranking_tbl_use_character_id", charas, "ranking_tbl_set_award_id", awards,
 				"ranking_tbl_time_till_present", presents);
 		}
