@@ -206,6 +206,14 @@ namespace Telrorex.ServerStandIn
 					"level_cap", LevelCapData(oc, after), "cast_exp_up", 0, "piece_score_up", 0));
 			}
 
+			// A play that reached the story's last act (the revue) opens the main cast's story; the result tells of it the first time.
+			OwnedCharacter main = a.Character(a.use_character_id);
+			bool storyOpened = c.p.Int("is_reach_review_stage", 0) == 1 && main != null && main.review_stage == 0;
+			if (storyOpened)
+			{
+				main.review_stage = 1;
+			}
+
 			int maxCombo = c.p.Int("max_combo", 0);
 			int fever = c.p.Int("fever", 0);
 			int useSkill = c.p.Int("use_skill", 0);
@@ -257,8 +265,11 @@ namespace Telrorex.ServerStandIn
 			c["present_num"] = LivePresents(c).Count;
 			c["weekly_ranking"] = RankingTable(a, false, rankBeforePlay, weeklyBeforePlay);
 			c["rival_ranking"] = RankingTable(a, true, rankBeforePlay, weeklyBeforePlay);
-			c["is_first_start_review_stage"] = 0;
-			c["review_stage_info"] = D("character_id", 0, "character_name", "", "fairytale_name", "");
+			c["is_first_start_review_stage"] = storyOpened ? 1 : 0;
+			CharacterBase mainBase = storyOpened ? m_data.Character(main.character_id) : null;
+			c["review_stage_info"] = storyOpened
+				? D("character_id", main.character_id, "character_name", Localized(mainBase.names, a), "fairytale_name", Localized(m_data.Fairytale(mainBase.fairytale_id)?.names, a))
+				: D("character_id", 0, "character_name", "", "fairytale_name", "");
 			c["is_tutorial"] = play.is_tutorial;
 			c["collection_event_drop"] = play.event_id != 0 ? CollectionDrop(c) : D("is_enable", 0, "drop_data", D("text_drop", "", "drop_list", L(), "bonus_list", L()),
 				"status", NoCollectionStatus(), "event_base", NoEvent(), "drop_data_list", L(), "status_list", L());

@@ -21,6 +21,12 @@ namespace Telrorex.ServerStandIn
 		public int default_max_level;
 	}
 
+	public class FairytaleBase
+	{
+		public int id;
+		public string[] names;
+	}
+
 	public class CharacterExpBase
 	{
 		public int character_id;
@@ -241,6 +247,7 @@ namespace Telrorex.ServerStandIn
 		public readonly List<KeyValuePair<string, string>> masterTables = new List<KeyValuePair<string, string>>();
 		public readonly List<CharacterBase> characters;
 		public readonly List<CharacterExpBase> characterExp;
+		public readonly List<FairytaleBase> fairytales;
 		public readonly List<LevelBase> skillExp;
 		public readonly List<LevelBase> userRanks;
 		public readonly List<PuzzleItemBase> puzzleItems;
@@ -260,6 +267,7 @@ namespace Telrorex.ServerStandIn
 				}
 				characters = List<CharacterBase>(tables, "DataCharacterBase", "character_base_list");
 				characterExp = List<CharacterExpBase>(tables, "DataCharacterExpBase", "character_exp_base_list");
+				fairytales = List<FairytaleBase>(tables, "DataFairytaleBase", "fairytale_base_list");
 				skillExp = List<LevelBase>(tables, "DataSkillExpBase", "skill_exp_base_list");
 				userRanks = List<LevelBase>(tables, "DataUserRankBase", "user_rank_base_list");
 				puzzleItems = List<PuzzleItemBase>(tables, "DataPuzzleItemBase", "puzzle_item_base_list");
@@ -276,6 +284,11 @@ namespace Telrorex.ServerStandIn
 		public CharacterBase Character(int id)
 		{
 			return characters.Find(c => c.id == id);
+		}
+
+		public FairytaleBase Fairytale(int id)
+		{
+			return fairytales.Find(f => f.id == id);
 		}
 
 		public Gacha GachaByPrice(int gachaId, out GachaPrice price)
