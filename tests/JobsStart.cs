@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The start of the game as a player meets it, through the program as started (HostSession) against the server
+	/// stand-in: a new player's onboarding (J2), a returning player's way to Home (J1), the lessons from Home and the
+	/// menu (J3), the Back key at Home (J28), and the start's login branches that the checks in force stand behind.
+	/// </summary>
+	public class JobsStart
+	{
+		/// <summary>
+		/// A new device through the onboarding to Home under the name: terms (refused once, then accepted), the first
+		/// cast's draw, the first lesson (the high-score round, left to run out), the name, cast selection and the
+		/// purchase tutorial (a heart bought with diamonds, a draw). The screens on the way, by step.
+		/// </summary>
+		internal static Dictionary<string, string> Onboard(HostSession s, string in_name)
+		{
+			var seen = new Dictionary<string, string> { ["terms"] = s.screen };
+			seen["refused"] = s.Tap("_noButton");
+			seen["terms again"] = s.Tap("_confirmationButton");
+			s.Tap("_yesButton");
+			seen["first cast"] = s.Do("swipe right");
+			seen["lessons"] = s.Tap("_confirmationButton");
+			for (int i = 0; i < 3; i++)
+			{
+				s.Tap("m_uiButtonNext");
+			}
+			s.Tap("_yesButton");
+			for (int i = 0; i < 4; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			// The first stage's round (a minute) runs out untouched.
+			seen["first stage"] = s.Do("frames 2400");
+			for (int i = 0; i < 4; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Do("type m_input " + in_name);
+			s.Tap("m_okButton");
+			seen["named"] = s.Tap("m_yesButton");
+			seen["cast selection"] = s.Tap("_confirmationButton");
+			seen["purchase tutorial"] = s.Tap("m_chooseButton");
+			for (int i = 0; i < 3; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Tap("m_playBtn");
+			s.Tap("_confirmationButton");
+			s.Tap("_confirmationButton");
+			seen["shop"] = s.Tap("m_buyHeartButton");
+			seen["bought"] = s.Tap("m_buttonObj");
+			s.Tap("_confirmationButton");
+			s.Tap("_confirmationButton");
+			s.Tap("m_gachaButton");
+			for (int i = 0; i < 3; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Tap("_money_buttons_BtnFirst");
+			seen["drawn"] = s.Do("swipe right");
+			s.Tap("_confirmationButton");
+			s.Tap("_confirmationButton");
+			s.Tap("_OKButtonChara");
+			s.Tap("_confirmationButton");
+			seen["home"] = s.Tap("_confirmationButton");
+			return seen;
+		}
+
+		/// <summary>The text of the last line "name: text" on the screen (the status bar's, below Home's rankings).</summary>
+		static string label(string in_screen, string in_name)
+		{
+			string line = in_screen.Split('\n').LastOrDefault(l => l.StartsWith(in_name + ": "));
+			Assert.True(line != null, in_name + " is not on the screen:\n" + in_screen);
+			return line.Substring(in_name.Length + 2);
+		}
+
+		[Fact]
+		public void NewPlayerIsOnboardedFromTheTermsToHome()
+		{
+			using var s = new HostSession();
+			Dictionary<string, string> seen = Onboard(s, "Alice");
+
+			// The terms come from the server; refusing them registers nothing and leads back to them.
+			Assert.Contains("scene: puzzle_tutorial", seen["terms"]);
+			Assert.Contains("This is a stand-in server for development.", seen["terms"]);
+			Assert.Contains("REGISTER_KIYAKU_ERROR", seen["refused"]);
+			Assert.Contains("This is a stand-in server for development.", seen["terms again"]);
+
+			// The first cast is revealed by its name in the master data, and stays the main cast.
+			Assert.Contains("scene: gacha", seen["first cast"]);
+			Assert.Contains("SELECT_1ST_CAST_TUTORIAL_AFTER_01", seen["first cast"]);
+			string cast = label(seen["first cast"], "_character_name");
+			Assert.Contains("m_charaName: " + cast + " / ", seen["cast selection"]);
+			Assert.Equal(cast, label(seen["home"], "m_charaName"));
+
+			// The movie lessons, then the first stage's round, which hands on to Home's tutorial.
+			Assert.Equal("1/4", label(seen["lessons"], "m_pageLabel"));
+			Assert.Contains("scene: home", seen["first stage"]);
+			Assert.Contains("TUTORIAL_HOME_GAME_1_1", seen["first stage"]);
+			Assert.Equal("Alice", label(seen["named"], "m_nameLabel"));
+			Assert.Contains("scene: cast_selection", seen["cast selection"]);
+			Assert.Contains("TUTORIAL_HOME_GAME_2_2", seen["purchase tutorial"]);
+
+			// The purchase tutorial's hearts are paid in diamonds; then the tutorial's draw.
+			Assert.Contains("m_labelProduct: 11", seen["shop"]);
+			Assert.Contains("SHOP_DIALOG_PURCHASED", seen["bought"]);
+			Assert.True(int.Parse(label(seen["bought"], "m_cpLabel")) < int.Parse(label(seen["shop"], "m_cpLabel")));
+			Assert.Contains("TUTORIAL_HOME_PURCHASE_GACHA_2_5", seen["drawn"]);
+			Assert.Contains("_character_name: ", seen["drawn"]);
+			Assert.Contains("scene: home", seen["home"]);
+			Assert.DoesNotContain("TUTORIAL_", seen["home"]);
+			Assert.Equal("Alice", label(seen["home"], "m_nameLabel"));
+		}
+
+		[Fact]
+		public void ReturningPlayerReachesHomeWithWhatTheServerKept()
+		{
+			string device;
+			Dictionary<string, string> seen;
+			using (var first = new HostSession())
+			{
+				seen = Onboard(first, "Bob");
+				device = first.saveDir;
+			}
+			using var s = new HostSession(device);
+			Assert.Contains("scene: home", s.screen);
+			Assert.DoesNotContain("TUTORIAL_", s.screen);
+			foreach (string name in new[] { "m_nameLabel", "m_levelLabel", "m_cpLabel", "m_coinLabel", "m_charaName" })
+			{
+				Assert.Equal(label(seen["home"], name), label(s.screen, name));
+			}
+			Assert.Equal("Bob", label(s.screen, "m_nameLabel"));
+		}
+
+		/// <summary>A lesson from Home's tutorial button: its round cleared by a chain (the finger sweeps the board from
+		/// one point after another until a chain is made), the lesson's prize in the mailbox; How to play from the menu
+		/// leads back to the menu.</summary>
+		[Fact]
+		public void LessonsOpenFromHomeAndTheMenuAndAClearedOneSendsItsPrize()
+		{
+			using var s = new HostSession();
+			Onboard(s, "Cleo");
+
+			Assert.Equal("1/8", label(s.Tap("TutorialButton"), "m_pageLabel"));
+			s.Tap("_yesButton");
+			for (int i = 0; i < 3; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			Assert.Contains("TUTORIAL_PUZZLE_MOVIE_001_INSTRUCTION", s.Do("frames 60"));
+			var sweep = new List<string>();
+			for (int row = 0; row < 19; row++)
+			{
+				IEnumerable<int> xs = Enumerable.Range(0, 17).Select(i => 160 + 20 * i);
+				sweep.AddRange((row % 2 == 0 ? xs : xs.Reverse()).Select(x => x + "," + (300 + 30 * row)));
+			}
+			string screen = s.screen;
+			foreach (string start in new[] { "320,568", "280,500", "360,640", "240,700", "400,420", "300,380", "340,760", "260,600" })
+			{
+				screen = s.Do("drag " + start + " " + string.Join(" ", sweep));
+				if (screen.Contains("MATCH!"))
+				{
+					break;
+				}
+			}
+			Assert.Contains("MATCH!", screen);
+			Assert.Equal("1/8", label(screen, "m_pageLabel"));
+			Assert.Contains("scene: home", s.Tap("m_uiButtonBack"));
+			Assert.Contains("m_message1: Lesson: two pieces", s.Tap("MailButton"));
+			s.Tap("return_btn");
+
+			s.Tap("m_menuButton");
+			Assert.Equal("1/8", label(s.Tap("HomeMenuTopCell(Clone)#2"), "m_pageLabel"));
+			screen = s.Tap("m_uiButtonBack");
+			Assert.Contains("scene: home", screen);
+			Assert.Contains("_name: MENU_HOW_TO_PLAY", screen);
+		}
+
+		[Fact]
+		public void BackAtHomeAsksAndQuitsOnYes()
+		{
+			using var s = new HostSession();
+			Assert.Contains("m_labelTalk: Login bonus, day 1", Onboard(s, "Dan")["home"]);
+			// Back closes the windows in front (the day's login bonus, then "tutorial cleared"), then asks whether to quit.
+			string screen = s.Do("back");
+			Assert.DoesNotContain("m_labelTalk", screen);
+			Assert.Contains("[return_btn]", screen);
+			screen = s.Do("back");
+			Assert.DoesNotContain("[return_btn]", screen);
+			Assert.DoesNotContain("DIALOG_BACKBUTTON_END", screen);
+			Assert.Contains("_message: DIALOG_BACKBUTTON_END", s.Do("back"));
+			Assert.DoesNotContain("DIALOG_BACKBUTTON_END", s.Tap("_noButton"));
+			Assert.Contains("_message: DIALOG_BACKBUTTON_END", s.Do("back"));
+			Assert.Contains("the game has quit", s.Tap("_yesButton"));
+		}
+
+		/// <summary>A device whose account the server does not know: the login is refused and, the service having
+		/// ended, the error is the closing announcement; its Yes asks the server again, and Home is never reached.</summary>
+		[Fact]
+		public void RefusedLoginStaysBehindTheAnnouncement()
+		{
+			string device;
+			using (var first = new HostSession())
+			{
+				Onboard(first, "Eve");
+				device = first.saveDir;
+			}
+			string prefs = Path.Combine(device, "playerprefs.json");
+			File.WriteAllText(prefs, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(prefs), "\"account_id\":\"s:\\d+\"", "\"account_id\":\"s:1\""));
+			using var s = new HostSession(device);
+			Assert.Contains("_message: ERROR_NETWORK_ANNOUCEMENT_MESSAGE", s.screen);
+			Assert.Contains("_message: ERROR_NETWORK_ANNOUCEMENT_MESSAGE", s.Tap("_yesButton"));
+			Assert.DoesNotContain("m_cpLabel", s.screen);
+		}
+	}
+}
