@@ -7,6 +7,7 @@
 //   slide NAME VALUE   the slider (UISlider) of the active object of that name is dragged to VALUE (0 to 1)
 //   drag X,Y X,Y ...   a finger put down at the first screen point (pixels from the bottom left), moved through the
 //              others, one a frame, and lifted at the last
+//   pieces     the puzzle's pieces on the board, as the player sees them: "piece KIND X,Y" (screen point in pixels), no frame run
 //   back       the Back key
 //   frames N   N more frames
 //   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ],
@@ -145,6 +146,14 @@ namespace Host
 						EngineHost.RunFrames(n);
 						settle();
 						break;
+					case "pieces":
+						Camera camera = UICamera.mainCamera;
+						foreach (Telrorex.PuzzlePiece piece in Telrorex.PuzzleRiver.GetTouchablePieceList())
+						{
+							Vector3 at = camera != null ? camera.WorldToScreenPoint(piece.transform.position) : piece.transform.position;
+							Console.WriteLine(FormattableString.Invariant($"piece {piece.kindId} {at.x:0},{at.y:0}"));
+						}
+						break;
 					case "show":
 						Console.Write(screen());
 						Console.WriteLine("--");
@@ -152,7 +161,7 @@ namespace Host
 					case "quit":
 						return 0;
 					default:
-						Console.WriteLine("commands: tap NAME, type NAME TEXT, slide NAME VALUE, swipe DIR, drag X,Y X,Y ..., back, frames N, show, quit");
+						Console.WriteLine("commands: tap NAME, type NAME TEXT, slide NAME VALUE, swipe DIR, drag X,Y X,Y ..., pieces, back, frames N, show, quit");
 						break;
 				}
 			}

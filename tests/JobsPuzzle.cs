@@ -1,0 +1,391 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The puzzle jobs through the program as started (HostSession against the server stand-in): a stage played from
+	/// Home to its result, the rules of the round (chains, combos, the skill, fever, time-up) as the player meets them
+	/// with the finger on the board's pieces, the pause menu, a round cut off while loading, and a cast's story.
+	/// </summary>
+	public class JobsPuzzle
+	{
+		/// <summary>A piece on the board: its kind and where the player sees it (screen pixels).</summary>
+		sealed record Piece(int kind, int x, int y)
+		{
+			public string point => x + "," + y;
+		}
+
+		// ---- the way there ----
+
+		/// <summary>A new device through the onboarding to a quiet Home (the day's login bonus closed).</summary>
+		static HostSession Home(string in_name)
+		{
+			var s = new HostSession();
+			s.Tap("_noButton");
+			s.Tap("_confirmationButton");
+			s.Tap("_yesButton");
+			s.Do("swipe right");
+			s.Tap("_confirmationButton");
+			for (int i = 0; i < 3; i++)
+			{
+				s.Tap("m_uiButtonNext");
+			}
+			s.Tap("_yesButton");
+			for (int i = 0; i < 4; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Do("frames 2400");
+			for (int i = 0; i < 4; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Do("type m_input " + in_name);
+			s.Tap("m_okButton");
+			s.Tap("m_yesButton");
+			s.Tap("_confirmationButton");
+			s.Tap("m_chooseButton");
+			for (int i = 0; i < 3; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Tap("m_playBtn");
+			s.Tap("_confirmationButton");
+			s.Tap("_confirmationButton");
+			s.Tap("m_buyHeartButton");
+			s.Tap("m_buttonObj");
+			s.Tap("_confirmationButton");
+			s.Tap("_confirmationButton");
+			s.Tap("m_gachaButton");
+			for (int i = 0; i < 3; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Tap("_money_buttons_BtnFirst");
+			s.Do("swipe right");
+			s.Tap("_confirmationButton");
+			s.Tap("_confirmationButton");
+			s.Tap("_OKButtonChara");
+			s.Tap("_confirmationButton");
+			s.Tap("_confirmationButton");
+			// The windows that Home puts up at the end (the tutorial's end, the day's login bonus).
+			for (int i = 0; i < 5 && s.screen.Contains("[return_btn]"); i++)
+			{
+				s.Tap("return_btn");
+			}
+			Assert.Contains("scene: home", s.screen);
+			Assert.DoesNotContain("[return_btn]", s.screen);
+			return s;
+		}
+
+		/// <summary>Play, a normal stage, no items (the item lesson the first time), start: the round, the player's turn.</summary>
+		static string StartRound(HostSession s)
+		{
+			s.Tap("m_playBtn");
+			s.Tap("NormalPlayButton");
+			while (s.screen.Contains("TUTORIAL_HOME_ITEMCHOICE"))
+			{
+				s.Tap("_confirmationButton");
+			}
+			string round = s.Tap("StartButton");
+			Assert.Contains("scene: puzzle", round);
+			Assert.Contains("[PauseButton]", round);
+			return round;
+		}
+
+		/// <summary>The pieces on the board now.</summary>
+		static List<Piece> Pieces(HostSession s)
+		{
+			return s.Do("pieces").Split('\n').Where(l => l.StartsWith("piece ")).Select(l =>
+			{
+				string[] words = l.Split(' ');
+				string[] xy = words[2].Split(',');
+				return new Piece(int.Parse(words[1]), int.Parse(xy[0]), int.Parse(xy[1]));
+			}).ToList();
+		}
+
+		/// <summary>The finger goes from piece to piece (one a frame) and lets go at the last.</summary>
+		static string Drag(HostSession s, params Piece[] in_path)
+		{
+			return s.Do("drag " + string.Join(" ", in_path.Select(p => p.point)));
+		}
+
+		/// <summary>Chains every piece of the kind on the board (at least two); how many went in.</summary>
+		static int ChainKind(HostSession s, int in_kind)
+		{
+			Piece[] kind = Pieces(s).Where(p => p.kind == in_kind).ToArray();
+			if (kind.Length < 2)
+			{
+				return 0;
+			}
+			Drag(s, kind);
+			return kind.Length;
+		}
+
+		/// <summary>The kind (1 to 5, no special piece) with the most pieces on the board.</summary>
+		static int CommonestKind(HostSession s)
+		{
+			return Pieces(s).Where(p => p.kind < 10000).GroupBy(p => p.kind).OrderByDescending(g => g.Count()).First().Key;
+		}
+
+		/// <summary>The time runs out and the result windows come one after the other at Home; each is closed. The screens,
+		/// joined, until Home is quiet again.</summary>
+		static string TimeUpAndResult(HostSession s)
+		{
+			string seen = s.Do("frames 2000");
+			Assert.Contains("scene: home", seen);
+			for (int i = 0; i < 12 && s.screen.Contains("[return_btn]"); i++)
+			{
+				seen += s.Tap("return_btn");
+			}
+			Assert.DoesNotContain("[return_btn]", s.screen);
+			return seen;
+		}
+
+		static string[] Labels(string in_screen, string in_name)
+		{
+			return in_screen.Split('\n').Where(l => l.StartsWith(in_name + ": ")).Select(l => l.Substring(in_name.Length + 2)).ToArray();
+		}
+
+		static string Label(string in_screen, string in_name)
+		{
+			string[] found = Labels(in_screen, in_name);
+			Assert.True(found.Length > 0, in_name + " is not on the screen:\n" + in_screen);
+			return found.Last();
+		}
+
+		static long Number(string in_text)
+		{
+			return long.Parse(in_text.Replace(",", ""));
+		}
+
+		// ---- J4 ----
+
+		/// <summary>J4: a stage from Home's Play button: the round (a chain on the board), the time-up, the result windows
+		/// with the score the server recorded, and Home's ranking and coins after it.</summary>
+		[Fact]
+		public void StagePlayedFromHomeEndsInItsResultAndTheRanking()
+		{
+			using HostSession s = Home("Stage");
+			long coins = Number(Label(s.screen, "m_coinLabel"));
+			string round = StartRound(s);
+			Assert.Equal("60", Label(round, "m_timeLabel"));
+			Assert.True(ChainKind(s, CommonestKind(s)) >= 2);
+
+			string result = TimeUpAndResult(s);
+			long score = Number(Label(result, "m_score"));
+			Assert.True(score > 0, result);
+			Assert.Equal(score, Number(Label(result, "m_highScore")));
+			Assert.Equal("1", Labels(result, "combo").First());
+			// Home after the result: the player's row of the weekly ranking holds the score, the coins the ones earned.
+			Assert.Contains(score.ToString("#,0"), Labels(s.screen, "m_scoreLabel"));
+			Assert.Equal(coins + Number(Label(result, "m_acquisitionCoin")), Number(Label(s.screen, "m_coinLabel")));
+		}
+
+		// ---- the round's rules ----
+
+		/// <summary>The chain: a lone piece is no chain; a finger from a piece over one of another kind to one of the first
+		/// kind erases the two of that kind and leaves the other; a second chain within the combo's time makes a combo of
+		/// two, which runs out when no chain follows; at time-up the result has the best combo and the broken one.</summary>
+		[Fact]
+		public void ChainsOfOneKindEraseAndQuickChainsCombo()
+		{
+			using HostSession s = Home("Chains");
+			StartRound(s);
+			List<Piece> board = Pieces(s);
+
+			// A lone piece: touched and let go, it stays and no combo starts.
+			Piece lone = board.First();
+			Assert.Equal("0", Label(Drag(s, lone, lone), "m_countLabel"));
+			Assert.Contains(Pieces(s), p => p.kind == lone.kind && p.x == lone.x);
+
+			// Two of a kind with one of another kind between them.
+			board = Pieces(s);
+			IGrouping<int, Piece> kind = board.Where(p => p.kind < 10000).GroupBy(p => p.kind).First(g => g.Count() >= 2);
+			Piece first = kind.First(), last = kind.Last(), other = board.First(p => p.kind != kind.Key && p.kind < 10000);
+			Assert.Equal("1", Label(Drag(s, first, other, last), "m_countLabel"));
+			List<Piece> after = Pieces(s);
+			Assert.DoesNotContain(after, p => p.kind == kind.Key && (p.x == first.x || p.x == last.x));
+			Assert.Contains(after, p => p.kind == other.kind && p.x == other.x);
+
+			// A second chain at once: a combo of two; then the combo's time (3 s) runs out.
+			ChainKind(s, CommonestKind(s));
+			Assert.Equal("2", Label(s.screen, "m_countLabel"));
+			Assert.Equal("0", Label(s.Do("frames 120"), "m_countLabel"));
+
+			string result = TimeUpAndResult(s);
+			Assert.Equal("2", Labels(result, "combo").First());
+			Assert.Equal("1", Labels(result, "missmatch").First());
+			Assert.True(Number(Label(result, "m_score")) > 0);
+		}
+
+		/// <summary>The skill and fever: the skill button does nothing while its gauge is empty; the main cast's pieces
+		/// (kind 1) fill it and a tap then uses the skill; fifty erased pieces fill the fever gauge and start a fever.
+		/// The result counts one skill and one fever.</summary>
+		[Fact]
+		public void MainCastPiecesChargeTheSkillAndErasedPiecesStartAFever()
+		{
+			using HostSession s = Home("Skill");
+			string round = StartRound(s);
+			Assert.Contains("[UiSkillGauge(Clone)]", round);
+			s.Tap("UiSkillGauge(Clone)");
+
+			// The skill needs 15 main-cast pieces (the cast's level 1 skill); other kinds are chained while there are
+			// too few of them.
+			int mainCast = 0, erased = 0;
+			for (int i = 0; i < 20 && mainCast < 15; i++)
+			{
+				int chained = ChainKind(s, 1);
+				mainCast += chained;
+				erased += chained > 0 ? chained : ChainKind(s, CommonestKind(s));
+			}
+			Assert.True(mainCast >= 15, "main cast pieces erased: " + mainCast);
+			s.Tap("UiSkillGauge(Clone)");
+
+			// Then chains of any kind up to fifty pieces and more.
+			for (int i = 0; i < 20 && erased < 60; i++)
+			{
+				erased += ChainKind(s, CommonestKind(s));
+			}
+			Assert.True(erased >= 60, "pieces erased: " + erased);
+
+			string result = TimeUpAndResult(s);
+			Assert.Equal("1", Labels(result, "skill").First());
+			Assert.Equal("1", Labels(result, "fever").First());
+		}
+
+		// ---- J6 ----
+
+		/// <summary>J6: the pause menu holds the round (its clock stands), keeps the volume the slider set for the next
+		/// round, continues the round, and quits it to Home without a result.</summary>
+		[Fact]
+		public void PauseMenuHoldsTheRoundKeepsTheVolumeAndQuitsHome()
+		{
+			using HostSession s = Home("Pause");
+			StartRound(s);
+			string menu = s.Tap("PauseButton");
+			Assert.Contains("[m_cotinueButton]", menu);
+			Assert.Equal("10", Label(menu, "m_volumeLabelBGM"));
+			string time = Label(menu, "m_timeLabel");
+			Assert.Equal(time, Label(s.Do("frames 90"), "m_timeLabel"));
+			Assert.Equal("3", Label(s.Do("slide m_volumeSliderBGM 0.3"), "m_volumeLabelBGM"));
+
+			string going = s.Tap("m_cotinueButton");
+			Assert.DoesNotContain("[m_cotinueButton]", going);
+			Assert.True(int.Parse(Label(s.Do("frames 90"), "m_timeLabel")) < int.Parse(time));
+
+			s.Tap("PauseButton");
+			string home = s.Tap("m_quitButton");
+			Assert.Contains("scene: home", home);
+			Assert.Empty(Labels(home, "m_score"));
+
+			StartRound(s);
+			Assert.Equal("3", Label(s.Tap("PauseButton"), "m_volumeLabelBGM"));
+		}
+
+		// ---- J5 ----
+
+		/// <summary>J5: the app closed while a round was loading (the play's id stays saved on the device): at the next
+		/// start Home asks to play it again; No asks whether to give it up, and No there asks again; giving it up goes on
+		/// at Home and is not asked again; Yes starts the round, after which nothing is asked.</summary>
+		[Fact]
+		public void RoundCutOffWhileLoadingIsOfferedAgainAtHome()
+		{
+			string device;
+			using (HostSession first = Home("Resume"))
+			{
+				device = first.saveDir;
+			}
+
+			CutOff(device);
+			using (var s = new HostSession(device))
+			{
+				Assert.Contains("_message: HOME_RESTART_GAME\n", s.screen);
+				Assert.Contains("_message: HOME_RESTART_GAME_RECONFIRM", s.Tap("_noButton"));
+				Assert.Contains("_message: HOME_RESTART_GAME\n", s.Tap("_noButton"));
+				s.Tap("_noButton");
+				string home = s.Tap("_yesButton");
+				Assert.Contains("scene: home", home);
+				Assert.DoesNotContain("HOME_RESTART_GAME", home);
+				Assert.Contains("[m_playBtn]", home);
+			}
+			using (var s = new HostSession(device))
+			{
+				Assert.DoesNotContain("HOME_RESTART_GAME", s.screen);
+			}
+
+			CutOff(device);
+			using (var s = new HostSession(device))
+			{
+				string round = s.Tap("_yesButton");
+				Assert.Contains("scene: puzzle", round);
+				Assert.Contains("[PauseButton]", round);
+			}
+			using (var s = new HostSession(device))
+			{
+				Assert.Contains("scene: home", s.screen);
+				Assert.DoesNotContain("HOME_RESTART_GAME", s.screen);
+			}
+		}
+
+		/// <summary>The device as a round's loading left it when the app closed: the started play's id saved.</summary>
+		static void CutOff(string in_device)
+		{
+			string file = Path.Combine(in_device, "playerprefs.json");
+			var prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
+			prefs["PUZZLE_PLAY_ID"] = "i:1";
+			File.WriteAllText(file, JsonSerializer.Serialize(prefs));
+		}
+
+		// ---- J18 ----
+
+		/// <summary>J18: a cast's story, from its info window in the character list: locked for a cast whose story no round
+		/// has played to the revue; the main cast's (whose first round reached it) plays in the story player under its
+		/// title, which ends back at the character list.</summary>
+		[Fact]
+		public void StoryOfTheMainCastPlaysAndEndsAtTheCharacterList()
+		{
+			using HostSession s = Home("Story");
+			string cast = Label(s.screen, "m_charaName");
+			string list = s.Tap("CharaListButton");
+			// Each cast's info window (the first look at a cast is the character list's lesson): the other casts' stories
+			// are locked.
+			int casts = Labels(list, "m_levelLabel").Count(l => l.Contains('/')), mainCell = 0;
+			Assert.True(casts >= 2, list);
+			for (int k = 1; k <= casts; k++)
+			{
+				string info = s.Tap("HomeCharactersListCell(Clone)#" + k);
+				for (int i = 0; i < 12 && s.screen.Contains("TUTORIAL_"); i++)
+				{
+					info = s.Tap("_confirmationButton");
+				}
+				if (Label(info, "_charactorName") == cast)
+				{
+					mainCell = k;
+				}
+				else
+				{
+					Assert.Contains("_message: CHARA_INFO_UNLOCK_MESSAGE", s.Tap("_storyButton"));
+					s.Tap("_confirmationButton");
+				}
+				// The info window's close button (the list's own comes first on the screen).
+				s.Tap("return_btn#2");
+			}
+			Assert.True(mainCell > 0);
+			string main = s.Tap("HomeCharactersListCell(Clone)#" + mainCell);
+			string story = Label(main, "_storyName");
+			string player = s.Tap("_storyButton");
+			Assert.Contains("scene: fairytale_player", player);
+			Assert.Equal(story, Label(player, "m_storyTitleLabel"));
+			string back = s.Do("frames 600");
+			Assert.Contains("scene: home", back);
+			Assert.Contains("[return_btn]", back);
+			Assert.Contains("m_levelLabel: 1/", back);
+		}
+	}
+}
