@@ -76,4 +76,338 @@ namespace Tests
 			return in_root.transform.Find(in_child).GetComponent<UILabel>().text;
 		}
 	}
+	/// <summary>
+	/// The jobs of Home and its menu, through the program as started (HostSession) against the server stand-in, each
+	/// on a new player onboarded through the game: the start-up popups (J13), events (J14), rankings (J15), missions
+	/// (J16), the cast (J17), the room (J19), options (J20), language (J21), rename (J22), web pages (J23), personal
+	/// data and awards (J24), social login (J25) and invites (J26).
+	/// </summary>
+	public class JobsHome
+	{
+		/// <summary>
+		/// A new device onboarded through the game under the name (terms, first cast, the first lesson's round, the
+		/// name, cast selection, the purchase tutorial) up to Home, whose first start-up popup is the day's login
+		/// bonus; the screens at Home with the popup (greeting) and after it is closed.
+		/// </summary>
+		static HostSession Home(string in_name, out string out_greeting)
+		{
+			var s = new HostSession();
+			s.Tap("_yesButton");
+			s.Do("swipe right");
+			s.Tap("_confirmationButton");
+			for (int i = 0; i < 3; i++)
+			{
+				s.Tap("m_uiButtonNext");
+			}
+			s.Tap("_yesButton");
+			for (int i = 0; i < 4; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Do("frames 2400");
+			for (int i = 0; i < 4; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Do("type m_input " + in_name);
+			s.Tap("m_okButton");
+			s.Tap("m_yesButton");
+			s.Tap("_confirmationButton");
+			s.Tap("m_chooseButton");
+			for (int i = 0; i < 3; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Tap("m_playBtn");
+			s.Tap("_confirmationButton");
+			s.Tap("_confirmationButton");
+			s.Tap("m_buyHeartButton");
+			s.Tap("m_buttonObj");
+			s.Tap("_confirmationButton");
+			s.Tap("_confirmationButton");
+			s.Tap("m_gachaButton");
+			for (int i = 0; i < 3; i++)
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Tap("_money_buttons_BtnFirst");
+			s.Do("swipe right");
+			s.Tap("_confirmationButton");
+			s.Tap("_confirmationButton");
+			s.Tap("_OKButtonChara");
+			s.Tap("_confirmationButton");
+			out_greeting = s.Tap("_confirmationButton");
+			Assert.Contains("scene: home", out_greeting);
+			Assert.Contains("m_labelTalk: ", out_greeting);
+			// Then the other start-up popups (the tutorial's end), each closed by the player.
+			while (s.Tap("return_btn").Contains("[return_btn]"))
+			{
+			}
+			Assert.DoesNotContain("m_labelTalk: ", s.screen);
+			return s;
+		}
+
+		static HostSession Home(string in_name)
+		{
+			return Home(in_name, out _);
+		}
+
+		/// <summary>The name on the status bar (the last name on Home; ranking rows come before it).</summary>
+		static string statusName(string in_screen)
+		{
+			return labels(in_screen.Substring(in_screen.IndexOf("[MultiplayButton]")), "m_nameLabel")[0];
+		}
+
+		/// <summary>The texts of the lines "name: text" on the screen, in order.</summary>
+		static string[] labels(string in_screen, string in_name)
+		{
+			return in_screen.Split('\n').Where(l => l.StartsWith(in_name + ": ")).Select(l => l.Substring(in_name.Length + 2)).ToArray();
+		}
+
+		static string label(string in_screen, string in_name)
+		{
+			string[] found = labels(in_screen, in_name);
+			Assert.True(found.Length > 0, in_name + " is not on the screen:\n" + in_screen);
+			return found[0];
+		}
+
+		/// <summary>The collection event that the server holds: its button at Home opens its box (round, condition, the
+		/// event's help page the first time), and the Play button asks between a normal and an event play, which
+		/// starts a round.</summary>
+		[Fact]
+		public void CollectionEventShowsItsBoxAndItsPlayStartsARound()
+		{
+			using HostSession s = Home("Eve");
+			string box = s.Tap("m_genericEventButton");
+			Assert.Equal("1", label(box, "m_labelNumberOfBox"));
+			Assert.Equal("Collect the six props of a box for its prize.", label(box, "m_labelPresentCondition"));
+			Assert.EndsWith("/web/event_help", label(box, "_webView"));
+			s.Tap("close_btn");
+			Assert.EndsWith("/web/event_reward", label(s.Tap("BonusDetailButton"), "_webView"));
+			s.Tap("close_btn");
+			s.Tap("return_btn");
+
+			s.Tap("m_playBtn");
+			Assert.Contains("[EventPlayButton]", s.screen);
+			Assert.Contains("[StartButton]", s.Tap("EventPlayButton"));
+			Assert.Contains("scene: puzzle", s.Tap("StartButton"));
+		}
+
+		/// <summary>The ranking panels: friends (the player's own row) and the cast ranking, each by its button.</summary>
+		[Fact]
+		public void RankingPanelsSwitchBetweenFriendsAndCasts()
+		{
+			using HostSession s = Home("Finn");
+			string friends = s.Tap("triggerButton");
+			Assert.Equal("HOME_FRIEND_RANKING", label(friends, "m_rankingTitle"));
+			Assert.Contains("Finn", labels(friends.Substring(0, friends.IndexOf("[MultiplayButton]")), "m_nameLabel"));
+			Assert.Equal("HOME_CAST_RANKING", label(s.Tap("CastRankingButton"), "m_rankingTitle"));
+		}
+
+		/// <summary>The daily missions fill from the server's mission list, with the plays of the day counted (the
+		/// first lesson's round was one); a mission's dialog tells the same.</summary>
+		[Fact]
+		public void DailyMissionListFillsFromItsResponse()
+		{
+			using HostSession s = Home("Gus");
+			s.Tap("MissionButton");
+			string list = s.Tap("m_buttonDailyMission");
+			Assert.Equal(new[] { "Play once today", "Play three times today", "MISSION_DAILY" }, labels(list, "m_titleLabel"));
+			Assert.Equal(new[] { "1/1", "1/3" }, labels(list, "m_progressLabel"));
+			Assert.Equal(new[] { "100", "1" }, labels(list, "m_prizeNumLabel"));
+			string dialog = s.Tap("HomeOrderCell(Clone)#2");
+			Assert.Equal("Play three times today", label(dialog, "_title"));
+			Assert.Equal("Play a stage three times today.", label(dialog, "_message"));
+		}
+
+		/// <summary>The character list and a cast's info; the other cast (after the first visit's balloons) becomes the
+		/// main cast, which Home then shows.</summary>
+		[Fact]
+		public void AnotherCastBecomesTheMainCastFromItsInfo()
+		{
+			using HostSession s = Home("Hal");
+			string main = label(s.screen, "m_charaName");
+			// The first cast, the cast chosen in the purchase tutorial, and whoever its draw brought.
+			Assert.True(labels(s.Tap("CharaListButton"), "m_levelLabel").Count(l => l == "1/20") >= 2);
+			string info = s.Tap("HomeCharactersListCell(Clone)#2");
+			string other = label(info, "_charactorName");
+			Assert.NotEqual(main, other);
+			while (s.screen.Contains("TUTORIAL_HOME_CHARALIST_"))
+			{
+				s.Tap("_confirmationButton");
+			}
+			Assert.Equal(other, label(s.Tap("_titleRoleButton"), "m_charaName"));
+		}
+
+		/// <summary>The room: an item drawn from the room gacha is in the warehouse; exchanging it for points takes it
+		/// out (the server's count too) and the points are the point shop's.</summary>
+		[Fact]
+		public void RoomItemExchangeChangesTheWarehouseCounts()
+		{
+			using HostSession s = Home("Ida");
+			s.Tap("RoomButton");
+			Assert.Equal(new[] { "ROOM_MENU_BACK", "ROOM_MENU_WAREHOUSE", "ROOM_MENU_GACHA" }, labels(s.screen, "m_label"));
+			Assert.DoesNotContain("RoomWarehouseCell", s.Tap("RoomMenuButton(Clone)#2"));
+			s.Tap("return_btn");
+			s.Tap("RoomMenuButton(Clone)#3");
+			while (s.screen.Contains("TUTORIAL_HOME_GACHA_"))
+			{
+				s.Tap("_confirmationButton");
+			}
+			s.Tap("_money_buttons_BtnFirst#4");
+			s.Tap("_yesButton");
+			string item = label(s.Tap("_tapButton"), "_item_name");
+			s.Tap("_BackButtonItem");
+
+			s.Tap("RoomButton");
+			string warehouse = s.Tap("RoomMenuButton(Clone)#2");
+			Assert.Equal(new[] { item }, labels(warehouse, "m_nameLabel").Where(n => n == item));
+			Assert.Equal("1", labels(warehouse, "m_numLabel").Single());
+			string exchange = s.Tap("RoomWarehouseCell(Clone)");
+			Assert.Equal("1", label(exchange, "m_exchangeNumLabel"));
+			string points = label(exchange, "m_pointLabel");
+			Assert.Empty(labels(s.Tap("YesButton"), "m_numLabel"));
+			s.Tap("return_btn");
+			Assert.DoesNotContain("RoomWarehouseCell", s.Tap("RoomMenuButton(Clone)#2"));
+			s.Tap("return_btn");
+			// Home's third start in the run brings the news first.
+			Assert.EndsWith("/web/notice", label(s.Tap("RoomMenuButton(Clone)"), "_webView"));
+			s.Tap("close_btn");
+			Assert.Equal(points, label(s.Tap("PointShopButton"), "m_pointsLabel"));
+		}
+
+		/// <summary>Options: the music volume is kept, and shown again at the next start.</summary>
+		[Fact]
+		public void MusicVolumeIsKeptForTheNextStart()
+		{
+			string device;
+			using (HostSession s = Home("Jo"))
+			{
+				s.Tap("m_menuButton");
+				Assert.Equal("10", label(s.Tap("HomeMenuTopCell(Clone)#1"), "_bgmLabel"));
+				Assert.Equal("3", label(s.Do("slide _bgm 0.3"), "_bgmLabel"));
+				s.Tap("return_btn#2");
+				device = s.saveDir;
+			}
+			using var again = new HostSession(device);
+			again.Tap("m_menuButton");
+			Assert.Equal("3", label(again.Tap("HomeMenuTopCell(Clone)#1"), "_bgmLabel"));
+		}
+
+		/// <summary>Language: English is sent to the server and the game logs in again from the title, in English.</summary>
+		[Fact]
+		public void LanguageChangeLogsInAgainInTheNewLanguage()
+		{
+			using HostSession s = Home("Kai");
+			string japanese = label(s.screen, "m_charaName");
+			s.Tap("m_menuButton");
+			s.Tap("HomeMenuTopCell(Clone)#11");
+			string english = label(s.Tap("English"), "m_charaName");
+			Assert.NotEqual(japanese, english);
+			Assert.StartsWith("Cast ", english);
+			Assert.Contains("scene: home", s.screen);
+			Assert.DoesNotContain("[English]", s.screen);
+			using var again = new HostSession(s.saveDir);
+			Assert.Equal(english, label(again.screen, "m_charaName"));
+		}
+
+		/// <summary>The name given at the onboarding is the player's; a rename sends the new name, which the status
+		/// shows and the server keeps.</summary>
+		[Fact]
+		public void NameEntryAndRenameSendTheNameAndShowIt()
+		{
+			using HostSession s = Home("Lea");
+			Assert.Equal("Lea", statusName(s.screen));
+			s.Tap("m_menuButton");
+			s.Tap("HomeMenuTopCell(Clone)#7");
+			s.Do("type m_input Leandra");
+			Assert.Contains("Leandra", labels(s.Tap("m_okButton"), "m_nameLabel"));
+			s.Tap("m_yesButton");
+			Assert.Equal("Leandra", statusName(s.Tap("_confirmationButton")));
+			using var again = new HostSession(s.saveDir);
+			Assert.Equal("Leandra", statusName(again.screen));
+		}
+
+		/// <summary>The menu's web pages and Home's information and event pages show the pages the server names.</summary>
+		[Fact]
+		public void WebPagesShowTheServersPages()
+		{
+			using HostSession s = Home("Max");
+			foreach ((int cell, string page) in new[] { (5, "/web/event"), (6, "/web/notice"), (10, "/web/credit"), (12, "/web/privacy"), (13, "/web/terms") })
+			{
+				s.Tap("m_menuButton");
+				Assert.EndsWith(page, label(s.Tap("HomeMenuTopCell(Clone)#" + cell), "_webView"));
+				Assert.DoesNotContain("_webView", s.Tap("close_btn"));
+				s.Tap("return_btn");
+			}
+			Assert.EndsWith("/web/notice", label(s.Tap("InformationButton"), "_webView"));
+			s.Tap("close_btn");
+			Assert.EndsWith("/web/event", label(s.Tap("EventButton"), "_webView"));
+		}
+
+		/// <summary>Personal data (from the server's record) and the awards, an award's name shown when it is tapped.</summary>
+		[Fact]
+		public void PersonalDataAndAwards()
+		{
+			using HostSession s = Home("Ned");
+			int casts = s.Tap("CharaListButton").Split('\n').Count(l => l.StartsWith("m_levelLabel: ") && l.Contains('/'));
+			s.Tap("return_btn");
+			string data = s.Tap("PersonalDataButton");
+			Assert.Equal("Ned", label(data, "m_playerName"));
+			Assert.Equal("Lv.1", label(data, "m_playerLevel"));
+			Assert.Equal(label(data, "m_castName"), label(s.screen, "m_charaName"));
+			Assert.Equal(casts.ToString(), label(data, "m_ownCasts"));
+			s.Tap("m_awardButton");
+			Assert.Equal("称号2", labels(s.Tap("UiAwardIcon(Clone)#2"), "m_nameLabel").Last());
+		}
+
+		/// <summary>Social login from the menu: Facebook and Google Play are offered (no Game Center); with no network
+		/// signed in, the choice links nothing and the menu still offers the login.</summary>
+		[Fact]
+		public void SocialLoginOffersItsNetworksAndLinksNothingWhenNotSignedIn()
+		{
+			using HostSession s = Home("Ola");
+			s.Tap("m_menuButton");
+			string choose = s.Tap("HomeMenuTopCell(Clone)#8");
+			Assert.Contains("[facebookBtn]", choose);
+			Assert.Contains("[googlePlayBtn]", choose);
+			Assert.DoesNotContain("[gameCenterBtn]", choose);
+			string after = s.Tap("facebookBtn");
+			Assert.DoesNotContain("[facebookBtn]", after);
+			Assert.Contains("TITLE_BTN_LOGIN", labels(after, "_name"));
+			s.Tap("HomeMenuTopCell(Clone)#8");
+			Assert.Contains("TITLE_BTN_LOGIN", labels(s.Tap("googlePlayBtn"), "_name"));
+		}
+
+		/// <summary>The invite window offers the share link (Facebook invites only under a Facebook login); with no
+		/// link from the stand-in, nothing is shared.</summary>
+		[Fact]
+		public void InviteWindowOffersTheShareLinkOnly()
+		{
+			using HostSession s = Home("Pia");
+			string invite = s.Tap("MultiplayButton");
+			Assert.Contains("[inviteNormalBtn]", invite);
+			Assert.DoesNotContain("[inviteFacebookBtn]", invite);
+			Assert.Equal(invite, s.Tap("inviteNormalBtn"));
+		}
+
+		/// <summary>The day's login bonus greets the first Home of the day (a week's page, today's talk and prize) and
+		/// its prize is in the mailbox; a second start the same day has none.</summary>
+		[Fact]
+		public void LoginBonusGreetsTheDaysFirstHomeAndSendsItsPrize()
+		{
+			string device;
+			using (HostSession s = Home("Ann", out string greeting))
+			{
+				Assert.Equal(new[] { "1 Day", "2 Day", "3 Day", "4 Day", "5 Day", "6 Day", "7 Day" }, labels(greeting, "m_labelDay"));
+				Assert.Equal("Login bonus, day 1", label(greeting, "m_labelTalk"));
+				Assert.Equal("300", label(greeting, "m_labelPrizeNum"));
+				Assert.Contains("Login bonus, day 1", labels(s.Tap("MailButton"), "m_message1"));
+				device = s.saveDir;
+			}
+			using var again = new HostSession(device);
+			Assert.Contains("scene: home", again.screen);
+			Assert.DoesNotContain("m_labelTalk", again.screen);
+		}
+	}
 }
