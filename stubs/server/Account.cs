@@ -56,6 +56,8 @@ namespace Telrorex.ServerStandIn
 		/// <summary>When a heart was last sent, by user id.</summary>
 		public Dictionary<int, long> hearts_sent = new Dictionary<int, long>();
 		public string login_day = "";
+		/// <summary>When the player last sent a request (ms).</summary>
+		public long last_access_ms;
 		public int login_days;
 
 		/// <summary>The collection event's box: its round and the items collected in it.</summary>

@@ -11,8 +11,25 @@ namespace Telrorex.ServerStandIn
 
 		private void OtherApis()
 		{
-			// Friends come from the social networks, where nobody is signed in.
-			Api("GameFriendList", true, c => c["friend_list"] = L());
+			// The player's friends are the other players of this server (those of the friend ranking), each with the
+			// time since they were last seen and the wait before hearts may be asked of them again.
+			Api("GameFriendList", true, c =>
+			{
+				Account a = c.account;
+				List<object> list = new List<object>();
+				foreach (Account other in WeeklyOrder())
+				{
+					if (other != a && list.Count < 30)
+					{
+						long asked = a.hearts_sent.GetValueOrDefault(other.user_id);
+						list.Add(D("user_id", other.user_id, "name", other.name, "use_character_id", other.use_character_id,
+							"last_access", (int)Math.Min(int.MaxValue, c.now - other.last_access_ms), "time_till_present", 0,
+							"time_till_onedari", (int)Math.Max(0, FRIEND_PRESENT_MSEC - (c.now - asked)), "new_flg", 0,
+							"invite_id", other.user_id.ToString(), "score", other.weekly_high_score));
+					}
+				}
+				c["friend_list"] = list;
+			});
 			Api("GameUpdateFacebookFriend", true, c => c.p.Str("access_token"));
 			Api("GameUpdateGoogleFriend", true, c => c.p.Str("access_token"));
 			// Hearts to other players of this server (those of the rankings).

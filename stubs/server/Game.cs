@@ -97,6 +97,7 @@ namespace Telrorex.ServerStandIn
 					if (c.account != null)
 					{
 						Refresh(c.account, c.now);
+						c.account.last_access_ms = c.now;
 					}
 					entry.Value(c);
 					m_store.Save();
