@@ -106,7 +106,7 @@ namespace Tests
 		}
 
 		/// <summary>The selector's tabs show their own gachas; a draw of the cast gacha is confirmed at its price, revealed
-		/// by a swipe, and its coins are gone when the player is back.</summary>
+		/// by a swipe and drawn again from the result; the coins of both are gone when the player is back.</summary>
 		[Fact]
 		public void GachaDrawIsPaidAndRevealed()
 		{
@@ -129,10 +129,14 @@ namespace Tests
 			Assert.Contains("scene: gacha", s.screen);
 			string revealed = s.Do("swipe right");
 			Assert.StartsWith("キャスト", label(revealed, "_character_name"));
-			Assert.Contains("[_RetryButtonChara]", revealed);
+
+			// Drawn again from the result, at the same price.
+			Assert.Equal("1,000", label(s.Tap("_RetryButtonChara"), "_label_money"));
+			Assert.Contains("[_tapButton]", s.Tap("_yesButton"));
+			Assert.StartsWith("キャスト", label(s.Do("swipe right"), "_character_name"));
 			string back = s.Tap("_BackButtonChara");
 			Assert.Contains("scene: home", back);
-			Assert.Equal(coins - 1000, number(back, "m_coinLabel"));
+			Assert.Equal(coins - 2000, number(back, "m_coinLabel"));
 		}
 
 		/// <summary>The gold gacha's free draw of the day, then its reset for diamonds, which gives the draw back.</summary>
@@ -201,7 +205,7 @@ namespace Tests
 			Assert.Equal(new[] { "10", "55", "120" }, labels(s.Tap("_yesButton"), "m_labelProduct").TakeLast(3));
 		}
 
-		/// <summary>A diamond pack for money: the age is asked first (the server's notice, the birth month), then the
+		/// <summary>A diamond pack for money: the legal notice (the server's) is at hand; the age is asked first (the server's notice, the birth month), then the
 		/// purchase is confirmed and the store, which nobody pays, ends it unpaid: no diamonds, and the next pack goes
 		/// straight to its confirmation.</summary>
 		[Fact]
@@ -211,6 +215,8 @@ namespace Tests
 			int cp = number(s.screen, "m_cpLabel");
 			string shop = s.Tap("ShopMoneyButton");
 			Assert.Equal(new[] { "10", "55", "120" }, labels(shop, "m_labelProduct"));
+			Assert.Contains("label: Seller: none (stand-in server).", s.Tap("m_legalBtn"));
+			s.Tap("return_btn");
 
 			string age = s.Tap("m_buttonObj");
 			Assert.Equal("SHOP_AGE_CONFIRMATION", label(age, "_title"));
