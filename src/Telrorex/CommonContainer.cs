@@ -528,6 +528,20 @@ namespace Telrorex
 
 		void title_show()
 		{
+			// The title's objects are made from their prefab files on the front panel and kept
+			// until title_hide destroys them.
+			if (m_titleObjList == null)
+			{
+				m_titleObjList = new List<GameObject>();
+				foreach (string tmp_file in m_titlePrefabFileArray ?? new string[0])
+				{
+					GameObject tmp_prefab = ResourceLoader.Load<GameObject>(tmp_file);
+					if (tmp_prefab != null)
+					{
+						m_titleObjList.Add(UiManager.Instance.Instantiate(tmp_prefab, UiManager.TAG_RESIDENT, UiManager.ePanel.Front));
+					}
+				}
+			}
 		}
 		void title_hide()
 		{
