@@ -61,8 +61,6 @@ namespace Tests
 			return after;
 		}
 
-		public bool quit { get { m_process.StandardInput.WriteLine("show"); return m_process.WaitForExit(0) || screen.Contains("the game has quit"); } }
-
 		public void Dispose()
 		{
 			try
