@@ -259,6 +259,32 @@ namespace Tests
 			Assert.Equal("1", Labels(result, "fever").First());
 		}
 
+		/// <summary>The time-up's paid extension: offered once a week's best score exists (not in the week's first round),
+		/// with that best and the player's diamonds; taken, it costs its diamonds and gives ten seconds more, and the next
+		/// time-up of the round goes on to the result without asking again.</summary>
+		[Fact]
+		public void TimeUpOffersTheExtensionOnceAWeeksBestExists()
+		{
+			using HostSession s = Home("Encore");
+			StartRound(s);
+			ChainKind(s, CommonestKind(s));
+			long best = Number(Label(TimeUpAndResult(s), "m_highScore"));
+			int diamonds = int.Parse(Label(s.screen, "m_cpLabel"));
+
+			StartRound(s);
+			string offer = s.Do("frames 2000");
+			Assert.Contains("scene: puzzle", offer);
+			Assert.Equal(best, Number(Label(offer, "m_weeklyHighScoreLabel")));
+			Assert.Equal(diamonds.ToString(), Label(offer, "m_havingDiaLabel"));
+			int price = int.Parse(Label(offer, "m_timeExtensionDiaLabel"));
+			Assert.Contains("_message: PUZZLE_CURTAINCALL_CONFIRMATION", s.Tap("_yesButton"));
+			Assert.Equal("10", Label(s.Tap("_yesButton"), "m_timeLabel"));
+
+			string result = TimeUpAndResult(s);
+			Assert.DoesNotContain("m_weeklyHighScoreLabel", result);
+			Assert.Equal(diamonds - price, int.Parse(Label(s.screen, "m_cpLabel")));
+		}
+
 		// ---- J6 ----
 
 		/// <summary>J6: the pause menu holds the round (its clock stands), keeps the volume the slider set for the next
