@@ -193,7 +193,8 @@ namespace Tests
 			Assert.Contains("scene: puzzle", s.Tap("StartButton"));
 		}
 
-		/// <summary>The ranking panels: friends (the player's own row) and the cast ranking, each by its button.</summary>
+		/// <summary>The ranking panels: friends (the player's own row) and the cast ranking (its help page), each opened
+		/// and closed by its button, or closed by the close button.</summary>
 		[Fact]
 		public void RankingPanelsSwitchBetweenFriendsAndCasts()
 		{
@@ -201,6 +202,13 @@ namespace Tests
 			string friends = s.Tap("triggerButton");
 			Assert.Equal("HOME_FRIEND_RANKING", label(friends, "m_rankingTitle"));
 			Assert.Contains("Finn", labels(friends.Substring(0, friends.IndexOf("[MultiplayButton]")), "m_nameLabel"));
+			Assert.Equal("HOME_CAST_RANKING", label(s.Tap("CastRankingButton"), "m_rankingTitle"));
+			Assert.EndsWith("/web/cast_ranking_help", label(s.Tap("CastRankingHelpButton"), "_webView"));
+			s.Tap("close_btn");
+			// Closed by its close button, then by its own button again; each opens again.
+			Assert.Equal("HOME_RANKING", label(s.Tap("RankingCloseButton"), "m_rankingTitle"));
+			Assert.Equal("HOME_FRIEND_RANKING", label(s.Tap("triggerButton"), "m_rankingTitle"));
+			Assert.Equal("HOME_RANKING", label(s.Tap("triggerButton"), "m_rankingTitle"));
 			Assert.Equal("HOME_CAST_RANKING", label(s.Tap("CastRankingButton"), "m_rankingTitle"));
 		}
 

@@ -3,7 +3,8 @@
 // is named after them and runs from normalizedTime 0 to 1 in ClipFrames frames (times speed, on the scaled or unscaled
 // clock by updateMode). The controller's states are not known here: once a started clip has ended, the animator
 // stands in whatever state comes next, so IsName/IsTag answer true for any name, and code that waits for an
-// animation to reach a state or to end goes on. A clip's animation events (engine data: EngineHost.RegisterAnimationEvent)
+// animation to reach a state or to end goes on. As the engine's, a clip started by Play, SetTrigger or SetBool is the
+// current state only from the animator's next update: until then the state before it is reported (by its own name). A clip's animation events (engine data: EngineHost.RegisterAnimationEvent)
 // are sent to the animator's object (SendMessage) when the clip's time passes theirs.
 using System.Collections.Generic;
 
@@ -33,6 +34,10 @@ namespace UnityEngine
 		[SerializeField] string m_state;
 		[SerializeField] float m_clipTime;
 		[SerializeField] bool m_cued;
+		// The state before the last cue, reported until the animator has updated since it.
+		[SerializeField] bool m_fresh;
+		[SerializeField] string m_prevState;
+		[SerializeField] float m_prevClipTime;
 		readonly Dictionary<string, object> m_params = new Dictionary<string, object>();
 
 		public float speed { get; set; } = 1f;
@@ -50,6 +55,12 @@ namespace UnityEngine
 
 		void Cue(string state, float normalizedTime)
 		{
+			if (!m_fresh)
+			{
+				m_fresh = true;
+				m_prevState = m_state;
+				m_prevClipTime = m_clipTime;
+			}
 			m_state = state;
 			m_cued = true;
 			m_clipTime = normalizedTime * ClipFrames * EngineHost.FrameTime;
@@ -73,6 +84,11 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
+			if (m_fresh)
+			{
+				float before = m_prevClipTime / (ClipFrames * EngineHost.FrameTime);
+				return new AnimatorStateInfo { m_name = m_prevState, m_normalizedTime = before };
+			}
 			float t = m_clipTime / (ClipFrames * EngineHost.FrameTime);
 			return new AnimatorStateInfo { m_name = m_state, m_normalizedTime = t, m_anyState = m_cued && t >= 1f };
 		}
@@ -83,6 +99,7 @@ namespace UnityEngine
 		/// <summary>Moves the current clip on by deltaTime seconds (times speed), sending the events it passes.</summary>
 		public void Update(float deltaTime)
 		{
+			m_fresh = false;
 			float before = m_clipTime / (ClipFrames * EngineHost.FrameTime);
 			m_clipTime += deltaTime * speed;
 			float after = m_clipTime / (ClipFrames * EngineHost.FrameTime);
