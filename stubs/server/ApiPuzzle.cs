@@ -89,7 +89,9 @@ namespace Telrorex.ServerStandIn
 				c["sp_list"] = rules.play.sp_list;
 				c["use_item_id_array"] = play.items;
 				c["sp_stage_effects"] = D("bg_id", 0, "bgm", "", "bgm_fever", "");
-				c["event_type"] = 0;
+				// An event play of the collection event drops one prop (the box's next).
+				c["event_type"] = play.event_id != 0 ? EVENT_COLLECTION : 0;
+				c["collection_event_drop_rate"] = D("is_enable", play.event_id != 0 ? 1 : 0, "drop_rate", play.event_id != 0 ? 100 : 0, "drop_max", play.event_id != 0 ? 1 : 0);
 				c["puzzle_play_id"] = play.play_id;
 				c["curtain_call_for_review"] = 0;
 				c["is_enable_swipe_guide"] = HasFlag(a, TUTORIAL_PUZZLE_HIGH_SCORE) ? 0 : 1;
