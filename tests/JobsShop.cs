@@ -438,6 +438,17 @@ namespace Tests
 			return confirm;
 		}
 
+		/// <summary>What a fresh process has of what the game keeps in statics across worlds: no asset catalogue read, no
+		/// server or asset address.</summary>
+		public override void Dispose()
+		{
+			base.Dispose();
+			ABD.SetData(null);
+			ABD.serverDataDirectory = string.Empty;
+			NetworkContext.baseURL = null;
+			NetworkContext.assetURL = null;
+		}
+
 		static Telrorex.Network.InAppPurchaseControlTelrorex control
 		{
 			get { return (Telrorex.Network.InAppPurchaseControlTelrorex)SGNFW.Common.Singleton<global::InAppPurchaseControl>.Instance; }
@@ -460,6 +471,7 @@ namespace Tests
 			Assert.Equal((cp + 10).ToString(), JobsShop.label(done, "m_cpLabel"));
 			Assert.False(control.IsWaitingForPurchase());
 			Assert.Equal(0, control.GetLeftTransactionNum());
+			Assert.Empty(errors);
 		}
 
 		/// <summary>A player born in 2016 is a minor: the server asks for a parent's consent, the shop gives none, and the
@@ -479,6 +491,7 @@ namespace Tests
 			Assert.NotEqual(InAppPurchaseException.InAppPurchaseExceptionCause.ABORTED, ((InAppPurchaseException)refused.error).Cause);
 			Assert.Equal(cp, TelrorexComm.userData.cp);
 			Assert.Equal(0, control.GetLeftTransactionNum());
+			Assert.Empty(errors);
 		}
 
 		/// <summary>With no birth month registered the shop asks for it before anything is bought; declined, no purchase
@@ -495,6 +508,7 @@ namespace Tests
 			Assert.DoesNotContain("[_yesButton]", declined);
 			Assert.False(control.IsWaitingForPurchase());
 			Assert.Equal("SHOP_AGE_CONFIRMATION", JobsShop.label(tap("m_buttonObj#2"), "_title"));
+			Assert.Empty(errors);
 		}
 	}
 }

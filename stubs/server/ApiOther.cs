@@ -11,7 +11,7 @@ namespace Telrorex.ServerStandIn
 
 		private void OtherApis()
 		{
-			// The player's friends are the other players of this server (those of the friend ranking), each with the
+			// The player's friends are the other players of this server (as in the friend ranking), each with the
 			// time since they were last seen and the wait before hearts may be asked of them again.
 			Api("GameFriendList", true, c =>
 			{
@@ -19,7 +19,7 @@ namespace Telrorex.ServerStandIn
 				List<object> list = new List<object>();
 				foreach (Account other in WeeklyOrder())
 				{
-					if (other != a && list.Count < 30)
+					if (other != a)
 					{
 						long asked = a.hearts_sent.GetValueOrDefault(other.user_id);
 						list.Add(D("user_id", other.user_id, "name", other.name, "use_character_id", other.use_character_id,
