@@ -272,6 +272,8 @@ namespace Tests
 			s.Tap("RedeemButton");
 			s.Tap("_confirmationButton");
 			s.Tap("m_allGetButton");
+			s.Do("swipe right");
+			s.Tap("_OKButtonChara");
 			s.Tap("return_btn");
 
 			string shop = s.Tap("PointShopButton");
@@ -342,7 +344,7 @@ namespace Tests
 		}
 
 		/// <summary>The mailbox: one present received, a code unknown (107001), a good code (its presents listed), the same
-		/// code again (107030), then all received at once.</summary>
+		/// code again (107030), then all received at once, the cast among them met as a draw is.</summary>
 		[Fact]
 		public void MailboxReceivesPresentsAndRedeemsCodes()
 		{
@@ -362,11 +364,16 @@ namespace Tests
 			s.Do("type m_inputField standin2016");
 			Assert.Equal("DIALOG_GIFT_RECEIVED_MSG", label(s.Tap("RedeemButton"), "_message"));
 			string more = s.Tap("_confirmationButton");
-			Assert.Equal(new[] { "Early registration", "Early registration: points for the point shop" }, labels(more, "m_message1").TakeLast(2));
+			Assert.Equal(new[] { "Early registration", "Early registration: points for the point shop", "Early registration: a cast" },
+				labels(more, "m_message1").TakeLast(3));
 			Assert.Equal("DIALOG_GIFT_NOT_REDDEM_OVER_MSG", label(s.Tap("RedeemButton"), "_message"));
 			s.Tap("_confirmationButton");
 
-			string all = s.Tap("m_allGetButton");
+			Assert.Contains("scene: gacha", s.Tap("m_allGetButton"));
+			Assert.Equal("キャスト16", label(s.Do("swipe right"), "_character_name"));
+			string all = s.Tap("_OKButtonChara");
+			Assert.Contains("scene: home", all);
+			Assert.Contains("[RedeemButton]", all);
 			Assert.Empty(labels(all, "m_message1"));
 			Assert.Equal(cp + 5 + 10, number(all, "m_cpLabel"));
 		}
