@@ -31,6 +31,8 @@ namespace Host
 		const int PlayIdleFrames = 15;
 		/// <summary>At most this many frames after one command (10 min of game time).</summary>
 		const int MaxFrames = 18000;
+		/// <summary>Frames in a row in which only digits changed (a clock) that count as idle (30 s of game time).</summary>
+		const int ClockIdleFrames = 900;
 
 		static int Main(string[] args)
 		{
@@ -221,14 +223,22 @@ namespace Host
 		static void settle()
 		{
 			string last = screen();
-			int still = 0;
-			for (int i = 0; i < MaxFrames && still < (Telrorex.PuzzleCursor.isControllable ? PlayIdleFrames : IdleFrames) && !EngineHost.QuitRequested; i++)
+			int still = 0, clockStill = 0;
+			for (int i = 0; i < MaxFrames && still < (Telrorex.PuzzleCursor.isControllable ? PlayIdleFrames : IdleFrames) && clockStill < ClockIdleFrames && !EngineHost.QuitRequested; i++)
 			{
 				EngineHost.Frame();
 				string now = screen();
-				still = now == last && idle() ? still + 1 : 0;
+				bool quiet = idle();
+				still = now == last && quiet ? still + 1 : 0;
+				// A clock on screen (a countdown) changes only its digits: that counts as still after a while.
+				clockStill = digitless(now) == digitless(last) && quiet ? clockStill + 1 : 0;
 				last = now;
 			}
+		}
+
+		static string digitless(string in_text)
+		{
+			return System.Text.RegularExpressions.Regex.Replace(in_text, "[0-9]", "#");
 		}
 
 		/// <summary>No scene change, fade, UI command, finger on the screen or server request is in progress.</summary>

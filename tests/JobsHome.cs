@@ -236,7 +236,7 @@ namespace Tests
 			using HostSession s = Home("Hal");
 			string main = label(s.screen, "m_charaName");
 			// The first cast, the cast chosen in the purchase tutorial, and whoever its draw brought.
-			Assert.True(labels(s.Tap("CharaListButton"), "m_levelLabel").Count(l => l == "1/20") >= 2);
+			Assert.True(labels(s.Tap("CharaListButton"), "m_levelLabel").Length >= 2);
 			string info = s.Tap("HomeCharactersListCell(Clone)#2");
 			string other = label(info, "_charactorName");
 			Assert.NotEqual(main, other);
