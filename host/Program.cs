@@ -5,10 +5,12 @@
 //   type NAME TEXT   the text input (UIInput) of the active object of that name gets the text, as typed
 //   swipe DIR  a finger swiped across the middle of the screen to the left, right, up or down
 //   slide NAME VALUE   the slider (UISlider) of the active object of that name is dragged to VALUE (0 to 1)
+//   pick NAME ITEM   the popup list (UIPopupList) of the active object of that name gets ITEM chosen
 //   drag X,Y X,Y ...   a finger put down at the first screen point (pixels from the bottom left), moved through the
 //              others, one a frame, and lifted at the last
 //   pieces     the puzzle's pieces on the board, as the player sees them: "piece KIND X,Y" (screen point in pixels), no frame run
 //   back       the Back key
+//   debug      the debug settings window (HomeDebugSetting, which the engine's editor opens) over the current scene
 //   frames N   N more frames
 //   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ],
 //              a web view's page address
@@ -103,6 +105,17 @@ namespace Host
 						bar.value = to;
 						settle();
 						break;
+					case "pick":
+						string[] pick = arg.Split(' ', 2);
+						UIPopupList list = find<UIPopupList>(pick[0]);
+						if (list == null || pick.Length < 2 || !list.items.Contains(pick[1]))
+						{
+							Console.WriteLine("pick NAME ITEM: no active popup list by that name, or it has no such item: " + arg);
+							break;
+						}
+						list.value = pick[1];
+						settle();
+						break;
 					case "swipe":
 						Vector2 middle = new Vector2(Screen.width / 2f, Screen.height / 2f);
 						Vector2 way = arg == "left" ? Vector2.left : arg == "right" ? Vector2.right : arg == "up" ? Vector2.up : arg == "down" ? Vector2.down : Vector2.zero;
@@ -138,6 +151,10 @@ namespace Host
 						EngineHost.PressBack();
 						settle();
 						break;
+					case "debug":
+						Framework.UiManager.CommandReq(Framework.UiManager.eCommand.Open, EngineHost.Placeholder("HomeDebugSetting"));
+						settle();
+						break;
 					case "frames":
 						int n;
 						if (!int.TryParse(arg, out n) || n < 0)
@@ -163,7 +180,7 @@ namespace Host
 					case "quit":
 						return 0;
 					default:
-						Console.WriteLine("commands: tap NAME, type NAME TEXT, slide NAME VALUE, swipe DIR, drag X,Y X,Y ..., pieces, back, frames N, show, quit");
+						Console.WriteLine("commands: tap NAME, type NAME TEXT, slide NAME VALUE, pick NAME ITEM, swipe DIR, drag X,Y X,Y ..., pieces, back, debug, frames N, show, quit");
 						break;
 				}
 			}

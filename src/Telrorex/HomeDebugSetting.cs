@@ -67,6 +67,8 @@ namespace Telrorex
 		}
 
 		[Header( "- HomeDebugSetting" )]
+		public dip_toggle_t[]		m_dipPuzzleToggleArray;
+		public enum_popuplist_t<RuleManager.eSkillButtonPosition>	m_skillButtonPositionPopup;
 		public UIToggle				m_debugStageDefToggle;
 		public UIPopupList			m_debugStageDefPopup;
 		
@@ -80,9 +82,28 @@ namespace Telrorex
 
 		protected override void UiStart()
 		{
+			foreach( dip_toggle_t dip in m_dipPuzzleToggleArray )
+			{
+				dip.Initialize();
+			}
+			m_skillButtonPositionPopup.Initialize( RuleManager.skillButtonPosition );
 			m_debugStageDefToggle.value = false;
 
 			m_isInitialized = true;
+		}
+
+		/**
+		 * @brief ディップスイッチ切替
+		 */
+		public void OnChange_DipToggle()
+		{
+			foreach( dip_toggle_t dip in m_dipPuzzleToggleArray )
+			{
+				if( dip.m_toggle == UIToggle.current )
+				{
+					dip.dip_value = UIToggle.current.value;
+				}
+			}
 		}
 
 		/**

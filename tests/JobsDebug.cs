@@ -1,0 +1,58 @@
+using System.Linq;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The developer's debug jobs through the program as started (HostSession against the server stand-in): the debug
+	/// settings window (the host's `debug`, as the engine's editor opens it) and what its switches change in a round.
+	/// </summary>
+	public class JobsDebug
+	{
+		/// <summary>Play, a normal stage, no items (the item lesson the first time), start: the round, the player's turn.</summary>
+		static string StartRound(HostSession s)
+		{
+			s.Tap("m_playBtn");
+			s.Tap("NormalPlayButton");
+			while (s.screen.Contains("TUTORIAL_HOME_ITEMCHOICE"))
+			{
+				s.Tap("_confirmationButton");
+			}
+			string round = s.Tap("StartButton");
+			Assert.Contains("scene: puzzle", round);
+			Assert.Contains("[PauseButton]", round);
+			return round;
+		}
+
+		static string Label(string in_screen, string in_name)
+		{
+			string line = in_screen.Split('\n').LastOrDefault(l => l.StartsWith(in_name + ": "));
+			Assert.True(line != null, in_name + " is not on the screen:\n" + in_screen);
+			return line.Substring(in_name.Length + 2);
+		}
+
+		/// <summary>The debug settings window: its toggle for STOP_GAME_TIMER (labelled with the switch's name) stops the
+		/// round's clock while it is on, and the clock runs again once it is switched off; its popup list puts the skill
+		/// button on the left (before the pause button, on the right by default, in the screen's order).</summary>
+		[Fact]
+		public void DebugWindowStopsTheGameTimerAndPutsTheSkillButtonLeft()
+		{
+			using HostSession s = JobsStart.Home("Debug");
+			Assert.Contains("m_label: STOP_GAME_TIMER", s.Do("debug"));
+			s.Tap("STOP_GAME_TIMER");
+			Assert.DoesNotContain("no active popup list", s.Do("pick SkillButtonPosition Left"));
+			s.Tap("return_btn");
+
+			string round = StartRound(s);
+			Assert.True(round.IndexOf("[UiSkillGauge(Clone)]") < round.IndexOf("[PauseButton]"), round);
+			string time = Label(round, "m_timeLabel");
+			Assert.Equal("60", time);
+			Assert.Equal(time, Label(s.Do("frames 90"), "m_timeLabel"));
+
+			s.Do("debug");
+			s.Tap("STOP_GAME_TIMER");
+			s.Tap("return_btn");
+			Assert.True(int.Parse(Label(s.Do("frames 90"), "m_timeLabel")) < int.Parse(time), s.screen);
+		}
+	}
+}
