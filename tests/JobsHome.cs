@@ -92,51 +92,7 @@ namespace Tests
 		static HostSession Home(string in_name, out string out_greeting)
 		{
 			var s = new HostSession();
-			s.Tap("_yesButton");
-			s.Do("swipe right");
-			s.Tap("_confirmationButton");
-			for (int i = 0; i < 3; i++)
-			{
-				s.Tap("m_uiButtonNext");
-			}
-			s.Tap("_yesButton");
-			for (int i = 0; i < 4; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Do("frames 2400");
-			for (int i = 0; i < 4; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Do("type m_input " + in_name);
-			s.Tap("m_okButton");
-			s.Tap("m_yesButton");
-			s.Tap("_confirmationButton");
-			s.Tap("m_chooseButton");
-			for (int i = 0; i < 3; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Tap("m_playBtn");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			s.Tap("m_buyHeartButton");
-			s.Tap("m_buttonObj");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			s.Tap("m_gachaButton");
-			for (int i = 0; i < 3; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Tap("_money_buttons_BtnFirst");
-			s.Do("swipe right");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			s.Tap("_OKButtonChara");
-			s.Tap("_confirmationButton");
-			out_greeting = s.Tap("_confirmationButton");
+			out_greeting = JobsStart.Onboard(s, in_name)["home"];
 			Assert.Contains("scene: home", out_greeting);
 			Assert.Contains("m_labelTalk: ", out_greeting);
 			// Then the other start-up popups (the tutorial's end), each closed by the player.
@@ -234,8 +190,8 @@ namespace Tests
 		public void AnotherCastBecomesTheMainCastFromItsInfo()
 		{
 			using HostSession s = Home("Hal");
+			JobsStart.MeetTheCodesCast(s);
 			string main = label(s.screen, "m_charaName");
-			// The first cast, the cast chosen in the purchase tutorial, and whoever its draw brought.
 			Assert.True(labels(s.Tap("CharaListButton"), "m_levelLabel").Length >= 2);
 			string info = s.Tap("HomeCharactersListCell(Clone)#2");
 			string other = label(info, "_charactorName");

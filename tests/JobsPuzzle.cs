@@ -25,62 +25,7 @@ namespace Tests
 		/// <summary>A new device through the onboarding to a quiet Home (the day's login bonus closed).</summary>
 		static HostSession Home(string in_name)
 		{
-			var s = new HostSession();
-			s.Tap("_noButton");
-			s.Tap("_confirmationButton");
-			s.Tap("_yesButton");
-			s.Do("swipe right");
-			s.Tap("_confirmationButton");
-			for (int i = 0; i < 3; i++)
-			{
-				s.Tap("m_uiButtonNext");
-			}
-			s.Tap("_yesButton");
-			for (int i = 0; i < 4; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Do("frames 2400");
-			for (int i = 0; i < 4; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Do("type m_input " + in_name);
-			s.Tap("m_okButton");
-			s.Tap("m_yesButton");
-			s.Tap("_confirmationButton");
-			s.Tap("m_chooseButton");
-			for (int i = 0; i < 3; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Tap("m_playBtn");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			s.Tap("m_buyHeartButton");
-			s.Tap("m_buttonObj");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			s.Tap("m_gachaButton");
-			for (int i = 0; i < 3; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Tap("_money_buttons_BtnFirst");
-			s.Do("swipe right");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			s.Tap("_OKButtonChara");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			// The windows that Home puts up at the end (the tutorial's end, the day's login bonus).
-			for (int i = 0; i < 5 && s.screen.Contains("[return_btn]"); i++)
-			{
-				s.Tap("return_btn");
-			}
-			Assert.Contains("scene: home", s.screen);
-			Assert.DoesNotContain("[return_btn]", s.screen);
-			return s;
+			return JobsStart.Home(in_name);
 		}
 
 		/// <summary>Play, a normal stage, no items (the item lesson the first time), start: the round, the player's turn.</summary>
@@ -377,6 +322,7 @@ namespace Tests
 		public void StoryOfTheMainCastPlaysAndEndsAtTheCharacterList()
 		{
 			using HostSession s = Home("Story");
+			JobsStart.MeetTheCodesCast(s);
 			string cast = Label(s.screen, "m_charaName");
 			string list = s.Tap("CharaListButton");
 			// Each cast's info window (the first look at a cast is the character list's lesson): the other casts' stories

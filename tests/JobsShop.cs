@@ -17,65 +17,10 @@ namespace Tests
 	/// </summary>
 	public class JobsShop
 	{
-		/// <summary>
-		/// A new device onboarded through the game under the name (terms, first cast, the first lesson's round, the name,
-		/// cast selection, the purchase tutorial) up to Home, with the start-up popups closed.
-		/// </summary>
+		/// <summary>A new device onboarded through the game under the name, at a quiet Home.</summary>
 		internal static HostSession Home(string in_name, string in_saveDir = null)
 		{
-			var s = new HostSession(in_saveDir);
-			s.Tap("_yesButton");
-			s.Do("swipe right");
-			s.Tap("_confirmationButton");
-			for (int i = 0; i < 3; i++)
-			{
-				s.Tap("m_uiButtonNext");
-			}
-			s.Tap("_yesButton");
-			for (int i = 0; i < 4; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Do("frames 2400");
-			for (int i = 0; i < 4; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Do("type m_input " + in_name);
-			s.Tap("m_okButton");
-			s.Tap("m_yesButton");
-			s.Tap("_confirmationButton");
-			s.Tap("m_chooseButton");
-			for (int i = 0; i < 3; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Tap("m_playBtn");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			s.Tap("m_buyHeartButton");
-			s.Tap("m_buttonObj");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			s.Tap("m_gachaButton");
-			for (int i = 0; i < 3; i++)
-			{
-				s.Tap("_confirmationButton");
-			}
-			s.Tap("_money_buttons_BtnFirst");
-			s.Do("swipe right");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			s.Tap("_OKButtonChara");
-			s.Tap("_confirmationButton");
-			s.Tap("_confirmationButton");
-			while (s.screen.Contains("[return_btn]"))
-			{
-				s.Tap("return_btn");
-			}
-			Assert.Contains("scene: home", s.screen);
-			Assert.DoesNotContain("TUTORIAL_", s.screen);
-			return s;
+			return JobsStart.Home(in_name, in_saveDir);
 		}
 
 		/// <summary>The texts of the lines "name: text" on the screen, in order.</summary>

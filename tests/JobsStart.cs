@@ -72,6 +72,35 @@ namespace Tests
 			return seen;
 		}
 
+		/// <summary>A second cast for certain (the onboarding's draws may bring the first cast again): the early
+		/// registration code's cast, met from the mailbox; back at Home.</summary>
+		internal static void MeetTheCodesCast(HostSession s)
+		{
+			s.Tap("MailButton");
+			s.Do("type m_inputField standin2016");
+			s.Tap("RedeemButton");
+			s.Tap("_confirmationButton");
+			s.Tap("m_allGetButton");
+			s.Do("swipe right");
+			s.Tap("_OKButtonChara");
+			s.Tap("return_btn");
+		}
+
+		/// <summary>A new device (or the given save folder's) onboarded under the name up to a quiet Home: the windows
+		/// that Home puts up at the end (the day's login bonus, the tutorial's end) closed by the player.</summary>
+		internal static HostSession Home(string in_name, string in_saveDir = null)
+		{
+			var s = new HostSession(in_saveDir);
+			Onboard(s, in_name);
+			while (s.screen.Contains("[return_btn]"))
+			{
+				s.Tap("return_btn");
+			}
+			Assert.Contains("scene: home", s.screen);
+			Assert.DoesNotContain("TUTORIAL_", s.screen);
+			return s;
+		}
+
 		/// <summary>The text of the last line "name: text" on the screen (the status bar's, below Home's rankings).</summary>
 		static string label(string in_screen, string in_name)
 		{
