@@ -9,21 +9,6 @@ namespace Tests
 	/// </summary>
 	public class JobsDebug
 	{
-		/// <summary>Play, a normal stage, no items (the item lesson the first time), start: the round, the player's turn.</summary>
-		static string StartRound(HostSession s)
-		{
-			s.Tap("m_playBtn");
-			s.Tap("NormalPlayButton");
-			while (s.screen.Contains("TUTORIAL_HOME_ITEMCHOICE"))
-			{
-				s.Tap("_confirmationButton");
-			}
-			string round = s.Tap("StartButton");
-			Assert.Contains("scene: puzzle", round);
-			Assert.Contains("[PauseButton]", round);
-			return round;
-		}
-
 		static string Label(string in_screen, string in_name)
 		{
 			string line = in_screen.Split('\n').LastOrDefault(l => l.StartsWith(in_name + ": "));
@@ -43,7 +28,7 @@ namespace Tests
 			Assert.DoesNotContain("no active popup list", s.Do("pick SkillButtonPosition Left"));
 			s.Tap("return_btn");
 
-			string round = StartRound(s);
+			string round = JobsPuzzle.StartRound(s);
 			Assert.True(round.IndexOf("[UiSkillGauge(Clone)]") < round.IndexOf("[PauseButton]"), round);
 			string time = Label(round, "m_timeLabel");
 			Assert.Equal("60", time);

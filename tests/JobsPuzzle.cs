@@ -29,7 +29,7 @@ namespace Tests
 		}
 
 		/// <summary>Play, a normal stage, no items (the item lesson the first time), start: the round, the player's turn.</summary>
-		static string StartRound(HostSession s)
+		internal static string StartRound(HostSession s)
 		{
 			s.Tap("m_playBtn");
 			s.Tap("NormalPlayButton");
