@@ -1,76 +1,21 @@
-using UnityEngine;
-
 namespace Framework
 {
 	/// <summary>
-	/// Shows an int on the label of its object and counts it up (or down) to a new value over
-	/// m_duration seconds. Setting Value shows it at once and stops the count; End jumps to the end.
+	/// LongIntegerAnimator for an int: shows the number on the label of its object and counts it up (or
+	/// down) to a new value over m_duration seconds.
 	/// </summary>
-	[RequireComponent(typeof(UILabel))]
-	public class IntegerAnimator : MonoBehaviour
+	public class IntegerAnimator : LongIntegerAnimator
 	{
-		public float m_duration = 1.0f;
-		/// <summary>Format of the shown number; "#,0" shows 12345 as 12,345.</summary>
-		public string m_format = "#,0";
-
-		private int m_value;
-		private int m_begin;
-		private int m_end;
-		private float m_time;
-		private bool m_animated;
-
-		public int Value
+		public new int Value
 		{
-			get { return m_value; }
-			set
-			{
-				m_animated = false;
-				m_value = value;
-				show_value();
-			}
-		}
-
-		public bool Animated
-		{
-			get { return m_animated; }
+			get { return (int)base.Value; }
+			set { base.Value = value; }
 		}
 
 		/// <summary>Counts from the shown value to in_end.</summary>
 		public void Begin(int in_end)
 		{
-			m_begin = m_value;
-			m_end = in_end;
-			m_time = 0.0f;
-			m_animated = true;
-		}
-
-		public void End()
-		{
-			if (m_animated)
-			{
-				Value = m_end;
-			}
-		}
-
-		void Update()
-		{
-			if (!m_animated)
-			{
-				return;
-			}
-			m_time += Time.deltaTime;
-			if (m_duration <= 0.0f || m_time >= m_duration)
-			{
-				Value = m_end;
-				return;
-			}
-			m_value = m_begin + (int)((long)(m_end - m_begin) * m_time / m_duration);
-			show_value();
-		}
-
-		private void show_value()
-		{
-			GetComponent<UILabel>().text = m_value.ToString(m_format);
+			base.Begin(in_end);
 		}
 	}
 }
