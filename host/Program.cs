@@ -1,7 +1,8 @@
 // The start: plays the engine's part for the game. It takes its settings from the command line
 // (--server URL, the game server; --save DIR, the device's save folder), builds the boot objects and
 // lets the game route to its first scene, then reads typed commands on standard input:
-//   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps; NAME#k the k-th)
+//   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps; NAME#k the k-th),
+//              else the button of that text that a script's OnGUI drew
 //   type NAME TEXT   the text input (UIInput) of the active object of that name gets the text, as typed
 //   swipe DIR  a finger swiped across the middle of the screen to the left, right, up or down
 //   slide NAME VALUE   the slider (UISlider) of the active object of that name is dragged to VALUE (0 to 1)
@@ -10,10 +11,11 @@
 //              others, one a frame, and lifted at the last
 //   pieces     the puzzle's pieces on the board, as the player sees them: "piece KIND X,Y" (screen point in pixels), no frame run
 //   back       the Back key
-//   debug      the debug settings window (HomeDebugSetting, which the engine's editor opens) over the current scene
+//   debug      the developer's tools over the current scene: the debug settings window (HomeDebugSetting, which the
+//              engine's editor opens), the stamina test buttons (TestEditStamina) and the frame counter (fpsCounter)
 //   frames N   N more frames
 //   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ],
-//              a web view's page address
+//              a web view's page address, then what OnGUI drew ("gui: " labels, [ ] buttons)
 //   quit
 // After each command it runs frames until the game is idle, so that what `show` prints is stable.
 // The game's log goes to standard error, what the host prints to standard output.
@@ -74,6 +76,11 @@ namespace Host
 				{
 					case "tap":
 						GameObject target = tappable(arg);
+						if (target == null && EngineHost.PressGuiButton(arg))
+						{
+							settle();
+							break;
+						}
 						if (target == null)
 						{
 							Console.WriteLine("no active object can be tapped by that name: " + arg);
@@ -153,6 +160,14 @@ namespace Host
 						break;
 					case "debug":
 						Framework.UiManager.CommandReq(Framework.UiManager.eCommand.Open, EngineHost.Placeholder("HomeDebugSetting"));
+						if (UnityEngine.Object.FindObjectOfType<fpsCounter>() == null)
+						{
+							new GameObject("fpsCounter").AddComponent<fpsCounter>();
+						}
+						if (UnityEngine.Object.FindObjectOfType<Telrorex.TestEditStamina>() == null)
+						{
+							new GameObject("TestEditStamina").AddComponent<Telrorex.TestEditStamina>();
+						}
 						settle();
 						break;
 					case "frames":
@@ -297,6 +312,10 @@ namespace Host
 				{
 					text.Append('[').Append(go.name).Append("]\n");
 				}
+			}
+			foreach (string item in EngineHost.GuiItems)
+			{
+				text.Append(item.StartsWith("[") ? item : "gui: " + item).Append('\n');
 			}
 			return text.ToString();
 		}

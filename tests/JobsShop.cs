@@ -42,6 +42,12 @@ namespace Tests
 			return int.Parse(label(in_screen, in_name).Replace(",", ""));
 		}
 
+		static int seconds(string in_time)
+		{
+			string[] mmss = in_time.Split(':');
+			return int.Parse(mmss[0]) * 60 + int.Parse(mmss[1]);
+		}
+
 		/// <summary>The player's hearts as the status bar tells them: five and the "+N" over it, else the time to the next.</summary>
 		static bool fullHearts(string in_screen, out int out_over)
 		{
@@ -241,7 +247,7 @@ namespace Tests
 		}
 
 		/// <summary>Hearts spent (a round begun and left costs one): below five the status bar counts down to the next heart,
-		/// and asks the server again when the count runs out; with none left the next play opens the no-hearts window,
+		/// and asks the server again when the count runs out or the developer's "Cheat Stamina" ends it; with none left the next play opens the no-hearts window,
 		/// from which a friend (another player) is asked for hearts, and is then not listed again.</summary>
 		[Fact]
 		public void HeartsRunOutTheTimerRefreshesAndFriendsAreAsked()
@@ -273,6 +279,13 @@ namespace Tests
 					Assert.Matches("^0[0-7]:[0-5][0-9]$", time);
 					Assert.Matches("^0[0-7]:[0-5][0-9]$", label(s.Do("frames 15000"), "m_recoveryTimeLabel"));
 					refreshed = true;
+
+					// The developer's tools (the host's `debug`): the frame counter shows the frame time, and "Cheat Stamina"
+					// ends the wait, so the status bar asks the server at once, which has counted only real seconds.
+					int before = seconds(label(s.Do("frames 3600"), "m_recoveryTimeLabel"));
+					Assert.Contains("gui: 33.3 ms (30 fps)", s.Do("debug"));
+					s.Tap("return_btn");
+					Assert.True(seconds(label(s.Tap("Cheat Stamina"), "m_recoveryTimeLabel")) > before + 60, s.screen);
 				}
 			}
 			Assert.True(refreshed);

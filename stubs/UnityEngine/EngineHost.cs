@@ -21,6 +21,7 @@ namespace UnityEngine
 			SystemInfo.Reset();
 			Social.Reset();
 			Random.InitState(0);
+			GUI.Reset();
 		}
 
 		public static void Frame() { World.Frame(FrameTime); }
@@ -110,6 +111,18 @@ namespace UnityEngine
 			Vector3[] points = new Vector3[screenPositions.Length];
 			for (int i = 0; i < points.Length; i++) points[i] = screenPositions[i];
 			Input.QueueStroke(points);
+		}
+
+		/// <summary>What the scripts' OnGUI drew in the last frame: label texts, and button texts in [ ].</summary>
+		public static IReadOnlyList<string> GuiItems { get { return GUI.s_drawn; } }
+
+		/// <summary>The immediate-mode button with that text, if the last frame drew one, reports a press in the next
+		/// frame; false if there is none.</summary>
+		public static bool PressGuiButton(string text)
+		{
+			if (!GUI.s_drawn.Contains("[" + text + "]")) return false;
+			GUI.s_pressed.Add(text);
+			return true;
 		}
 
 		/// <summary>A finger is on the screen, or a stroke that Tap or Drag gave has yet to begin.</summary>

@@ -320,6 +320,12 @@ namespace UnityEngine
 				{
 					if (Live(mb) && mb.m_started) Messages.Call(mb, "LateUpdate");
 				}
+				GUI.BeginPass();
+				foreach (MonoBehaviour mb in scripts)
+				{
+					if (Live(mb) && mb.m_started) Messages.Call(mb, "OnGUI");
+				}
+				GUI.EndPass();
 				phase = Phase.EndOfFrame;
 				Coroutines.Run(true);
 				RunDestroyQueue();
