@@ -108,7 +108,9 @@ namespace Tests
 			Assert.NotEmpty(label(s.Do("swipe right"), "_item_name"));
 			string used = s.Tap("_BackButtonItem");
 			Assert.Equal("0/1", label(used, "_gold_gacha_count_down"));
-			Assert.Equal(cp, number(used, "m_cpLabel"));
+			// The free draw takes no diamonds (its prize may be one).
+			Assert.InRange(number(used, "m_cpLabel") - cp, 0, 1);
+			cp = number(used, "m_cpLabel");
 
 			string reset = s.Tap("_gold_gacha_reset_button");
 			Assert.Equal("3", label(reset, "m_prize_num"));
