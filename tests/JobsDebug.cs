@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -18,9 +19,10 @@ namespace Tests
 
 		/// <summary>The debug settings window: its toggle for STOP_GAME_TIMER (labelled with the switch's name) stops the
 		/// round's clock while it is on, and the clock runs again once it is switched off; its popup list puts the skill
-		/// button on the left (before the pause button, on the right by default, in the screen's order).</summary>
+		/// button on the left (before the pause button, on the right by default, in the screen's order); then, at Home, the
+		/// stamina test button "Clear Stamina" takes the hearts, so that Play offers no round.</summary>
 		[Fact]
-		public void DebugWindowStopsTheGameTimerAndPutsTheSkillButtonLeft()
+		public void DebugWindowStopsTheGameTimerPutsTheSkillButtonLeftAndClearStaminaTakesTheHearts()
 		{
 			using HostSession s = JobsStart.Home("Debug");
 			Assert.Contains("m_label: STOP_GAME_TIMER", s.Do("debug"));
@@ -38,6 +40,25 @@ namespace Tests
 			s.Tap("STOP_GAME_TIMER");
 			s.Tap("return_btn");
 			Assert.True(int.Parse(Label(s.Do("frames 90"), "m_timeLabel")) < int.Parse(time), s.screen);
+
+			// At Home, rounds spend the hearts over the full count ("+N") until one is missing and its timer runs; then the
+			// stamina test button "Clear Stamina" takes the hearts the game holds, so that Play offers no round.
+			s.Tap("PauseButton");
+			for (int i = 0; i < 20 && Regex.IsMatch(Label(s.Tap("m_quitButton"), "m_recoveryTimeLabel"), @"^\+|^00:00$"); i++)
+			{
+				while (s.screen.Contains("[close_btn]"))
+				{
+					s.Tap("close_btn");
+				}
+				JobsPuzzle.StartRound(s);
+				s.Tap("PauseButton");
+			}
+			Assert.Matches("^0[0-9]:[0-5][0-9]$", Label(s.screen, "m_recoveryTimeLabel"));
+			s.Do("debug");
+			s.Tap("return_btn");
+			s.Tap("Clear Stamina");
+			s.Tap("m_playBtn");
+			Assert.Contains("INFO_NO_HEART", s.Tap("NormalPlayButton"));
 		}
 	}
 }
