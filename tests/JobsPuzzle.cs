@@ -132,6 +132,40 @@ namespace Tests
 			Assert.Equal(coins + Number(Label(result, "m_acquisitionCoin")), Number(Label(s.screen, "m_coinLabel")));
 		}
 
+		/// <summary>J4's items: a checked item is paid from the coins shown and unchecking gives them back; one dearer than the
+		/// coins left is refused with the coin shortage dialog; the round starts with the time item's ten seconds more, and
+		/// the server has taken the items' price.</summary>
+		[Fact]
+		public void ItemsChosenBeforeARoundArePaidWithCoinsAndTakeEffect()
+		{
+			using HostSession s = Home("Items");
+			Assert.Equal(3000, Number(Label(s.screen, "m_coinLabel")));
+			s.Tap("m_playBtn");
+			s.Tap("NormalPlayButton");
+			while (s.screen.Contains("TUTORIAL_HOME_ITEMCHOICE"))
+			{
+				s.Tap("_confirmationButton");
+			}
+			string time = s.Tap("TIME_PLUS_m_toggle");
+			Assert.Equal(3000 - Number(Label(time, "TIME_PLUS_m_number")), Number(Label(time, "m_coinLabel")));
+			Assert.NotEqual("SELECT_ITEM_EMPTY_ITEM_NAME", Label(time, "m_itemName"));
+			Assert.Equal(3000, Number(Label(s.Tap("TIME_PLUS_m_toggle"), "m_coinLabel")));
+
+			s.Tap("TIME_PLUS_m_toggle");
+			s.Tap("SCORE_UP_m_toggle");
+			long left = Number(Label(s.Tap("EXP_UP_m_toggle"), "m_coinLabel"));
+			Assert.True(left < Number(Label(s.screen, "COIN_UP_m_number")), s.screen);
+			Assert.Equal("DIALOG_LACKING_COIN_MESSAGE", Label(s.Tap("COIN_UP_m_toggle"), "_message"));
+			Assert.Equal(left, Number(Label(s.screen, "m_coinLabel")));
+			Assert.Contains("[StartButton]", s.Tap("_noButton"));
+			Assert.DoesNotContain("_message", s.screen);
+
+			s.Tap("StartButton");
+			Assert.True(int.Parse(Label(s.Do("frames 150"), "m_timeLabel")) > 60, s.screen);
+			s.Tap("PauseButton");
+			Assert.Equal(left, Number(Label(s.Tap("m_quitButton"), "m_coinLabel")));
+		}
+
 		// ---- the round's rules ----
 
 		/// <summary>The chain: a lone piece is no chain; a finger from a piece over one of another kind to one of the first
