@@ -79,13 +79,19 @@ namespace Tests
 		}
 
 		/// <summary>The time runs out and the result windows come one after the other at Home; each is closed. The screens,
-		/// joined, until Home is quiet again.</summary>
-		static string TimeUpAndResult(HostSession s)
+		/// joined, until Home is quiet again. in_atResult, if given, gets the session once the result window's play data tab is tapped.</summary>
+		static string TimeUpAndResult(HostSession s, Action<HostSession> in_atResult = null)
 		{
 			string seen = s.Do("frames 2000");
 			Assert.Contains("scene: home", seen);
 			for (int i = 0; i < 12 && s.screen.Contains("[return_btn]"); i++)
 			{
+				// The result window itself: its tabs take taps once the popups over it are closed.
+				if (in_atResult != null && s.screen.Contains("[m_buttonPlayData]") && !s.Do("tap m_buttonPlayData").Contains("no active object can be tapped"))
+				{
+					in_atResult(s);
+					in_atResult = null;
+				}
 				seen += s.Tap("return_btn");
 			}
 			Assert.DoesNotContain("[return_btn]", s.screen);
@@ -112,7 +118,7 @@ namespace Tests
 		// ---- J4 ----
 
 		/// <summary>J4: a stage from Home's Play button: the round (a chain on the board), the time-up, the result windows
-		/// with the score the server recorded, and Home's ranking and coins after it.</summary>
+		/// with the score the server recorded, its play data and its Share, and Home's ranking and coins after it.</summary>
 		[Fact]
 		public void StagePlayedFromHomeEndsInItsResultAndTheRanking()
 		{
@@ -122,7 +128,18 @@ namespace Tests
 			Assert.Equal("60", Label(round, "m_timeLabel"));
 			Assert.True(ChainKind(s, CommonestKind(s)) >= 2);
 
-			string result = TimeUpAndResult(s);
+			// The result's play data: this round's best combo, the average of the plays with a decimal (the onboarding's
+			// round, left to run out, made none), and the best of them once switched. Its Share asks where to post; the
+			// Twitter app is missing, which is told.
+			string result = TimeUpAndResult(s, r =>
+			{
+				Assert.Equal(new[] { "1", "0.5" }, Labels(r.screen, "combo"));
+				Assert.Equal(new[] { "1", "1" }, Labels(r.Tap("m_switchButtonText"), "combo"));
+				Assert.Equal("RESULT_PLAYDATA_MAX", Label(r.screen, "m_switchButtonText"));
+				Assert.Equal("DIALOG_SHARE_RESULT_MESSAGE", Label(r.Tap("m_buttonShareObject"), "_message"));
+				Assert.Equal("DIALOG_SHARE_NOT_INSTALLED_TWITTER", Label(r.Tap("_yesButton"), "_message"));
+				Assert.Contains("[m_buttonShareObject]", r.Tap("_confirmationButton"));
+			});
 			long score = Number(Label(result, "m_score"));
 			Assert.True(score > 0, result);
 			Assert.Equal(score, Number(Label(result, "m_highScore")));

@@ -128,6 +128,8 @@ namespace Telrorex.ServerStandIn
 		public int use_skill;
 		public int sp_match;
 		public int broken_combo;
+		/// <summary>The plays' best combos summed (max_combo is the best of them), and each count's most in one play.</summary>
+		public int combo_sum, max_fever, max_use_skill, max_sp_match, max_broken_combo;
 	}
 
 	/// <summary>A real-money purchase begun by IapStartIapPurchaseGoogle.</summary>

@@ -232,6 +232,11 @@ namespace Telrorex.ServerStandIn
 			t.use_skill += useSkill;
 			t.sp_match += spMatch;
 			t.broken_combo += broken;
+			t.combo_sum += maxCombo;
+			t.max_fever = Math.Max(t.max_fever, fever);
+			t.max_use_skill = Math.Max(t.max_use_skill, useSkill);
+			t.max_sp_match = Math.Max(t.max_sp_match, spMatch);
+			t.max_broken_combo = Math.Max(t.max_broken_combo, broken);
 			a.play = null;
 			// A daily mission is cleared by the play that reaches its count; its prize goes to the mailbox.
 			a.daily_plays++;
@@ -254,8 +259,10 @@ namespace Telrorex.ServerStandIn
 			c["player_rank"] = D("before_rank", rankBefore.lv, "before_exp", rankBefore.exp, "before_need_exp", rankBefore.need, "before_total_exp", totalBefore,
 				"after_rank", rankAfter.lv, "after_exp", rankAfter.exp, "after_need_exp", rankAfter.need, "after_total_exp", a.rank_exp, "exp", rankExp);
 			c["play_data_now"] = now;
-			c["play_data_average"] = PlayData(t.max_combo, t.broken_combo / t.plays, t.fever / t.plays, t.use_skill / t.plays, t.sp_match / t.plays, 0, 0, 0);
-			c["play_data_max"] = PlayData(t.max_combo, broken, fever, useSkill, spMatch, 0, 0, 0);
+			// The averages go ×100 (the game shows them with one decimal), the bests as they are.
+			c["play_data_average"] = PlayData(t.combo_sum * 100 / t.plays, t.broken_combo * 100 / t.plays, t.fever * 100 / t.plays, t.use_skill * 100 / t.plays,
+				t.sp_match * 100 / t.plays, 0, 0, 0);
+			c["play_data_max"] = PlayData(t.max_combo, t.max_broken_combo, t.max_fever, t.max_use_skill, t.max_sp_match, 0, 0, 0);
 			c["character_level_list"] = levels;
 			c["clear_sub_mission_list"] = L();
 			c["clear_regular_mission_list"] = L();
