@@ -118,7 +118,7 @@ namespace Tests
 		// ---- J4 ----
 
 		/// <summary>J4: a stage from Home's Play button: the round (a chain on the board), the time-up, the result windows
-		/// with the score the server recorded, its play data and its Share, and Home's ranking and coins after it.</summary>
+		/// with the score the server recorded, its play data, Share and Retry, and Home's ranking and coins after it.</summary>
 		[Fact]
 		public void StagePlayedFromHomeEndsInItsResultAndTheRanking()
 		{
@@ -139,6 +139,8 @@ namespace Tests
 				Assert.Equal("DIALOG_SHARE_RESULT_MESSAGE", Label(r.Tap("m_buttonShareObject"), "_message"));
 				Assert.Equal("DIALOG_SHARE_NOT_INSTALLED_TWITTER", Label(r.Tap("_yesButton"), "_message"));
 				Assert.Contains("[m_buttonShareObject]", r.Tap("_confirmationButton"));
+				// Retry puts up the item selection for another round (the hearts allow it); it is closed again.
+				Assert.Contains("[StartButton]", r.Tap("m_retryButtonObj"));
 			});
 			long score = Number(Label(result, "m_score"));
 			Assert.True(score > 0, result);
