@@ -292,7 +292,8 @@ namespace Tests
 			Assert.Equal("Leandra", statusName(again.screen));
 		}
 
-		/// <summary>The menu's web pages and Home's information and event pages show the pages the server names.</summary>
+		/// <summary>The menu's web pages, Home's information and event pages and its banners show the pages the server
+		/// names; the gacha's banner puts up the gacha.</summary>
 		[Fact]
 		public void WebPagesShowTheServersPages()
 		{
@@ -307,6 +308,13 @@ namespace Tests
 			Assert.EndsWith("/web/notice", label(s.Tap("InformationButton"), "_webView"));
 			s.Tap("close_btn");
 			Assert.EndsWith("/web/event", label(s.Tap("EventButton"), "_webView"));
+			s.Tap("close_btn");
+
+			// Home's banners (their pictures from the server's banner folder): the second shows its page, the first
+			// puts up the gacha.
+			Assert.EndsWith("/web/notice", label(s.Tap("01"), "_webView"));
+			s.Tap("close_btn");
+			Assert.Contains("_title1: GACHA_SELECT_NORMAL", s.Tap("00"));
 		}
 
 		/// <summary>Personal data (from the server's record) and the awards, an award's name shown when it is tapped.</summary>

@@ -307,6 +307,7 @@ namespace Tests
 			string home = s.Tap("m_quitButton");
 			Assert.Contains("scene: home", home);
 			Assert.Empty(Labels(home, "m_score"));
+			s.Tap("return_btn");  // the news, put up by the session's second Home
 
 			StartRound(s);
 			Assert.Equal("3", Label(s.Tap("PauseButton"), "m_volumeLabelBGM"));

@@ -268,9 +268,10 @@ namespace Tests
 				s.Tap("StartButton");
 				s.Tap("PauseButton");
 				s.Tap("m_quitButton");
-				while (s.screen.Contains("[close_btn]"))
+				// The start-up popups of the session's later Homes: the news (return_btn), the notices' page (close_btn).
+				for (string close; (close = new[] { "close_btn", "return_btn" }.FirstOrDefault(b => s.screen.Contains("[" + b + "]"))) != null; )
 				{
-					s.Tap("close_btn");
+					s.Tap(close);
 				}
 				string time = label(s.screen, "m_recoveryTimeLabel");
 				if (!refreshed && !time.StartsWith("+") && time != "00:00")

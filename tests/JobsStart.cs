@@ -168,8 +168,8 @@ namespace Tests
 		}
 
 		/// <summary>A lesson from Home's tutorial button: its round cleared by a chain (the finger sweeps the board from
-		/// one point after another until a chain is made), the lesson's prize in the mailbox; How to play from the menu
-		/// leads back to the menu.</summary>
+		/// one point after another until a chain is made), back at Home the news with the server's banners, the lesson's
+		/// prize in the mailbox; How to play from the menu leads back to the menu.</summary>
 		[Fact]
 		public void LessonsOpenFromHomeAndTheMenuAndAClearedOneSendsItsPrize()
 		{
@@ -201,6 +201,10 @@ namespace Tests
 			Assert.Contains("MATCH!", screen);
 			Assert.Equal("1/8", label(screen, "m_pageLabel"));
 			Assert.Contains("scene: home", s.Tap("m_uiButtonBack"));
+			// The session's second Home puts up the news, the server's banners; one shows its page. Closed, it goes.
+			Assert.EndsWith("/web/notice", label(s.Tap("UiBanner(Clone)#2"), "_webView"));
+			s.Tap("close_btn");
+			Assert.DoesNotContain("[return_btn]", s.Tap("return_btn"));
 			Assert.Contains("m_message1: Lesson: two pieces", s.Tap("MailButton"));
 			s.Tap("return_btn");
 

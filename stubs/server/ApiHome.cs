@@ -51,7 +51,9 @@ namespace Telrorex.ServerStandIn
 				c["login_bonus_sp_list"] = L();
 				c["event_base"] = EventBase(c);
 				c["enable_character_id_list"] = EnableCharacterIds();
-				c["banner_list"] = L();
+				List<object> banners = new List<object>();
+				rules.home_banners.ForEach(b => banners.Add(D("path", b.path, "type", b.type, "action", b.action, "param", b.param.Length > 0 ? Url(c, b.param) : "")));
+				c["banner_list"] = banners;
 				c["party_friend_request_num"] = 0;
 				c["new_friend_num"] = 0;
 				c["party_hiroba_update_num"] = 0;

@@ -3,7 +3,7 @@
 // names the assets (name, file, tag, category) of the fixed data and of the data revision; the
 // files are data/assets/fixed/<file> and data/assets/data/<file>, and each catalogue entry gets the
 // size and SHA-256 of its file. The revision's catalogue is served both at contents/ and at
-// contents/<revision>/.
+// contents/<revision>/. The banners' pictures, data/assets/banner/<file>, are at contents/banner/<file>.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +41,11 @@ namespace Telrorex.ServerStandIn
 			Catalogue catalogue = JsonSerializer.Deserialize<Catalogue>(File.ReadAllText(Path.Combine(dir, "catalogue.json")), Json.Files);
 			Add(catalogue.revision, catalogue.@fixed, Path.Combine(dir, "fixed"), "fixed/");
 			Add(catalogue.revision, catalogue.data, Path.Combine(dir, "data"), "", catalogue.revision + "/");
+			// The banners' pictures (banner_url is contents/banner/).
+			foreach (string file in Directory.GetFiles(Path.Combine(dir, "banner")))
+			{
+				m_files["banner/" + Path.GetFileName(file)] = File.ReadAllBytes(file);
+			}
 		}
 
 		private void Add(string revision, List<Entry> entries, string dir, params string[] folders)

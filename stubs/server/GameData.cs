@@ -117,6 +117,20 @@ namespace Telrorex.ServerStandIn
 		public Dictionary<string, string> urls = new Dictionary<string, string>();
 		/// <summary>GameLogin's url_list (name, url), the same way.</summary>
 		public Dictionary<string, string> login_urls = new Dictionary<string, string>();
+		/// <summary>The home screen's banners (GameHome's banner_list).</summary>
+		public List<HomeBanner> home_banners = new List<HomeBanner>();
+	}
+
+	/// <summary>
+	/// A banner (BannerData): its picture's path under banner_url (assets/banner/), and what a tap does
+	/// (action, GameDef.eBANNER_ACTION: 1 the gacha, 3 the web page at param, a URL as in urls).
+	/// </summary>
+	public class HomeBanner
+	{
+		public string path;
+		public int type;
+		public int action;
+		public string param = "";
 	}
 
 	/// <summary>
