@@ -61,6 +61,15 @@ namespace Tests
 			return after;
 		}
 
+		/// <summary>Closes what the session's later Homes put up at the start: the news (return_btn), the notices' page (close_btn).</summary>
+		public void CloseStartupPopups()
+		{
+			for (string close; (close = Array.Find(new[] { "close_btn", "return_btn" }, b => screen.Contains("[" + b + "]"))) != null; )
+			{
+				Tap(close);
+			}
+		}
+
 		public void Dispose()
 		{
 			try

@@ -46,11 +46,7 @@ namespace Tests
 			s.Tap("PauseButton");
 			for (int i = 0; i < 20 && Regex.IsMatch(Label(s.Tap("m_quitButton"), "m_recoveryTimeLabel"), @"^\+|^00:00$"); i++)
 			{
-				// The start-up popups of the session's later Homes: the news (return_btn), the notices' page (close_btn).
-				for (string close; (close = new[] { "close_btn", "return_btn" }.FirstOrDefault(b => s.screen.Contains("[" + b + "]"))) != null; )
-				{
-					s.Tap(close);
-				}
+				s.CloseStartupPopups();
 				JobsPuzzle.StartRound(s);
 				s.Tap("PauseButton");
 			}

@@ -56,6 +56,16 @@ namespace Tests
 			return text.StartsWith("+");
 		}
 
+		/// <summary>Home's gacha button: the selector, its first-visit lesson read through.</summary>
+		static void OpenGacha(HostSession s)
+		{
+			s.Tap("m_gachaButton");
+			while (s.screen.Contains("TUTORIAL_HOME_GACHA_"))
+			{
+				s.Tap("_confirmationButton");
+			}
+		}
+
 		/// <summary>The selector's tabs show their own gachas; a draw of the cast gacha is confirmed at its price, revealed
 		/// by a swipe and drawn again from the result; the coins of both are gone when the player is back.</summary>
 		[Fact]
@@ -63,11 +73,7 @@ namespace Tests
 		{
 			using HostSession s = Home("Gil");
 			int coins = number(s.screen, "m_coinLabel");
-			s.Tap("m_gachaButton");
-			while (s.screen.Contains("TUTORIAL_HOME_GACHA_"))
-			{
-				s.Tap("_confirmationButton");
-			}
+			OpenGacha(s);
 			string[] normal = labels(s.screen, "_baloon_label");
 			Assert.Equal(new[] { "A cast joins with each draw.", "Rare casts come more often.", "One free draw a day." }, normal);
 			Assert.Equal(new[] { "Furniture for your room." }, labels(s.Tap("Room_m_button"), "_baloon_label"));
@@ -96,11 +102,7 @@ namespace Tests
 		{
 			using HostSession s = Home("Hana");
 			int cp = number(s.screen, "m_cpLabel");
-			s.Tap("m_gachaButton");
-			while (s.screen.Contains("TUTORIAL_HOME_GACHA_"))
-			{
-				s.Tap("_confirmationButton");
-			}
+			OpenGacha(s);
 			Assert.Equal("1/1", label(s.screen, "_gold_gacha_count_down"));
 			Assert.DoesNotContain("[_gold_gacha_reset_button]", s.screen);
 			Assert.Equal("GACHA_SELECT_GOLD_CONFIRMATION", label(s.Tap("_money_buttons_BtnFirst#3"), "_message"));
@@ -220,14 +222,7 @@ namespace Tests
 			using HostSession s = Home("Lea");
 			Assert.Equal("0", label(s.Tap("PointShopButton"), "m_pointsLabel"));
 			s.Tap("return_btn");
-			s.Tap("MailButton");
-			s.Do("type m_inputField STANDIN2016");
-			s.Tap("RedeemButton");
-			s.Tap("_confirmationButton");
-			s.Tap("m_allGetButton");
-			s.Do("swipe right");
-			s.Tap("_OKButtonChara");
-			s.Tap("return_btn");
+			JobsStart.MeetTheCodesCast(s);  // the early registration code, its points among its presents
 
 			string shop = s.Tap("PointShopButton");
 			Assert.Equal(new[] { "50", "30", "50" }, labels(shop, "m_pointsLabel"));
@@ -268,11 +263,7 @@ namespace Tests
 				s.Tap("StartButton");
 				s.Tap("PauseButton");
 				s.Tap("m_quitButton");
-				// The start-up popups of the session's later Homes: the news (return_btn), the notices' page (close_btn).
-				for (string close; (close = new[] { "close_btn", "return_btn" }.FirstOrDefault(b => s.screen.Contains("[" + b + "]"))) != null; )
-				{
-					s.Tap(close);
-				}
+				s.CloseStartupPopups();
 				string time = label(s.screen, "m_recoveryTimeLabel");
 				if (!refreshed && !time.StartsWith("+") && time != "00:00")
 				{

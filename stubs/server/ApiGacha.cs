@@ -55,12 +55,7 @@ namespace Telrorex.ServerStandIn
 				a.daily_draws[g.gacha_group_id] = a.daily_draws.GetValueOrDefault(g.gacha_group_id) + price.count;
 
 				c["result"] = result;
-				c["characters"] = Characters(a);
-				c["enable_character_id_list"] = EnableCharacterIds();
-				c["gacha_data"] = GachaData(a, g);
-				c["user_data"] = UserData(a);
-				c["gacha_list"] = GachaList(a);
-				c["banner_list"] = L();
+				GachaState(c, a, g);
 				c["present_num"] = LivePresents(c).Count;
 				c["is_new_room_item"] = newRoomItem ? 1 : 0;
 				c["is_room_item_over"] = 0;
@@ -83,14 +78,20 @@ namespace Telrorex.ServerStandIn
 				SpendCp(a, g.reset_cp);
 				a.daily_draws[g.gacha_group_id] = 0;
 				c["result"] = L();
-				c["characters"] = Characters(a);
-				c["enable_character_id_list"] = EnableCharacterIds();
-				c["gacha_data"] = GachaData(a, g);
-				c["user_data"] = UserData(a);
-				c["gacha_list"] = GachaList(a);
-				c["banner_list"] = L();
+				GachaState(c, a, g);
 				c["stamina"] = Stamina(c);
 			});
+		}
+
+		/// <summary>What a draw and a reset both answer: the player's casts and balances, the gacha and the gacha list.</summary>
+		private void GachaState(Call c, Account a, Gacha g)
+		{
+			c["characters"] = Characters(a);
+			c["enable_character_id_list"] = EnableCharacterIds();
+			c["gacha_data"] = GachaData(a, g);
+			c["user_data"] = UserData(a);
+			c["gacha_list"] = GachaList(a);
+			c["banner_list"] = L();
 		}
 
 		private static GachaItem Draw(Gacha g)
