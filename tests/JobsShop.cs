@@ -66,7 +66,7 @@ namespace Tests
 			}
 		}
 
-		/// <summary>The selector's tabs show their own gachas; a draw of the cast gacha is confirmed at its price, revealed
+		/// <summary>The selector's tabs show their own gachas and lineups; a draw of the cast gacha is confirmed at its price, revealed
 		/// by a swipe and drawn again from the result; the coins of both are gone when the player is back.</summary>
 		[Fact]
 		public void GachaDrawIsPaidAndRevealed()
@@ -77,7 +77,18 @@ namespace Tests
 			string[] normal = labels(s.screen, "_baloon_label");
 			Assert.Equal(new[] { "A cast joins with each draw.", "Rare casts come more often.", "One free draw a day." }, normal);
 			Assert.Equal(new[] { "Furniture for your room." }, labels(s.Tap("Room_m_button"), "_baloon_label"));
+			// The lineups: the room gacha's five-star prize, its others from four stars down in a window of their own
+			// with their rates; the cast gacha's casts. Back closes each window.
+			Assert.Equal(new[] { "ピアノ" }, labels(s.Tap("ShowListButton"), "_name"));
+			string others = s.Tap("OtherItemsButton");
+			Assert.Equal(new[] { "----★★★★----", "----★★★----", "----★★----", "----★----" }, labels(others, "_itemHeader"));
+			Assert.Equal(new[] { "じゅうたん", "本棚", "壁紙", "ソファ", "壁かけ時計" }, labels(others, "_itemName"));
+			Assert.Equal(new[] { "9.52%", "19.05%", "14.29%", "23.81%", "28.57%" }, labels(others, "_itemProbability"));
+			Assert.DoesNotContain("_itemName", s.Do("back"));
+			Assert.DoesNotContain("_name: ", s.Do("back"));
 			Assert.Equal(normal, labels(s.Tap("Normal_m_button"), "_baloon_label"));
+			Assert.Equal(12, labels(s.Tap("ShowListButton"), "_name").Length);
+			s.Do("back");
 
 			string confirm = s.Tap("_money_buttons_BtnFirst");
 			Assert.Equal("1,000", label(confirm, "_label_money"));
