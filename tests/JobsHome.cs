@@ -128,8 +128,8 @@ namespace Tests
 		}
 
 		/// <summary>The collection event that the server holds: its button at Home opens its box (round, condition, the
-		/// event's help page the first time), and the Play button asks between a normal and an event play, which
-		/// starts a round.</summary>
+		/// event's help page the first time, the player's place in its ranking: none yet), and the Play button asks
+		/// between a normal and an event play, whose round ends in the box again and a place in the ranking.</summary>
 		[Fact]
 		public void CollectionEventShowsItsBoxAndItsPlayStartsARound()
 		{
@@ -139,6 +139,9 @@ namespace Tests
 			Assert.Equal("Collect the six props of a box for its prize.", label(box, "m_labelPresentCondition"));
 			Assert.EndsWith("/web/event_help", label(box, "_webView"));
 			s.Tap("close_btn");
+			string unranked = s.Tap("EventRankingButton");
+			Assert.Equal(new[] { "--" }, labels(unranked.Substring(unranked.IndexOf("m_rankingLabel: ")), "m_rankLabel"));
+			s.Do("back");
 			Assert.EndsWith("/web/event_reward", label(s.Tap("BonusDetailButton"), "_webView"));
 			s.Tap("close_btn");
 			s.Tap("return_btn");
@@ -147,6 +150,28 @@ namespace Tests
 			Assert.Contains("[EventPlayButton]", s.screen);
 			Assert.Contains("[StartButton]", s.Tap("EventPlayButton"));
 			Assert.Contains("scene: puzzle", s.Tap("StartButton"));
+
+			// The round's result brings the box again; its ranking lists the player first with the prop dropped, in the top
+			// list and, from the other tab, in the list around the player; the ranking's prizes page is the server's.
+			s.Do("frames 2000");
+			for (int i = 0; i < 12 && !s.screen.Contains("[EventRankingButton]"); i++)
+			{
+				s.Tap("return_btn");
+			}
+			string ranking = s.Tap("EventRankingButton");
+			string rows = ranking.Substring(ranking.IndexOf("m_rankingLabel: "));
+			Assert.Equal(new[] { "1", "1" }, labels(rows, "m_rankLabel"));
+			Assert.Equal(new[] { "Eve", "Eve" }, labels(rows, "m_nameLabel"));
+			Assert.Equal(new[] { "1EVENT_BOX_NUM", "1EVENT_BOX_NUM" }, labels(rows, "m_pointLabel"));
+			Assert.DoesNotContain("Eve", between(rows, "[Top100_m_button]", "[MyRanking_m_button]"));
+			Assert.Contains("m_nameLabel: Eve", between(s.Tap("MyRanking_m_button"), "[Top100_m_button]", "[MyRanking_m_button]"));
+			Assert.EndsWith("/web/event_ranking_reward", label(s.Tap("RankingBonusButton"), "_webView"));
+		}
+
+		static string between(string in_screen, string in_from, string in_to)
+		{
+			int from = in_screen.IndexOf(in_from);
+			return in_screen.Substring(from, in_screen.IndexOf(in_to) - from);
 		}
 
 		/// <summary>The ranking panels: friends (the player's own row) and the cast ranking (its help page), each opened

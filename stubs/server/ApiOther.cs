@@ -83,7 +83,22 @@ namespace Telrorex.ServerStandIn
 					? D("is_enable", 1, "status", CollectionStatus(c.account, false), "event_base", EventBase(c))
 					: D("is_enable", 0, "status", NoCollectionStatus(), "event_base", NoEvent());
 			});
-			Api("GameEventRankingInfo", true, c => NoEventOrPlaza(c));
+			// The collection event's ranking: the top 100, or the places around the player's (ranking_type 1).
+			Api("GameEventRankingInfo", true, c =>
+			{
+				NoEventOrPlaza(c);
+				List<Account> order = EventOrder();
+				int mine = order.FindIndex(x => x.user_id == c.account.user_id);
+				int from = c.p.Int("ranking_type") == 1 ? Math.Max(0, mine - 5) : 0;
+				int to = c.p.Int("ranking_type") == 1 ? (mine < 0 ? 0 : Math.Min(order.Count, mine + 6)) : Math.Min(order.Count, 100);
+				List<object> list = new List<object>();
+				for (int i = from; i < to; i++)
+				{
+					list.Add(EventRanking(order[i], i + 1));
+				}
+				c["event_ranking_list"] = list;
+				c["my_ranking"] = EventRanking(c.account, mine + 1);
+			});
 
 			Api("GameRoomEditStart", true, c =>
 			{

@@ -146,6 +146,7 @@ namespace Telrorex.ServerStandIn
 		public int need_heart_num;
 		public string url_help;
 		public string url_reward;
+		public string url_reward_ranking;
 		public int collection_max;
 		public int round_max;
 		public string text_reword;

@@ -156,7 +156,7 @@ namespace Telrorex.ServerStandIn
 			}
 			return D("is_complete", c.account.collection_complete ? 1 : 0, "is_enable", 1, "view_flg", 1, "event_id", e.event_id, "new_character_id", 0,
 				"end_tm", e.end_tm, "root", e.root, "event_type", EVENT_COLLECTION, "url_help", Url(c, e.url_help), "url_reward", Url(c, e.url_reward),
-				"url_reward_ranking", "", "unit_str", "", "need_heart_num", e.need_heart_num, "boost_character_id", 0, "boost_character_id_list", L(),
+				"url_reward_ranking", Url(c, e.url_reward_ranking), "unit_str", "", "need_heart_num", e.need_heart_num, "boost_character_id", 0, "boost_character_id_list", L(),
 				"banner", Banner(), "dialog_flg", 1, "icon_flg", 1);
 		}
 
@@ -170,8 +170,28 @@ namespace Telrorex.ServerStandIn
 			}
 			return D("now_round", a.collection_round, "round_max", e.round_max, "round_clear", roundClear ? 1 : 0, "all_complete", a.collection_complete ? 1 : 0,
 				"text_reword", e.text_reword, "collection_max", e.collection_max, "have_collection_list", a.collection_have.ConvertAll(i => (object)i),
-				"prize_list", L(PrizeData(e.prize.prize_type, e.prize.prize_id, e.prize.prize_num)), "ranking_enable", 0,
-				"my_ranking", D("rank", 0, "user_id", a.user_id, "chara", a.use_character_id, "name", a.name, "point", 0));
+				"prize_list", L(PrizeData(e.prize.prize_type, e.prize.prize_id, e.prize.prize_num)), "ranking_enable", 1,
+				"my_ranking", EventRanking(a, EventOrder().FindIndex(x => x.user_id == a.user_id) + 1));
+		}
+
+		/// <summary>The collection event's points: the props collected in all its boxes.</summary>
+		private int EventPoints(Account a)
+		{
+			return (a.collection_round - 1) * rules.collection_event.collection_max + a.collection_have.Count;
+		}
+
+		/// <summary>The accounts with event points, most first (then the older account).</summary>
+		private List<Account> EventOrder()
+		{
+			List<Account> order = new List<Account>(m_store.accounts).FindAll(x => rules.collection_event != null && EventPoints(x) > 0);
+			order.Sort((x, y) => EventPoints(x) != EventPoints(y) ? EventPoints(y).CompareTo(EventPoints(x)) : x.user_id.CompareTo(y.user_id));
+			return order;
+		}
+
+		/// <summary>A row of the event ranking (rank 0: not ranked).</summary>
+		private Dictionary<string, object> EventRanking(Account a, int rank)
+		{
+			return D("rank", rank, "user_id", a.user_id, "chara", a.use_character_id, "name", a.name, "point", rules.collection_event != null ? EventPoints(a) : 0);
 		}
 
 		private static Dictionary<string, object> NoCollectionStatus()
