@@ -209,8 +209,8 @@ namespace Tests
 			Assert.Equal("Play a stage three times today.", label(dialog, "_message"));
 		}
 
-		/// <summary>The character list and a cast's info; the other cast (after the first visit's balloons) becomes the
-		/// main cast, which Home then shows.</summary>
+		/// <summary>The character list and a cast's info (a locked skill level's hint); the other cast (after the first
+		/// visit's balloons) becomes the main cast, which Home then shows.</summary>
 		[Fact]
 		public void AnotherCastBecomesTheMainCastFromItsInfo()
 		{
@@ -225,6 +225,9 @@ namespace Tests
 			{
 				s.Tap("_confirmationButton");
 			}
+			// A skill level not reached yet tells, when tapped, how to reach it.
+			Assert.Contains("_title: HOW TO LEVEL UP SKILL", s.Tap("lockBtn"));
+			Assert.DoesNotContain("HOW TO LEVEL UP SKILL", s.Tap("_yesButton"));
 			Assert.Equal(other, label(s.Tap("_titleRoleButton"), "m_charaName"));
 		}
 
