@@ -209,7 +209,7 @@ namespace Tests
 			Assert.Equal("Play a stage three times today.", label(dialog, "_message"));
 		}
 
-		/// <summary>The character list and a cast's info (a locked skill level's hint); the other cast (after the first
+		/// <summary>The character list and a cast's info (a locked skill level's hint, a skill up ticket used); the other cast (after the first
 		/// visit's balloons) becomes the main cast, which Home then shows.</summary>
 		[Fact]
 		public void AnotherCastBecomesTheMainCastFromItsInfo()
@@ -228,6 +228,12 @@ namespace Tests
 			// A skill level not reached yet tells, when tapped, how to reach it.
 			Assert.Contains("_title: HOW TO LEVEL UP SKILL", s.Tap("lockBtn"));
 			Assert.DoesNotContain("HOW TO LEVEL UP SKILL", s.Tap("_yesButton"));
+			// The code's skill up ticket raises the skill a level, and is then used up.
+			Assert.Equal("1/5", label(s.screen, "_skillLevel"));
+			Assert.Equal("CHARA_INFO_SKILL_UP_ITEM", label(s.Tap("_skillUpButton"), "_message"));
+			Assert.Equal("2/5", label(s.Tap("_yesButton"), "_skillLevel"));
+			Assert.Equal("CHARA_INFO_SKILL_LEVEL_UP", label(s.Tap("_confirmationButton"), "_message"));
+			Assert.DoesNotContain("[_skillUpButton]", s.Tap("_confirmationButton"));
 			Assert.Equal(other, label(s.Tap("_titleRoleButton"), "m_charaName"));
 		}
 

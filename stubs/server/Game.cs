@@ -42,6 +42,8 @@ namespace Telrorex.ServerStandIn
 		private const int EVENT_COLLECTION = 1;
 		private const int PRIZE_POINT = 900;
 		private const int PRIZE_ROOM_ITEM = 1000;
+		// The item id of a skill up ticket (ItemDef.SKILL_UP_TICKET).
+		private const int SKILL_UP_TICKET = 100;
 
 		private readonly GameData m_data;
 		private readonly Store m_store;
@@ -317,6 +319,9 @@ namespace Telrorex.ServerStandIn
 			{
 				case PRIZE_STAMINA:
 					a.stamina += num;
+					break;
+				case PRIZE_ITEM when id == SKILL_UP_TICKET:
+					a.skill_up_ticket += num;
 					break;
 				case PRIZE_ITEM:
 					PuzzleItemBase item = m_data.puzzleItems.Find(i => i.puzzle_item_id == id);
