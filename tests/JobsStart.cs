@@ -215,6 +215,22 @@ namespace Tests
 			Assert.Contains("_name: MENU_HOW_TO_PLAY", screen);
 		}
 
+		/// <summary>A new player who skips the lessons from their first page is at Home at once, under the default name,
+		/// with the day's login bonus; Home's tutorial then takes over.</summary>
+		[Fact]
+		public void NewPlayerWhoSkipsTheLessonsIsAtHomeUnderTheDefaultName()
+		{
+			using var s = new HostSession();
+			s.Tap("_yesButton");
+			s.Do("swipe right");
+			Assert.Equal("1/4", label(s.Tap("_confirmationButton"), "m_pageLabel"));
+			string home = s.Tap("m_uiButtonSkip");
+			Assert.Contains("scene: home", home);
+			Assert.Equal(Telrorex.Constants.c_defaultUserName, label(home, "m_nameLabel"));
+			Assert.Equal("Login bonus, day 1", label(home, "m_labelTalk"));
+			Assert.Contains("TUTORIAL_HOME_GAME_1_1", s.Tap("return_btn"));
+		}
+
 		[Fact]
 		public void BackAtHomeAsksAndQuitsOnYes()
 		{
