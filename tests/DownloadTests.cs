@@ -118,17 +118,19 @@ namespace Tests
 			title.AddComponent<MasterDataManagerFenvebex>();
 			title.AddComponent<CommonContainer>();
 			UiCacheClear cacheClear = title.AddComponent<UiCacheClear>();
-			Func<string, bool> answer = button => Framework.UiManager.GetForefrontUI()?.Instance is Framework.UiWindow ui && ui.Opened && EngineHost.Tap(button);
+			Func<string, bool> tap = button => Framework.UiManager.GetForefrontUI()?.Instance is Framework.UiWindow ui && ui.Opened && EngineHost.Tap(button);
+			// The dialog in front answered by its button, the finger lifted.
+			Func<string, bool> answer = button => EngineHost.RunUntil(() => tap(button), 100) && EngineHost.RunUntil(() => !EngineHost.Touching, 10);
 
 			cacheClear.StartSequence();
-			Assert.True(EngineHost.RunUntil(() => answer("_noButton"), 100));
+			Assert.True(answer("_noButton"));
 			Assert.True(EngineHost.RunUntil(() => Framework.UiManager.GetForefrontUI() == null, 100));
 			Assert.True(File.Exists(master) && File.Exists(texture));
 			assertStored();
 
 			cacheClear.StartSequence();
-			Assert.True(EngineHost.RunUntil(() => answer("_yesButton"), 100));
-			Assert.True(EngineHost.RunUntil(() => answer("_confirmationButton"), 100));
+			Assert.True(answer("_yesButton"));
+			Assert.True(answer("_confirmationButton"));
 			Assert.True(EngineHost.RunUntil(() => Framework.UiManager.GetForefrontUI() == null, 100));
 			Assert.False(File.Exists(master) || Directory.Exists(Path.GetDirectoryName(texture)));
 			Assert.False(File.Exists(Path.Combine(saveDir, "AssetBundle", "first_data", "home", "home.bundle")));

@@ -237,7 +237,7 @@ namespace Tests
 			Assert.Equal(other, label(s.Tap("_titleRoleButton"), "m_charaName"));
 		}
 
-		/// <summary>The room: an item drawn from the room gacha is in the warehouse; exchanging it for points takes it
+		/// <summary>The room: its frame's switches; an item drawn from the room gacha is in the warehouse; exchanging it for points takes it
 		/// out (the server's count too) and the points are the point shop's.</summary>
 		[Fact]
 		public void RoomItemExchangeChangesTheWarehouseCounts()
@@ -245,6 +245,17 @@ namespace Tests
 			using HostSession s = Home("Ida");
 			s.Tap("RoomButton");
 			Assert.Equal(new[] { "ROOM_MENU_BACK", "ROOM_MENU_WAREHOUSE", "ROOM_MENU_GACHA" }, labels(s.screen, "m_label"));
+			// The frame's switches: the cast's bonus gauges shown, the cast put away with its bonus button, and every
+			// button hidden until the next touch.
+			Assert.Equal("ROOM_PUZZLE_BONUS_HIDE", label(s.Tap("m_bonusButtonObj"), "m_bonusButtonLabel"));
+			string away = s.Tap("m_castDispButtonObj");
+			Assert.Equal("ROOM_CAST_DISP_ON", label(away, "m_castDispLabel"));
+			Assert.DoesNotContain("[m_bonusButtonObj]", away);
+			string hidden = s.Tap("m_buttonHideButtonObj");
+			Assert.DoesNotContain("[m_castDispButtonObj]", hidden);
+			Assert.DoesNotContain("[RoomMenuButton(Clone)]", hidden);
+			Assert.Contains("[m_castDispButtonObj]", s.Tap("m_buttonHideInfoObj"));
+			Assert.Contains("[RoomMenuButton(Clone)]", s.screen);
 			Assert.DoesNotContain("RoomWarehouseCell", s.Tap("RoomMenuButton(Clone)#2"));
 			s.Tap("return_btn");
 			s.Tap("RoomMenuButton(Clone)#3");

@@ -48,6 +48,7 @@ namespace Tests
 			Assert.True(handle.IsWaitingForResponse);
 
 			Assert.True(EngineHost.Tap("_yesButton"));
+			Assert.True(EngineHost.RunUntil(() => !EngineHost.Touching, 10));
 			Assert.Equal(UiDialogHandle.eResult.Yes, handle.Result);
 			Assert.True(EngineHost.RunUntil(() => dialog == null, 100));
 			Assert.Equal(1, closed);

@@ -69,8 +69,8 @@ namespace UnityEngine
 		/// empty arrays and lists.</summary>
 		public static void FillSerializedFields(GameObject go) { Cloner.Fill(go, 0); }
 
-		/// <summary>Sends OnClick to the object's scripts and presses the mouse button / first touch during the next
-		/// frame (released the frame after). As on the phone, an inactive object, or one whose colliders are all
+		/// <summary>Presses the mouse button / first touch during the next frame and releases it the frame after, when
+		/// the object's scripts get OnClick (if it is still active). As on the phone, an inactive object, or one whose colliders are all
 		/// disabled, cannot be tapped (a warning says so).</summary>
 		public static void Tap(GameObject go) { TapObject(go); }
 
@@ -100,8 +100,11 @@ namespace UnityEngine
 				Debug.LogWarning("Tap: " + (go ? go.name : "null") + (go && go.activeInHierarchy ? " has its colliders disabled" : " is not active"));
 				return false;
 			}
-			Input.QueueStroke(new[] { new Vector3(Screen.width / 2f, Screen.height / 2f, 0f) });
-			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			// The click comes when the finger lifts, if the object is still there to take it.
+			Input.QueueStroke(new[] { new Vector3(Screen.width / 2f, Screen.height / 2f, 0f) }, () =>
+			{
+				if (go && go.activeInHierarchy) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			});
 			return true;
 		}
 

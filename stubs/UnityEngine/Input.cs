@@ -1,6 +1,6 @@
 // Engine stand-in (UnityEngine): Input, fed by EngineHost. A stroke (a tap is a stroke of one point) presses the mouse
 // button / first touch at its first point during the next frame, moves it one point a frame and releases it the frame
-// after its last point; PressBack makes GetKeyDown(KeyCode.Escape) true during the next frame.
+// after its last point (a tap's click is sent then, as a widget library sends it when the finger lifts); PressBack makes GetKeyDown(KeyCode.Escape) true during the next frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,8 +20,9 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static readonly Queue<Vector3[]> s_strokes = new Queue<Vector3[]>();
+		static readonly Queue<(Vector3[] points, System.Action lift)> s_strokes = new Queue<(Vector3[], System.Action)>();
 		static Vector3[] s_stroke;
+		static System.Action s_lift;
 		static int s_strokeIndex;
 		static bool s_backPending;
 		static bool s_down, s_held, s_up, s_escape;
@@ -41,7 +42,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return key == KeyCode.Escape ? s_escape : key == KeyCode.Mouse0 && s_held; }
 		public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 && s_up; }
 
-		internal static void QueueStroke(Vector3[] screenPositions) { s_strokes.Enqueue(screenPositions); }
+		internal static void QueueStroke(Vector3[] screenPositions, System.Action lift = null) { s_strokes.Enqueue((screenPositions, lift)); }
 		internal static bool touching { get { return s_stroke != null || s_strokes.Count > 0; } }
 		internal static void QueueBack() { s_backPending = true; }
 
@@ -60,7 +61,7 @@ namespace UnityEngine
 			s_touches = new Touch[0];
 			if (s_stroke == null && s_strokes.Count > 0)
 			{
-				s_stroke = s_strokes.Dequeue();
+				(s_stroke, s_lift) = s_strokes.Dequeue();
 				s_strokeIndex = 0;
 			}
 			if (s_stroke != null)
@@ -72,6 +73,7 @@ namespace UnityEngine
 					s_up = true;
 					phase = TouchPhase.Ended;
 					s_stroke = null;
+					s_lift?.Invoke();
 				}
 				else
 				{
