@@ -4,11 +4,12 @@
 # Typed commands on standard input (host/Program.cs): tap NAME, type NAME TEXT, slide NAME VALUE, pick NAME ITEM,
 # swipe DIR, drag X,Y ..., pieces, debug, back, frames N, show, quit.
 #
-#   ./start.sh [SAVE_DIR [SERVER_DATA_DIR]]
+#   ./start.sh [SAVE_DIR [SERVER_DATA_DIR [LINK]]]
 #
 # SAVE_DIR is the device's save folder (Application.persistentDataPath), SERVER_DATA_DIR the server's
 # accounts; by default both are kept under ${TMPDIR:-/tmp}/telrorex, so that a second start finds the
-# account that the first one registered.
+# account that the first one registered. LINK is a link the phone opens the game from (a friend's invite
+# link, as `show` lists it after the invite window's share button).
 set -euo pipefail
 cd "$(dirname "$0")"
 base="${TMPDIR:-/tmp}/telrorex"
@@ -35,4 +36,4 @@ done
 [ -n "$url" ] || { echo "the server did not start; see $log" >&2; exit 1; }
 echo "server $url (log $data/server.log), save folder $save" >&2
 
-dotnet host/bin/Debug/net10.0/TelrorexHost.dll --server "$url" --save "$save"
+dotnet host/bin/Debug/net10.0/TelrorexHost.dll --server "$url" --save "$save" ${3:+--link "$3"}

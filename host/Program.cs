@@ -1,5 +1,6 @@
 // The start: plays the engine's part for the game. It takes its settings from the command line
-// (--server URL, the game server; --save DIR, the device's save folder), builds the boot objects and
+// (--server URL, the game server; --save DIR, the device's save folder; --link URL, a link the phone opened the app
+// from, such as a friend's invite link), builds the boot objects and
 // lets the game route to its first scene, then reads typed commands on standard input:
 //   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps; NAME#k the k-th),
 //              else the button of that text that a script's OnGUI drew
@@ -40,13 +41,14 @@ namespace Host
 
 		static int Main(string[] args)
 		{
-			string server = null, save = null;
+			string server = null, save = null, link = null;
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{
 				switch (args[i])
 				{
 					case "--server": server = args[i + 1]; break;
 					case "--save": save = args[i + 1]; break;
+					case "--link": link = args[i + 1]; break;
 					default: return usage("unknown option " + args[i]);
 				}
 			}
@@ -56,6 +58,7 @@ namespace Host
 			}
 
 			Framework.NetworkContext.baseURL = server;
+			Branch.OpenedFrom = link;
 			save = Path.GetFullPath(save);
 			Directory.CreateDirectory(save);
 			EngineHost.Reset(save);
@@ -209,7 +212,7 @@ namespace Host
 		static int usage(string why)
 		{
 			Console.Error.WriteLine(why);
-			Console.Error.WriteLine("usage: TelrorexHost --server http://127.0.0.1:PORT/ --save DIR");
+			Console.Error.WriteLine("usage: TelrorexHost --server http://127.0.0.1:PORT/ --save DIR [--link URL]");
 			return 2;
 		}
 
@@ -316,6 +319,11 @@ namespace Host
 			foreach (string item in EngineHost.GuiItems)
 			{
 				text.Append(item.StartsWith("[") ? item : "gui: " + item).Append('\n');
+			}
+			// What the game offered the phone's share sheet.
+			foreach (string shared in ShareBunch.Offered)
+			{
+				text.Append("shared: ").Append(shared).Append('\n');
 			}
 			return text.ToString();
 		}

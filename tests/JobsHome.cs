@@ -396,16 +396,35 @@ namespace Tests
 			Assert.Contains("TITLE_BTN_LOGIN", labels(s.Tap("googlePlayBtn"), "_name"));
 		}
 
-		/// <summary>The invite window offers the share link (Facebook invites only under a Facebook login); with no
-		/// link from the stand-in, nothing is shared.</summary>
+		/// <summary>The invite window offers the share link (Facebook invites only under a Facebook login); a new player
+		/// whose phone opens the game from that link is onboarded, and both players find the invitation's present in
+		/// their mailboxes, the new player's once only.</summary>
 		[Fact]
-		public void InviteWindowOffersTheShareLinkOnly()
+		public void InviteLinkRewardsTheInviterAndTheNewPlayer()
 		{
-			using HostSession s = Home("Pia");
-			string invite = s.Tap("MultiplayButton");
-			Assert.Contains("[inviteNormalBtn]", invite);
-			Assert.DoesNotContain("[inviteFacebookBtn]", invite);
-			Assert.Equal(invite, s.Tap("inviteNormalBtn"));
+			string inviter, link;
+			using (HostSession s = Home("Pia"))
+			{
+				inviter = s.saveDir;
+				string invite = s.Tap("MultiplayButton");
+				Assert.Contains("[inviteNormalBtn]", invite);
+				Assert.DoesNotContain("[inviteFacebookBtn]", invite);
+				link = label(s.Tap("inviteNormalBtn"), "shared");
+			}
+			using (var s = new HostSession(null, link))
+			{
+				JobsStart.Onboard(s, "Quin");
+				s.CloseStartupPopups();
+				Assert.Single(labels(s.Tap("MailButton"), "m_message1"), "Invitation");
+				using var again = new HostSession(s.saveDir, link);
+				again.CloseStartupPopups();
+				Assert.Single(labels(again.Tap("MailButton"), "m_message1"), "Invitation");
+			}
+			using (var s = new HostSession(inviter))
+			{
+				s.CloseStartupPopups();
+				Assert.Contains("Invitation", labels(s.Tap("MailButton"), "m_message1"));
+			}
 		}
 
 		/// <summary>The day's login bonus greets the first Home of the day (a week's page, today's talk and prize) and

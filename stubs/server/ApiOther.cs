@@ -52,12 +52,11 @@ namespace Telrorex.ServerStandIn
 					AddPresent(to, PRIZE_STAMINA, 0, 1, "A heart from " + a.name, c.now);
 				}
 			});
-			// The inviter is named by the invitation id of the personal data (the user id).
+			// The inviter is named by the account id that the invite link carries.
 			Api("GameInvite", true, c =>
 			{
 				Account a = c.account;
-				long inviterId;
-				Account inviter = long.TryParse(c.p.Str("inviter"), out inviterId) ? m_store.FindByUserId(inviterId) : null;
+				Account inviter = m_store.Find(c.p.Str("inviter"));
 				if (inviter == null || inviter == a)
 				{
 					throw new ApiError(ResCode.INVITE_UNKNOWN, "There is no such invitation.");
