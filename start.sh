@@ -2,7 +2,7 @@
 # The start: builds the game-server stand-in (stubs/server) and the host (host/), starts the server on a
 # free port with its data folder, and runs the host pointed at it; the server stops when the host ends.
 # Typed commands on standard input (host/Program.cs): tap NAME, type NAME TEXT, slide NAME VALUE, pick NAME ITEM,
-# swipe DIR, drag X,Y ..., pieces, debug, back, frames N, show, quit.
+# swipe DIR, drag X,Y ..., pieces, debug, back, away, frames N, show, quit.
 #
 #   ./start.sh [SAVE_DIR [SERVER_DATA_DIR [LINK]]]
 #

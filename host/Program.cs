@@ -12,6 +12,7 @@
 //              others, one a frame, and lifted at the last
 //   pieces     the puzzle's pieces on the board, as the player sees them: "piece KIND X,Y" (screen point in pixels), no frame run
 //   back       the Back key
+//   away       the phone shows another app, then the game again
 //   debug      the developer's tools over the current scene: the debug settings window (HomeDebugSetting, which the
 //              engine's editor opens), the stamina test buttons (TestEditStamina) and the frame counter (fpsCounter)
 //   frames N   N more frames
@@ -161,6 +162,10 @@ namespace Host
 						EngineHost.PressBack();
 						settle();
 						break;
+					case "away":
+						EngineHost.Away();
+						settle();
+						break;
 					case "debug":
 						Framework.UiManager.CommandReq(Framework.UiManager.eCommand.Open, EngineHost.Placeholder("HomeDebugSetting"));
 						if (UnityEngine.Object.FindObjectOfType<fpsCounter>() == null)
@@ -198,7 +203,7 @@ namespace Host
 					case "quit":
 						return 0;
 					default:
-						Console.WriteLine("commands: tap NAME, type NAME TEXT, slide NAME VALUE, pick NAME ITEM, swipe DIR, drag X,Y X,Y ..., pieces, back, debug, frames N, show, quit");
+						Console.WriteLine("commands: tap NAME, type NAME TEXT, slide NAME VALUE, pick NAME ITEM, swipe DIR, drag X,Y X,Y ..., pieces, back, away, debug, frames N, show, quit");
 						break;
 				}
 			}

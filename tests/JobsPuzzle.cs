@@ -286,7 +286,8 @@ namespace Tests
 		// ---- J6 ----
 
 		/// <summary>J6: the pause menu holds the round (its clock stands), keeps the volume the slider set for the next
-		/// round, continues the round, and quits it to Home without a result.</summary>
+		/// round, continues the round, opens when another app comes in front, and quits the round to Home without a
+		/// result.</summary>
 		[Fact]
 		public void PauseMenuHoldsTheRoundKeepsTheVolumeAndQuitsHome()
 		{
@@ -301,6 +302,12 @@ namespace Tests
 
 			string going = s.Tap("m_cotinueButton");
 			Assert.DoesNotContain("[m_cotinueButton]", going);
+			Assert.True(int.Parse(Label(s.Do("frames 90"), "m_timeLabel")) < int.Parse(time));
+			// Another app in front holds the round the same way.
+			Assert.Contains("[m_cotinueButton]", s.Do("away"));
+			time = Label(s.screen, "m_timeLabel");
+			Assert.Equal(time, Label(s.Do("frames 90"), "m_timeLabel"));
+			s.Tap("m_cotinueButton");
 			Assert.True(int.Parse(Label(s.Do("frames 90"), "m_timeLabel")) < int.Parse(time));
 
 			s.Tap("PauseButton");

@@ -1,5 +1,5 @@
 // Engine stand-in (UnityEngine): what a host program or a test calls to play the engine's part: a fresh world,
-// frames on the virtual clock, scene builders, the prefab table, taps and the Back key.
+// frames on the virtual clock, scene builders, the prefab table, taps, the Back key and the app sent away.
 using System;
 using System.Collections.Generic;
 
@@ -133,6 +133,20 @@ namespace UnityEngine
 
 		/// <summary>Input.GetKeyDown(KeyCode.Escape) is true during the next frame.</summary>
 		public static void PressBack() { Input.QueueBack(); }
+
+		/// <summary>The phone puts another app in front, then the game again (no frame runs meanwhile): every active object's
+		/// scripts get OnApplicationFocus(false) and OnApplicationPause(true), then OnApplicationPause(false) and
+		/// OnApplicationFocus(true).</summary>
+		public static void Away()
+		{
+			foreach ((string message, bool value) in new[] { ("OnApplicationFocus", false), ("OnApplicationPause", true), ("OnApplicationPause", false), ("OnApplicationFocus", true) })
+			{
+				foreach (GameObject go in new List<GameObject>(World.ActiveObjects()))
+				{
+					if (go) go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+				}
+			}
+		}
 
 		/// <summary>The objects active in the scene, in tree order (roots in creation order, children by sibling index).</summary>
 		public static IEnumerable<GameObject> ActiveObjects() { return World.ActiveObjects(); }
