@@ -61,7 +61,7 @@ namespace Tests
 		}
 
 		/// <summary>Chains every piece of the kind on the board (at least two); how many went in.</summary>
-		static int ChainKind(HostSession s, int in_kind)
+		internal static int ChainKind(HostSession s, int in_kind)
 		{
 			Piece[] kind = Pieces(s).Where(p => p.kind == in_kind).ToArray();
 			if (kind.Length < 2)
@@ -73,7 +73,7 @@ namespace Tests
 		}
 
 		/// <summary>The kind (1 to 5, no special piece) with the most pieces on the board.</summary>
-		static int CommonestKind(HostSession s)
+		internal static int CommonestKind(HostSession s)
 		{
 			return Pieces(s).Where(p => p.kind < 10000).GroupBy(p => p.kind).OrderByDescending(g => g.Count()).First().Key;
 		}

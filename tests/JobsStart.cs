@@ -167,9 +167,9 @@ namespace Tests
 			Assert.Equal("Bob", label(s.screen, "m_nameLabel"));
 		}
 
-		/// <summary>A lesson from Home's tutorial button: its round cleared by a chain (the finger sweeps the board from
-		/// one point after another until a chain is made), back at Home the news with the server's banners, the lesson's
-		/// prize in the mailbox; How to play from the menu leads back to the menu.</summary>
+		/// <summary>A lesson from Home's tutorial button: quit from its pause menu and started again, its round cleared by a
+		/// chain, back at Home the news with the server's banners, the lesson's prize in the mailbox; How to play from the
+		/// menu leads back to the menu.</summary>
 		[Fact]
 		public void LessonsOpenFromHomeAndTheMenuAndAClearedOneSendsItsPrize()
 		{
@@ -177,27 +177,23 @@ namespace Tests
 			Onboard(s, "Cleo");
 
 			Assert.Equal("1/8", label(s.Tap("TutorialButton"), "m_pageLabel"));
-			s.Tap("_yesButton");
-			for (int i = 0; i < 3; i++)
+			// Quit from its pause menu, a lesson goes back to the lessons; it is then started again.
+			for (int round = 0; round < 2; round++)
 			{
-				s.Tap("_confirmationButton");
-			}
-			Assert.Contains("TUTORIAL_PUZZLE_MOVIE_001_INSTRUCTION", s.Do("frames 60"));
-			var sweep = new List<string>();
-			for (int row = 0; row < 19; row++)
-			{
-				IEnumerable<int> xs = Enumerable.Range(0, 17).Select(i => 160 + 20 * i);
-				sweep.AddRange((row % 2 == 0 ? xs : xs.Reverse()).Select(x => x + "," + (300 + 30 * row)));
-			}
-			string screen = s.screen;
-			foreach (string start in new[] { "320,568", "280,500", "360,640", "240,700", "400,420", "300,380", "340,760", "260,600" })
-			{
-				screen = s.Do("drag " + start + " " + string.Join(" ", sweep));
-				if (screen.Contains("MATCH!"))
+				s.Tap("_yesButton");
+				for (int i = 0; i < 3; i++)
 				{
-					break;
+					s.Tap("_confirmationButton");
+				}
+				if (round == 0)
+				{
+					s.Tap("PauseButton");
+					Assert.Equal("1/8", label(s.Tap("m_quitButton"), "m_pageLabel"));
 				}
 			}
+			Assert.Contains("TUTORIAL_PUZZLE_MOVIE_001_INSTRUCTION", s.Do("frames 60"));
+			JobsPuzzle.ChainKind(s, JobsPuzzle.CommonestKind(s));
+			string screen = s.screen;
 			Assert.Contains("MATCH!", screen);
 			Assert.Equal("1/8", label(screen, "m_pageLabel"));
 			Assert.Contains("scene: home", s.Tap("m_uiButtonBack"));
