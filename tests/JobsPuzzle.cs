@@ -378,7 +378,7 @@ namespace Tests
 
 		/// <summary>J18: a cast's story, from its info window in the character list: locked for a cast whose story no round
 		/// has played to the revue; the main cast's (whose first round reached it) plays in the story player under its
-		/// title, which ends back at the character list.</summary>
+		/// title, which ends back at the character list, as does leaving it from its pause menu.</summary>
 		[Fact]
 		public void StoryOfTheMainCastPlaysAndEndsAtTheCharacterList()
 		{
@@ -419,6 +419,14 @@ namespace Tests
 			Assert.Contains("scene: home", back);
 			Assert.Contains("[return_btn]", back);
 			Assert.Contains("m_levelLabel: 1/", back);
+
+			// Played again and left from its pause menu, it ends at the character list as well.
+			s.Tap("HomeCharactersListCell(Clone)#" + mainCell);
+			Assert.Contains("scene: fairytale_player", s.Tap("_storyButton"));
+			s.Tap("PauseButton");
+			string left = s.Tap("m_quitButton");
+			Assert.Contains("scene: home", left);
+			Assert.Contains("m_levelLabel: 1/", left);
 		}
 	}
 }
