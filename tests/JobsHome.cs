@@ -129,7 +129,8 @@ namespace Tests
 
 		/// <summary>The collection event that the server holds: its button at Home opens its box (round, condition, the
 		/// event's help page the first time, the player's place in its ranking: none yet), and the Play button asks
-		/// between a normal and an event play, whose round ends in the box again and a place in the ranking.</summary>
+		/// between a normal and an event play, whose round ends in the box again and a place in the ranking; a full box
+		/// gives its prize and the next box.</summary>
 		[Fact]
 		public void CollectionEventShowsItsBoxAndItsPlayStartsARound()
 		{
@@ -166,6 +167,20 @@ namespace Tests
 			Assert.DoesNotContain("Eve", between(rows, "[Top100_m_button]", "[MyRanking_m_button]"));
 			Assert.Contains("m_nameLabel: Eve", between(s.Tap("MyRanking_m_button"), "[Top100_m_button]", "[MyRanking_m_button]"));
 			Assert.EndsWith("/web/event_ranking_reward", label(s.Tap("RankingBonusButton"), "_webView"));
+
+			// Five event rounds more fill the box of six props: its prize is in the mailbox, and the box is the second one.
+			s.CloseStartupPopups();
+			for (int round = 0; round < 5; round++)
+			{
+				s.Tap("m_playBtn");
+				s.Tap("EventPlayButton");
+				s.Tap("StartButton");
+				s.Do("frames 2000");
+				s.CloseStartupPopups();
+			}
+			Assert.Equal("2", label(s.Tap("m_genericEventButton"), "m_labelNumberOfBox"));
+			s.Tap("return_btn");
+			Assert.Contains("Collection box complete", labels(s.Tap("MailButton"), "m_message1"));
 		}
 
 		static string between(string in_screen, string in_from, string in_to)
