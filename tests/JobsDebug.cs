@@ -10,13 +10,6 @@ namespace Tests
 	/// </summary>
 	public class JobsDebug
 	{
-		static string Label(string in_screen, string in_name)
-		{
-			string line = in_screen.Split('\n').LastOrDefault(l => l.StartsWith(in_name + ": "));
-			Assert.True(line != null, in_name + " is not on the screen:\n" + in_screen);
-			return line.Substring(in_name.Length + 2);
-		}
-
 		/// <summary>The debug settings window: its toggle for STOP_GAME_TIMER (labelled with the switch's name) stops the
 		/// round's clock while it is on, and the clock runs again once it is switched off; its popup list puts the skill
 		/// button on the left (before the pause button, on the right by default, in the screen's order); then, at Home, the
@@ -32,25 +25,25 @@ namespace Tests
 
 			string round = JobsPuzzle.StartRound(s);
 			Assert.True(round.IndexOf("[UiSkillGauge(Clone)]") < round.IndexOf("[PauseButton]"), round);
-			string time = Label(round, "m_timeLabel");
+			string time = JobsPuzzle.Label(round, "m_timeLabel");
 			Assert.Equal("60", time);
-			Assert.Equal(time, Label(s.Do("frames 90"), "m_timeLabel"));
+			Assert.Equal(time, JobsPuzzle.Label(s.Do("frames 90"), "m_timeLabel"));
 
 			s.Do("debug");
 			s.Tap("STOP_GAME_TIMER");
 			s.Tap("return_btn");
-			Assert.True(int.Parse(Label(s.Do("frames 90"), "m_timeLabel")) < int.Parse(time), s.screen);
+			Assert.True(int.Parse(JobsPuzzle.Label(s.Do("frames 90"), "m_timeLabel")) < int.Parse(time), s.screen);
 
 			// At Home, rounds spend the hearts over the full count ("+N") until one is missing and its timer runs; then the
 			// stamina test button "Clear Stamina" takes the hearts the game holds, so that Play offers no round.
 			s.Tap("PauseButton");
-			for (int i = 0; i < 20 && Regex.IsMatch(Label(s.Tap("m_quitButton"), "m_recoveryTimeLabel"), @"^\+|^00:00$"); i++)
+			for (int i = 0; i < 20 && Regex.IsMatch(JobsPuzzle.Label(s.Tap("m_quitButton"), "m_recoveryTimeLabel"), @"^\+|^00:00$"); i++)
 			{
 				s.CloseStartupPopups();
 				JobsPuzzle.StartRound(s);
 				s.Tap("PauseButton");
 			}
-			Assert.Matches("^0[0-9]:[0-5][0-9]$", Label(s.screen, "m_recoveryTimeLabel"));
+			Assert.Matches("^0[0-9]:[0-5][0-9]$", JobsPuzzle.Label(s.screen, "m_recoveryTimeLabel"));
 			s.Do("debug");
 			s.Tap("return_btn");
 			s.Tap("Clear Stamina");

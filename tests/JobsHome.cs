@@ -111,22 +111,10 @@ namespace Tests
 		/// <summary>The name on the status bar (the last name on Home; ranking rows come before it).</summary>
 		static string statusName(string in_screen)
 		{
-			return labels(in_screen.Substring(in_screen.IndexOf("[MultiplayButton]")), "m_nameLabel")[0];
+			return JobsShop.labels(in_screen.Substring(in_screen.IndexOf("[MultiplayButton]")), "m_nameLabel")[0];
 		}
 
 		/// <summary>The texts of the lines "name: text" on the screen, in order.</summary>
-		static string[] labels(string in_screen, string in_name)
-		{
-			return in_screen.Split('\n').Where(l => l.StartsWith(in_name + ": ")).Select(l => l.Substring(in_name.Length + 2)).ToArray();
-		}
-
-		static string label(string in_screen, string in_name)
-		{
-			string[] found = labels(in_screen, in_name);
-			Assert.True(found.Length > 0, in_name + " is not on the screen:\n" + in_screen);
-			return found[0];
-		}
-
 		/// <summary>The collection event that the server holds: its button at Home opens its box (round, condition, the
 		/// event's help page the first time, the player's place in its ranking: none yet), and the Play button asks
 		/// between a normal and an event play, whose round ends in the box again and a place in the ranking; a full box
@@ -136,14 +124,14 @@ namespace Tests
 		{
 			using HostSession s = Home("Eve");
 			string box = s.Tap("m_genericEventButton");
-			Assert.Equal("1", label(box, "m_labelNumberOfBox"));
-			Assert.Equal("Collect the six props of a box for its prize.", label(box, "m_labelPresentCondition"));
-			Assert.EndsWith("/web/event_help", label(box, "_webView"));
+			Assert.Equal("1", JobsShop.label(box, "m_labelNumberOfBox"));
+			Assert.Equal("Collect the six props of a box for its prize.", JobsShop.label(box, "m_labelPresentCondition"));
+			Assert.EndsWith("/web/event_help", JobsShop.label(box, "_webView"));
 			s.Tap("close_btn");
 			string unranked = s.Tap("EventRankingButton");
-			Assert.Equal(new[] { "--" }, labels(unranked.Substring(unranked.IndexOf("m_rankingLabel: ")), "m_rankLabel"));
+			Assert.Equal(new[] { "--" }, JobsShop.labels(unranked.Substring(unranked.IndexOf("m_rankingLabel: ")), "m_rankLabel"));
 			s.Do("back");
-			Assert.EndsWith("/web/event_reward", label(s.Tap("BonusDetailButton"), "_webView"));
+			Assert.EndsWith("/web/event_reward", JobsShop.label(s.Tap("BonusDetailButton"), "_webView"));
 			s.Tap("close_btn");
 			s.Tap("return_btn");
 
@@ -161,12 +149,12 @@ namespace Tests
 			}
 			string ranking = s.Tap("EventRankingButton");
 			string rows = ranking.Substring(ranking.IndexOf("m_rankingLabel: "));
-			Assert.Equal(new[] { "1", "1" }, labels(rows, "m_rankLabel"));
-			Assert.Equal(new[] { "Eve", "Eve" }, labels(rows, "m_nameLabel"));
-			Assert.Equal(new[] { "1EVENT_BOX_NUM", "1EVENT_BOX_NUM" }, labels(rows, "m_pointLabel"));
+			Assert.Equal(new[] { "1", "1" }, JobsShop.labels(rows, "m_rankLabel"));
+			Assert.Equal(new[] { "Eve", "Eve" }, JobsShop.labels(rows, "m_nameLabel"));
+			Assert.Equal(new[] { "1EVENT_BOX_NUM", "1EVENT_BOX_NUM" }, JobsShop.labels(rows, "m_pointLabel"));
 			Assert.DoesNotContain("Eve", between(rows, "[Top100_m_button]", "[MyRanking_m_button]"));
 			Assert.Contains("m_nameLabel: Eve", between(s.Tap("MyRanking_m_button"), "[Top100_m_button]", "[MyRanking_m_button]"));
-			Assert.EndsWith("/web/event_ranking_reward", label(s.Tap("RankingBonusButton"), "_webView"));
+			Assert.EndsWith("/web/event_ranking_reward", JobsShop.label(s.Tap("RankingBonusButton"), "_webView"));
 
 			// Five event rounds more fill the box of six props: its prize is in the mailbox, and the box is the second one.
 			s.CloseStartupPopups();
@@ -178,9 +166,9 @@ namespace Tests
 				s.Do("frames 2000");
 				s.CloseStartupPopups();
 			}
-			Assert.Equal("2", label(s.Tap("m_genericEventButton"), "m_labelNumberOfBox"));
+			Assert.Equal("2", JobsShop.label(s.Tap("m_genericEventButton"), "m_labelNumberOfBox"));
 			s.Tap("return_btn");
-			Assert.Contains("Collection box complete", labels(s.Tap("MailButton"), "m_message1"));
+			Assert.Contains("Collection box complete", JobsShop.labels(s.Tap("MailButton"), "m_message1"));
 		}
 
 		static string between(string in_screen, string in_from, string in_to)
@@ -196,16 +184,16 @@ namespace Tests
 		{
 			using HostSession s = Home("Finn");
 			string friends = s.Tap("triggerButton");
-			Assert.Equal("HOME_FRIEND_RANKING", label(friends, "m_rankingTitle"));
-			Assert.Contains("Finn", labels(friends.Substring(0, friends.IndexOf("[MultiplayButton]")), "m_nameLabel"));
-			Assert.Equal("HOME_CAST_RANKING", label(s.Tap("CastRankingButton"), "m_rankingTitle"));
-			Assert.EndsWith("/web/cast_ranking_help", label(s.Tap("CastRankingHelpButton"), "_webView"));
+			Assert.Equal("HOME_FRIEND_RANKING", JobsShop.label(friends, "m_rankingTitle"));
+			Assert.Contains("Finn", JobsShop.labels(friends.Substring(0, friends.IndexOf("[MultiplayButton]")), "m_nameLabel"));
+			Assert.Equal("HOME_CAST_RANKING", JobsShop.label(s.Tap("CastRankingButton"), "m_rankingTitle"));
+			Assert.EndsWith("/web/cast_ranking_help", JobsShop.label(s.Tap("CastRankingHelpButton"), "_webView"));
 			s.Tap("close_btn");
 			// Closed by its close button, then by its own button again; each opens again.
-			Assert.Equal("HOME_RANKING", label(s.Tap("RankingCloseButton"), "m_rankingTitle"));
-			Assert.Equal("HOME_FRIEND_RANKING", label(s.Tap("triggerButton"), "m_rankingTitle"));
-			Assert.Equal("HOME_RANKING", label(s.Tap("triggerButton"), "m_rankingTitle"));
-			Assert.Equal("HOME_CAST_RANKING", label(s.Tap("CastRankingButton"), "m_rankingTitle"));
+			Assert.Equal("HOME_RANKING", JobsShop.label(s.Tap("RankingCloseButton"), "m_rankingTitle"));
+			Assert.Equal("HOME_FRIEND_RANKING", JobsShop.label(s.Tap("triggerButton"), "m_rankingTitle"));
+			Assert.Equal("HOME_RANKING", JobsShop.label(s.Tap("triggerButton"), "m_rankingTitle"));
+			Assert.Equal("HOME_CAST_RANKING", JobsShop.label(s.Tap("CastRankingButton"), "m_rankingTitle"));
 		}
 
 		/// <summary>The daily missions fill from the server's mission list, with the plays of the day counted (the
@@ -216,12 +204,12 @@ namespace Tests
 			using HostSession s = Home("Gus");
 			s.Tap("MissionButton");
 			string list = s.Tap("m_buttonDailyMission");
-			Assert.Equal(new[] { "Play once today", "Play three times today", "MISSION_DAILY" }, labels(list, "m_titleLabel"));
-			Assert.Equal(new[] { "1/1", "1/3" }, labels(list, "m_progressLabel"));
-			Assert.Equal(new[] { "100", "1" }, labels(list, "m_prizeNumLabel"));
+			Assert.Equal(new[] { "Play once today", "Play three times today", "MISSION_DAILY" }, JobsShop.labels(list, "m_titleLabel"));
+			Assert.Equal(new[] { "1/1", "1/3" }, JobsShop.labels(list, "m_progressLabel"));
+			Assert.Equal(new[] { "100", "1" }, JobsShop.labels(list, "m_prizeNumLabel"));
 			string dialog = s.Tap("HomeOrderCell(Clone)#2");
-			Assert.Equal("Play three times today", label(dialog, "_title"));
-			Assert.Equal("Play a stage three times today.", label(dialog, "_message"));
+			Assert.Equal("Play three times today", JobsShop.label(dialog, "_title"));
+			Assert.Equal("Play a stage three times today.", JobsShop.label(dialog, "_message"));
 		}
 
 		/// <summary>The character list and a cast's info (a locked skill level's hint, a skill up ticket used); the other cast (after the first
@@ -231,10 +219,10 @@ namespace Tests
 		{
 			using HostSession s = Home("Hal");
 			JobsStart.MeetTheCodesCast(s);
-			string main = label(s.screen, "m_charaName");
-			Assert.True(labels(s.Tap("CharaListButton"), "m_levelLabel").Length >= 2);
+			string main = JobsShop.label(s.screen, "m_charaName");
+			Assert.True(JobsShop.labels(s.Tap("CharaListButton"), "m_levelLabel").Length >= 2);
 			string info = s.Tap("HomeCharactersListCell(Clone)#2");
-			string other = label(info, "_charactorName");
+			string other = JobsShop.label(info, "_charactorName");
 			Assert.NotEqual(main, other);
 			while (s.screen.Contains("TUTORIAL_HOME_CHARALIST_"))
 			{
@@ -244,12 +232,12 @@ namespace Tests
 			Assert.Contains("_title: HOW TO LEVEL UP SKILL", s.Tap("lockBtn"));
 			Assert.DoesNotContain("HOW TO LEVEL UP SKILL", s.Tap("_yesButton"));
 			// The code's skill up ticket raises the skill a level, and is then used up.
-			Assert.Equal("1/5", label(s.screen, "_skillLevel"));
-			Assert.Equal("CHARA_INFO_SKILL_UP_ITEM", label(s.Tap("_skillUpButton"), "_message"));
-			Assert.Equal("2/5", label(s.Tap("_yesButton"), "_skillLevel"));
-			Assert.Equal("CHARA_INFO_SKILL_LEVEL_UP", label(s.Tap("_confirmationButton"), "_message"));
+			Assert.Equal("1/5", JobsShop.label(s.screen, "_skillLevel"));
+			Assert.Equal("CHARA_INFO_SKILL_UP_ITEM", JobsShop.label(s.Tap("_skillUpButton"), "_message"));
+			Assert.Equal("2/5", JobsShop.label(s.Tap("_yesButton"), "_skillLevel"));
+			Assert.Equal("CHARA_INFO_SKILL_LEVEL_UP", JobsShop.label(s.Tap("_confirmationButton"), "_message"));
 			Assert.DoesNotContain("[_skillUpButton]", s.Tap("_confirmationButton"));
-			Assert.Equal(other, label(s.Tap("_titleRoleButton"), "m_charaName"));
+			Assert.Equal(other, JobsShop.label(s.Tap("_titleRoleButton"), "m_charaName"));
 		}
 
 		/// <summary>The room: its frame's switches; an item drawn from the room gacha is in the warehouse; exchanging it for points takes it
@@ -259,12 +247,12 @@ namespace Tests
 		{
 			using HostSession s = Home("Ida");
 			s.Tap("RoomButton");
-			Assert.Equal(new[] { "ROOM_MENU_BACK", "ROOM_MENU_WAREHOUSE", "ROOM_MENU_GACHA" }, labels(s.screen, "m_label"));
+			Assert.Equal(new[] { "ROOM_MENU_BACK", "ROOM_MENU_WAREHOUSE", "ROOM_MENU_GACHA" }, JobsShop.labels(s.screen, "m_label"));
 			// The frame's switches: the cast's bonus gauges shown, the cast put away with its bonus button, and every
 			// button hidden until the next touch.
-			Assert.Equal("ROOM_PUZZLE_BONUS_HIDE", label(s.Tap("m_bonusButtonObj"), "m_bonusButtonLabel"));
+			Assert.Equal("ROOM_PUZZLE_BONUS_HIDE", JobsShop.label(s.Tap("m_bonusButtonObj"), "m_bonusButtonLabel"));
 			string away = s.Tap("m_castDispButtonObj");
-			Assert.Equal("ROOM_CAST_DISP_ON", label(away, "m_castDispLabel"));
+			Assert.Equal("ROOM_CAST_DISP_ON", JobsShop.label(away, "m_castDispLabel"));
 			Assert.DoesNotContain("[m_bonusButtonObj]", away);
 			string hidden = s.Tap("m_buttonHideButtonObj");
 			Assert.DoesNotContain("[m_castDispButtonObj]", hidden);
@@ -280,24 +268,24 @@ namespace Tests
 			}
 			s.Tap("_money_buttons_BtnFirst#4");
 			s.Tap("_yesButton");
-			string item = label(s.Tap("_tapButton"), "_item_name");
+			string item = JobsShop.label(s.Tap("_tapButton"), "_item_name");
 			s.Tap("_BackButtonItem");
 
 			s.Tap("RoomButton");
 			string warehouse = s.Tap("RoomMenuButton(Clone)#2");
-			Assert.Equal(new[] { item }, labels(warehouse, "m_nameLabel").Where(n => n == item));
-			Assert.Equal("1", labels(warehouse, "m_numLabel").Single());
+			Assert.Equal(new[] { item }, JobsShop.labels(warehouse, "m_nameLabel").Where(n => n == item));
+			Assert.Equal("1", JobsShop.labels(warehouse, "m_numLabel").Single());
 			string exchange = s.Tap("RoomWarehouseCell(Clone)");
-			Assert.Equal("1", label(exchange, "m_exchangeNumLabel"));
-			string points = label(exchange, "m_pointLabel");
-			Assert.Empty(labels(s.Tap("YesButton"), "m_numLabel"));
+			Assert.Equal("1", JobsShop.label(exchange, "m_exchangeNumLabel"));
+			string points = JobsShop.label(exchange, "m_pointLabel");
+			Assert.Empty(JobsShop.labels(s.Tap("YesButton"), "m_numLabel"));
 			s.Tap("return_btn");
 			Assert.DoesNotContain("RoomWarehouseCell", s.Tap("RoomMenuButton(Clone)#2"));
 			s.Tap("return_btn");
 			// Home's third start in the run brings the news first.
-			Assert.EndsWith("/web/notice", label(s.Tap("RoomMenuButton(Clone)"), "_webView"));
+			Assert.EndsWith("/web/notice", JobsShop.label(s.Tap("RoomMenuButton(Clone)"), "_webView"));
 			s.Tap("close_btn");
-			Assert.Equal(points, label(s.Tap("PointShopButton"), "m_pointsLabel"));
+			Assert.Equal(points, JobsShop.label(s.Tap("PointShopButton"), "m_pointsLabel"));
 		}
 
 		/// <summary>Options: the music volume is kept, and shown again at the next start.</summary>
@@ -308,14 +296,14 @@ namespace Tests
 			using (HostSession s = Home("Jo"))
 			{
 				s.Tap("m_menuButton");
-				Assert.Equal("10", label(s.Tap("HomeMenuTopCell(Clone)#1"), "_bgmLabel"));
-				Assert.Equal("3", label(s.Do("slide _bgm 0.3"), "_bgmLabel"));
+				Assert.Equal("10", JobsShop.label(s.Tap("HomeMenuTopCell(Clone)#1"), "_bgmLabel"));
+				Assert.Equal("3", JobsShop.label(s.Do("slide _bgm 0.3"), "_bgmLabel"));
 				s.Tap("return_btn#2");
 				device = s.saveDir;
 			}
 			using var again = new HostSession(device);
 			again.Tap("m_menuButton");
-			Assert.Equal("3", label(again.Tap("HomeMenuTopCell(Clone)#1"), "_bgmLabel"));
+			Assert.Equal("3", JobsShop.label(again.Tap("HomeMenuTopCell(Clone)#1"), "_bgmLabel"));
 		}
 
 		/// <summary>Language: English is sent to the server and the game logs in again from the title, in English.</summary>
@@ -323,16 +311,16 @@ namespace Tests
 		public void LanguageChangeLogsInAgainInTheNewLanguage()
 		{
 			using HostSession s = Home("Kai");
-			string japanese = label(s.screen, "m_charaName");
+			string japanese = JobsShop.label(s.screen, "m_charaName");
 			s.Tap("m_menuButton");
 			s.Tap("HomeMenuTopCell(Clone)#11");
-			string english = label(s.Tap("English"), "m_charaName");
+			string english = JobsShop.label(s.Tap("English"), "m_charaName");
 			Assert.NotEqual(japanese, english);
 			Assert.StartsWith("Cast ", english);
 			Assert.Contains("scene: home", s.screen);
 			Assert.DoesNotContain("[English]", s.screen);
 			using var again = new HostSession(s.saveDir);
-			Assert.Equal(english, label(again.screen, "m_charaName"));
+			Assert.Equal(english, JobsShop.label(again.screen, "m_charaName"));
 		}
 
 		/// <summary>The name given at the onboarding is the player's; a rename sends the new name, which the status
@@ -345,7 +333,7 @@ namespace Tests
 			s.Tap("m_menuButton");
 			s.Tap("HomeMenuTopCell(Clone)#7");
 			s.Do("type m_input Leandra");
-			Assert.Contains("Leandra", labels(s.Tap("m_okButton"), "m_nameLabel"));
+			Assert.Contains("Leandra", JobsShop.labels(s.Tap("m_okButton"), "m_nameLabel"));
 			s.Tap("m_yesButton");
 			Assert.Equal("Leandra", statusName(s.Tap("_confirmationButton")));
 			using var again = new HostSession(s.saveDir);
@@ -361,18 +349,18 @@ namespace Tests
 			foreach ((int cell, string page) in new[] { (5, "/web/event"), (6, "/web/notice"), (10, "/web/credit"), (12, "/web/privacy"), (13, "/web/terms") })
 			{
 				s.Tap("m_menuButton");
-				Assert.EndsWith(page, label(s.Tap("HomeMenuTopCell(Clone)#" + cell), "_webView"));
+				Assert.EndsWith(page, JobsShop.label(s.Tap("HomeMenuTopCell(Clone)#" + cell), "_webView"));
 				Assert.DoesNotContain("_webView", s.Tap("close_btn"));
 				s.Tap("return_btn");
 			}
-			Assert.EndsWith("/web/notice", label(s.Tap("InformationButton"), "_webView"));
+			Assert.EndsWith("/web/notice", JobsShop.label(s.Tap("InformationButton"), "_webView"));
 			s.Tap("close_btn");
-			Assert.EndsWith("/web/event", label(s.Tap("EventButton"), "_webView"));
+			Assert.EndsWith("/web/event", JobsShop.label(s.Tap("EventButton"), "_webView"));
 			s.Tap("close_btn");
 
 			// Home's banners (their pictures from the server's banner folder): the second shows its page, the first
 			// puts up the gacha.
-			Assert.EndsWith("/web/notice", label(s.Tap("01"), "_webView"));
+			Assert.EndsWith("/web/notice", JobsShop.label(s.Tap("01"), "_webView"));
 			s.Tap("close_btn");
 			Assert.Contains("_title1: GACHA_SELECT_NORMAL", s.Tap("00"));
 		}
@@ -385,12 +373,12 @@ namespace Tests
 			int casts = s.Tap("CharaListButton").Split('\n').Count(l => l.StartsWith("m_levelLabel: ") && l.Contains('/'));
 			s.Tap("return_btn");
 			string data = s.Tap("PersonalDataButton");
-			Assert.Equal("Ned", label(data, "m_playerName"));
-			Assert.Equal("Lv.1", label(data, "m_playerLevel"));
-			Assert.Equal(label(data, "m_castName"), label(s.screen, "m_charaName"));
-			Assert.Equal(casts.ToString(), label(data, "m_ownCasts"));
+			Assert.Equal("Ned", JobsShop.label(data, "m_playerName"));
+			Assert.Equal("Lv.1", JobsShop.label(data, "m_playerLevel"));
+			Assert.Equal(JobsShop.label(data, "m_castName"), JobsShop.label(s.screen, "m_charaName"));
+			Assert.Equal(casts.ToString(), JobsShop.label(data, "m_ownCasts"));
 			s.Tap("m_awardButton");
-			Assert.Equal("称号2", labels(s.Tap("UiAwardIcon(Clone)#2"), "m_nameLabel").Last());
+			Assert.Equal("称号2", JobsShop.labels(s.Tap("UiAwardIcon(Clone)#2"), "m_nameLabel").Last());
 		}
 
 		/// <summary>Social login from the menu: Facebook and Google Play are offered (no Game Center); with no network
@@ -406,9 +394,9 @@ namespace Tests
 			Assert.DoesNotContain("[gameCenterBtn]", choose);
 			string after = s.Tap("facebookBtn");
 			Assert.DoesNotContain("[facebookBtn]", after);
-			Assert.Contains("TITLE_BTN_LOGIN", labels(after, "_name"));
+			Assert.Contains("TITLE_BTN_LOGIN", JobsShop.labels(after, "_name"));
 			s.Tap("HomeMenuTopCell(Clone)#8");
-			Assert.Contains("TITLE_BTN_LOGIN", labels(s.Tap("googlePlayBtn"), "_name"));
+			Assert.Contains("TITLE_BTN_LOGIN", JobsShop.labels(s.Tap("googlePlayBtn"), "_name"));
 		}
 
 		/// <summary>The invite window offers the share link (Facebook invites only under a Facebook login); a new player
@@ -424,21 +412,21 @@ namespace Tests
 				string invite = s.Tap("MultiplayButton");
 				Assert.Contains("[inviteNormalBtn]", invite);
 				Assert.DoesNotContain("[inviteFacebookBtn]", invite);
-				link = label(s.Tap("inviteNormalBtn"), "shared");
+				link = JobsShop.label(s.Tap("inviteNormalBtn"), "shared");
 			}
 			using (var s = new HostSession(null, link))
 			{
 				JobsStart.Onboard(s, "Quin");
 				s.CloseStartupPopups();
-				Assert.Single(labels(s.Tap("MailButton"), "m_message1"), "Invitation");
+				Assert.Single(JobsShop.labels(s.Tap("MailButton"), "m_message1"), "Invitation");
 				using var again = new HostSession(s.saveDir, link);
 				again.CloseStartupPopups();
-				Assert.Single(labels(again.Tap("MailButton"), "m_message1"), "Invitation");
+				Assert.Single(JobsShop.labels(again.Tap("MailButton"), "m_message1"), "Invitation");
 			}
 			using (var s = new HostSession(inviter))
 			{
 				s.CloseStartupPopups();
-				Assert.Contains("Invitation", labels(s.Tap("MailButton"), "m_message1"));
+				Assert.Contains("Invitation", JobsShop.labels(s.Tap("MailButton"), "m_message1"));
 			}
 		}
 
@@ -450,10 +438,10 @@ namespace Tests
 			string device;
 			using (HostSession s = Home("Ann", out string greeting))
 			{
-				Assert.Equal(new[] { "1 Day", "2 Day", "3 Day", "4 Day", "5 Day", "6 Day", "7 Day" }, labels(greeting, "m_labelDay"));
-				Assert.Equal("Login bonus, day 1", label(greeting, "m_labelTalk"));
-				Assert.Equal("300", label(greeting, "m_labelPrizeNum"));
-				Assert.Contains("Login bonus, day 1", labels(s.Tap("MailButton"), "m_message1"));
+				Assert.Equal(new[] { "1 Day", "2 Day", "3 Day", "4 Day", "5 Day", "6 Day", "7 Day" }, JobsShop.labels(greeting, "m_labelDay"));
+				Assert.Equal("Login bonus, day 1", JobsShop.label(greeting, "m_labelTalk"));
+				Assert.Equal("300", JobsShop.label(greeting, "m_labelPrizeNum"));
+				Assert.Contains("Login bonus, day 1", JobsShop.labels(s.Tap("MailButton"), "m_message1"));
 				device = s.saveDir;
 			}
 			using var again = new HostSession(device);

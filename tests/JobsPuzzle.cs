@@ -98,14 +98,9 @@ namespace Tests
 			return seen;
 		}
 
-		static string[] Labels(string in_screen, string in_name)
+		internal static string Label(string in_screen, string in_name)
 		{
-			return in_screen.Split('\n').Where(l => l.StartsWith(in_name + ": ")).Select(l => l.Substring(in_name.Length + 2)).ToArray();
-		}
-
-		static string Label(string in_screen, string in_name)
-		{
-			string[] found = Labels(in_screen, in_name);
+			string[] found = JobsShop.labels(in_screen, in_name);
 			Assert.True(found.Length > 0, in_name + " is not on the screen:\n" + in_screen);
 			return found.Last();
 		}
@@ -133,8 +128,8 @@ namespace Tests
 			// Twitter app is missing, which is told.
 			string result = TimeUpAndResult(s, r =>
 			{
-				Assert.Equal(new[] { "1", "0.5" }, Labels(r.screen, "combo"));
-				Assert.Equal(new[] { "1", "1" }, Labels(r.Tap("m_switchButtonText"), "combo"));
+				Assert.Equal(new[] { "1", "0.5" }, JobsShop.labels(r.screen, "combo"));
+				Assert.Equal(new[] { "1", "1" }, JobsShop.labels(r.Tap("m_switchButtonText"), "combo"));
 				Assert.Equal("RESULT_PLAYDATA_MAX", Label(r.screen, "m_switchButtonText"));
 				Assert.Equal("DIALOG_SHARE_RESULT_MESSAGE", Label(r.Tap("m_buttonShareObject"), "_message"));
 				Assert.Equal("DIALOG_SHARE_NOT_INSTALLED_TWITTER", Label(r.Tap("_yesButton"), "_message"));
@@ -145,9 +140,9 @@ namespace Tests
 			long score = Number(Label(result, "m_score"));
 			Assert.True(score > 0, result);
 			Assert.Equal(score, Number(Label(result, "m_highScore")));
-			Assert.Equal("1", Labels(result, "combo").First());
+			Assert.Equal("1", JobsShop.labels(result, "combo").First());
 			// Home after the result: the player's row of the weekly ranking holds the score, the coins the ones earned.
-			Assert.Contains(score.ToString("#,0"), Labels(s.screen, "m_scoreLabel"));
+			Assert.Contains(score.ToString("#,0"), JobsShop.labels(s.screen, "m_scoreLabel"));
 			Assert.Equal(coins + Number(Label(result, "m_acquisitionCoin")), Number(Label(s.screen, "m_coinLabel")));
 		}
 
@@ -217,8 +212,8 @@ namespace Tests
 			Assert.Equal("0", Label(s.Do("frames 120"), "m_countLabel"));
 
 			string result = TimeUpAndResult(s);
-			Assert.Equal("2", Labels(result, "combo").First());
-			Assert.Equal("1", Labels(result, "missmatch").First());
+			Assert.Equal("2", JobsShop.labels(result, "combo").First());
+			Assert.Equal("1", JobsShop.labels(result, "missmatch").First());
 			Assert.True(Number(Label(result, "m_score")) > 0);
 		}
 
@@ -253,8 +248,8 @@ namespace Tests
 			Assert.True(erased >= 60, "pieces erased: " + erased);
 
 			string result = TimeUpAndResult(s);
-			Assert.Equal("1", Labels(result, "skill").First());
-			Assert.Equal("1", Labels(result, "fever").First());
+			Assert.Equal("1", JobsShop.labels(result, "skill").First());
+			Assert.Equal("1", JobsShop.labels(result, "fever").First());
 		}
 
 		/// <summary>The time-up's paid extension: offered once a week's best score exists (not in the week's first round),
@@ -313,7 +308,7 @@ namespace Tests
 			s.Tap("PauseButton");
 			string home = s.Tap("m_quitButton");
 			Assert.Contains("scene: home", home);
-			Assert.Empty(Labels(home, "m_score"));
+			Assert.Empty(JobsShop.labels(home, "m_score"));
 			s.Tap("return_btn");  // the news, put up by the session's second Home
 
 			StartRound(s);
@@ -388,7 +383,7 @@ namespace Tests
 			string list = s.Tap("CharaListButton");
 			// Each cast's info window (the first look at a cast is the character list's lesson): the other casts' stories
 			// are locked.
-			int casts = Labels(list, "m_levelLabel").Count(l => l.Contains('/')), mainCell = 0;
+			int casts = JobsShop.labels(list, "m_levelLabel").Count(l => l.Contains('/')), mainCell = 0;
 			Assert.True(casts >= 2, list);
 			for (int k = 1; k <= casts; k++)
 			{

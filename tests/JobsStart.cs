@@ -101,14 +101,6 @@ namespace Tests
 			return s;
 		}
 
-		/// <summary>The text of the last line "name: text" on the screen (the status bar's, below Home's rankings).</summary>
-		static string label(string in_screen, string in_name)
-		{
-			string line = in_screen.Split('\n').LastOrDefault(l => l.StartsWith(in_name + ": "));
-			Assert.True(line != null, in_name + " is not on the screen:\n" + in_screen);
-			return line.Substring(in_name.Length + 2);
-		}
-
 		[Fact]
 		public void NewPlayerIsOnboardedFromTheTermsToHome()
 		{
@@ -124,27 +116,27 @@ namespace Tests
 			// The first cast is revealed by its name in the master data, and stays the main cast.
 			Assert.Contains("scene: gacha", seen["first cast"]);
 			Assert.Contains("SELECT_1ST_CAST_TUTORIAL_AFTER_01", seen["first cast"]);
-			string cast = label(seen["first cast"], "_character_name");
+			string cast = JobsPuzzle.Label(seen["first cast"], "_character_name");
 			Assert.Contains("m_charaName: " + cast + " / ", seen["cast selection"]);
-			Assert.Equal(cast, label(seen["home"], "m_charaName"));
+			Assert.Equal(cast, JobsPuzzle.Label(seen["home"], "m_charaName"));
 
 			// The movie lessons, then the first stage's round, which hands on to Home's tutorial.
-			Assert.Equal("1/4", label(seen["lessons"], "m_pageLabel"));
+			Assert.Equal("1/4", JobsPuzzle.Label(seen["lessons"], "m_pageLabel"));
 			Assert.Contains("scene: home", seen["first stage"]);
 			Assert.Contains("TUTORIAL_HOME_GAME_1_1", seen["first stage"]);
-			Assert.Equal("Alice", label(seen["named"], "m_nameLabel"));
+			Assert.Equal("Alice", JobsPuzzle.Label(seen["named"], "m_nameLabel"));
 			Assert.Contains("scene: cast_selection", seen["cast selection"]);
 			Assert.Contains("TUTORIAL_HOME_GAME_2_2", seen["purchase tutorial"]);
 
 			// The purchase tutorial's hearts are paid in diamonds; then the tutorial's draw.
 			Assert.Contains("m_labelProduct: 11", seen["shop"]);
 			Assert.Contains("SHOP_DIALOG_PURCHASED", seen["bought"]);
-			Assert.True(int.Parse(label(seen["bought"], "m_cpLabel")) < int.Parse(label(seen["shop"], "m_cpLabel")));
+			Assert.True(int.Parse(JobsPuzzle.Label(seen["bought"], "m_cpLabel")) < int.Parse(JobsPuzzle.Label(seen["shop"], "m_cpLabel")));
 			Assert.Contains("TUTORIAL_HOME_PURCHASE_GACHA_2_5", seen["drawn"]);
 			Assert.Contains("_character_name: ", seen["drawn"]);
 			Assert.Contains("scene: home", seen["home"]);
 			Assert.DoesNotContain("TUTORIAL_", seen["home"]);
-			Assert.Equal("Alice", label(seen["home"], "m_nameLabel"));
+			Assert.Equal("Alice", JobsPuzzle.Label(seen["home"], "m_nameLabel"));
 		}
 
 		[Fact]
@@ -162,9 +154,9 @@ namespace Tests
 			Assert.DoesNotContain("TUTORIAL_", s.screen);
 			foreach (string name in new[] { "m_nameLabel", "m_levelLabel", "m_cpLabel", "m_coinLabel", "m_charaName" })
 			{
-				Assert.Equal(label(seen["home"], name), label(s.screen, name));
+				Assert.Equal(JobsPuzzle.Label(seen["home"], name), JobsPuzzle.Label(s.screen, name));
 			}
-			Assert.Equal("Bob", label(s.screen, "m_nameLabel"));
+			Assert.Equal("Bob", JobsPuzzle.Label(s.screen, "m_nameLabel"));
 		}
 
 		/// <summary>A lesson from Home's tutorial button: quit from its pause menu and started again, its round cleared by a
@@ -176,7 +168,7 @@ namespace Tests
 			using var s = new HostSession();
 			Onboard(s, "Cleo");
 
-			Assert.Equal("1/8", label(s.Tap("TutorialButton"), "m_pageLabel"));
+			Assert.Equal("1/8", JobsPuzzle.Label(s.Tap("TutorialButton"), "m_pageLabel"));
 			// Quit from its pause menu, a lesson goes back to the lessons; it is then started again.
 			for (int round = 0; round < 2; round++)
 			{
@@ -188,24 +180,24 @@ namespace Tests
 				if (round == 0)
 				{
 					s.Tap("PauseButton");
-					Assert.Equal("1/8", label(s.Tap("m_quitButton"), "m_pageLabel"));
+					Assert.Equal("1/8", JobsPuzzle.Label(s.Tap("m_quitButton"), "m_pageLabel"));
 				}
 			}
 			Assert.Contains("TUTORIAL_PUZZLE_MOVIE_001_INSTRUCTION", s.Do("frames 60"));
 			JobsPuzzle.ChainKind(s, JobsPuzzle.CommonestKind(s));
 			string screen = s.screen;
 			Assert.Contains("MATCH!", screen);
-			Assert.Equal("1/8", label(screen, "m_pageLabel"));
+			Assert.Equal("1/8", JobsPuzzle.Label(screen, "m_pageLabel"));
 			Assert.Contains("scene: home", s.Tap("m_uiButtonBack"));
 			// The session's second Home puts up the news, the server's banners; one shows its page. Closed, it goes.
-			Assert.EndsWith("/web/notice", label(s.Tap("UiBanner(Clone)#2"), "_webView"));
+			Assert.EndsWith("/web/notice", JobsPuzzle.Label(s.Tap("UiBanner(Clone)#2"), "_webView"));
 			s.Tap("close_btn");
 			Assert.DoesNotContain("[return_btn]", s.Tap("return_btn"));
 			Assert.Contains("m_message1: Lesson: two pieces", s.Tap("MailButton"));
 			s.Tap("return_btn");
 
 			s.Tap("m_menuButton");
-			Assert.Equal("1/8", label(s.Tap("HomeMenuTopCell(Clone)#2"), "m_pageLabel"));
+			Assert.Equal("1/8", JobsPuzzle.Label(s.Tap("HomeMenuTopCell(Clone)#2"), "m_pageLabel"));
 			screen = s.Tap("m_uiButtonBack");
 			Assert.Contains("scene: home", screen);
 			Assert.Contains("_name: MENU_HOW_TO_PLAY", screen);
@@ -219,11 +211,11 @@ namespace Tests
 			using var s = new HostSession();
 			s.Tap("_yesButton");
 			s.Do("swipe right");
-			Assert.Equal("1/4", label(s.Tap("_confirmationButton"), "m_pageLabel"));
+			Assert.Equal("1/4", JobsPuzzle.Label(s.Tap("_confirmationButton"), "m_pageLabel"));
 			string home = s.Tap("m_uiButtonSkip");
 			Assert.Contains("scene: home", home);
-			Assert.Equal(Telrorex.Constants.c_defaultUserName, label(home, "m_nameLabel"));
-			Assert.Equal("Login bonus, day 1", label(home, "m_labelTalk"));
+			Assert.Equal(Telrorex.Constants.c_defaultUserName, JobsPuzzle.Label(home, "m_nameLabel"));
+			Assert.Equal("Login bonus, day 1", JobsPuzzle.Label(home, "m_labelTalk"));
 			Assert.Contains("TUTORIAL_HOME_GAME_1_1", s.Tap("return_btn"));
 		}
 

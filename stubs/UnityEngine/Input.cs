@@ -50,6 +50,7 @@ namespace UnityEngine
 		{
 			s_strokes.Clear();
 			s_stroke = null;
+			s_lift = null;
 			s_backPending = s_down = s_held = s_up = s_escape = false;
 			s_mousePosition = Vector3.zero;
 			s_touches = new Touch[0];
