@@ -22,13 +22,14 @@ build="$data/build.log"
 	|| { cat "$build" >&2; exit 1; }
 
 log="$data/server.log"
+rm -f "$log"
 dotnet stubs/server/bin/Debug/net10.0/TelrorexServer.dll --port 0 --data "$data" >"$log" 2>&1 &
 server=$!
 trap 'kill "$server" 2>/dev/null || true' EXIT
 
 url=""
 for _ in $(seq 1 100); do
-	url="$(sed -n 's/^listening on \(http[^ ]*\).*/\1/p' "$log")"
+	url="$(sed -n 's/^listening on \(http[^ ]*\).*/\1/p' "$log" 2>/dev/null || true)"
 	[ -n "$url" ] && break
 	kill -0 "$server" 2>/dev/null || { cat "$log" >&2; exit 1; }
 	sleep 0.1
