@@ -114,7 +114,6 @@ namespace Tests
 			return JobsShop.labels(in_screen.Substring(in_screen.IndexOf("[MultiplayButton]")), "m_nameLabel")[0];
 		}
 
-		/// <summary>The texts of the lines "name: text" on the screen, in order.</summary>
 		/// <summary>The collection event that the server holds: its button at Home opens its box (round, condition, the
 		/// event's help page the first time, the player's place in its ranking: none yet), and the Play button asks
 		/// between a normal and an event play, whose round ends in the box again and a place in the ranking; a full box

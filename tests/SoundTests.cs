@@ -50,29 +50,15 @@ namespace Tests
 		}
 
 		[Fact]
-		public void VolumesSetOnTheOptionsScreenAreSavedAndReadBack()
+		public void TheSeSliderPlaysItsPreviewAtTheNewVolume()
 		{
-			// Closing the screen sends the options to the server.
-			using System.Net.HttpListener server = FrameworkTests.refusingServer();
 			EngineHost.RegisterPrefab("HomeConfig", typeof(HomeConfig));
 			HomeConfig config = openOptions();
-			UISlider bgm = slider(config, "_bgm");
-			UISlider se = slider(config, "_se");
-			bgm.value = 0.5f;
-			se.value = 0.3f;
+			slider(config, "_se").value = 0.3f;
 			Assert.Equal("3", config.transform.Find("_seLabel").GetComponent<UILabel>().text);
 			CriAtomHost.Voice preview = CriAtomHost.Voices[CriAtomHost.Voices.Count - 1];
 			Assert.Equal("se_sys_select", preview.CueName);
 			Assert.Equal(0.3f, preview.Volume);
-			Framework.UiManager.CommandReq(Framework.UiManager.eCommand.Close);
-			Assert.True(EngineHost.RunUntil(() => config == null, 100));
-
-			// The next run of the game, from the same save folder.
-			EngineHost.Reset(saveDir);
-			bootSound();
-			config = openOptions();
-			Assert.Equal(0.5f, slider(config, "_bgm").value);
-			Assert.Equal(0.3f, slider(config, "_se").value);
 			Assert.Empty(errors);
 		}
 

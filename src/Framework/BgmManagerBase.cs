@@ -162,22 +162,6 @@ namespace Framework
 			return s_instance != null ? s_instance.soundFilePath(s_instance.GetBGMID(in_idName)) : null;
 		}
 
-		/// <summary>
-		/// The cue names of the BGM that have a player, playing or paused.
-		/// </summary>
-		internal static List<string> PlayingCueNames()
-		{
-			List<string> names = new List<string>();
-			if (s_instance != null)
-			{
-				foreach (Track track in s_instance.m_tracks.Values)
-				{
-					if (track.IsLive) names.Add(s_instance.GetCueName(track.id));
-				}
-			}
-			return names;
-		}
-
 		protected virtual void Awake()
 		{
 			s_instance = this;

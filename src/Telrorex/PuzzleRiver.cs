@@ -28,7 +28,6 @@ namespace Telrorex
 		int												m_progressIdx;
 		uint											m_flowStopMask = 1u << (int)eFlowStopFlag.Sequence;
 		float											m_pagingSpeed;			// units a second a swipe moves the river on
-		float											m_overrideFlowSpeed;
 		bool											m_isOverrideFlowSpeed;
 		bool											m_isSkillCharge;
 		bool											m_isTimePlusAutoExplodeOff;
@@ -62,17 +61,11 @@ namespace Telrorex
 			set { if( Exists ) { Instance.m_isTimePlusAutoExplodeOff = value; } }
 		}
 
-		/// <summary>While set, the river flows at overrideFlowSpeed instead of the stage's speed.</summary>
+		/// <summary>Whether the river's speed is overridden; its callers only clear it, and the river flows at the stage's speed.</summary>
 		public static bool isOverrideFlowSpeed
 		{
 			get { return Exists && Instance.m_isOverrideFlowSpeed; }
 			set { if( Exists ) { Instance.m_isOverrideFlowSpeed = value; } }
-		}
-
-		public static float overrideFlowSpeed
-		{
-			get { return Exists ? Instance.m_overrideFlowSpeed : 0f; }
-			set { if( Exists ) { Instance.m_overrideFlowSpeed = value; } }
 		}
 
 		/// <summary>While set, long chains leave no special piece.</summary>
@@ -290,7 +283,7 @@ namespace Telrorex
 				return;
 			}
 			float delta_time = Util.deltaTime;
-			float speed = m_isOverrideFlowSpeed ? m_overrideFlowSpeed : currentProgressParam.m_flowSpeed;
+			float speed = currentProgressParam.m_flowSpeed;
 			move_all( -( speed + m_pagingSpeed ) * delta_time );
 			if( m_pagingSpeed > 0f )
 			{
