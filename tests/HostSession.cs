@@ -18,13 +18,13 @@ namespace Tests
 		public string screen { get; private set; }
 
 		/// <summary>A new device (empty save folder), or an earlier session's device when in_saveDir is given; in_link is a
-		/// link that the app is opened from.</summary>
-		public HostSession(string in_saveDir = null, string in_link = null)
+		/// link that the app is opened from; in_server another server stand-in's URL.</summary>
+		public HostSession(string in_saveDir = null, string in_link = null, string in_server = null)
 		{
 			saveDir = in_saveDir ?? Path.Combine(Path.GetTempPath(), "telrorex-host-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(saveDir);
 			string dll = Path.Combine(AppContext.BaseDirectory, "host", "TelrorexHost.dll");
-			var psi = new ProcessStartInfo("dotnet", $"\"{dll}\" --server {ServerFixture.Url} --save \"{saveDir}\"" + (in_link != null ? $" --link \"{in_link}\"" : ""))
+			var psi = new ProcessStartInfo("dotnet", $"\"{dll}\" --server {in_server ?? ServerFixture.Url} --save \"{saveDir}\"" + (in_link != null ? $" --link \"{in_link}\"" : ""))
 			{
 				RedirectStandardInput = true,
 				RedirectStandardOutput = true,

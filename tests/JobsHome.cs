@@ -1,6 +1,9 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using Telrorex;
 using Telrorex.Network;
 using UnityEngine;
@@ -89,9 +92,9 @@ namespace Tests
 		/// name, cast selection, the purchase tutorial) up to Home, whose first start-up popup is the day's login
 		/// bonus; the screens at Home with the popup (greeting) and after it is closed.
 		/// </summary>
-		static HostSession Home(string in_name, out string out_greeting)
+		static HostSession Home(string in_name, out string out_greeting, string in_server = null)
 		{
-			var s = new HostSession();
+			var s = new HostSession(null, null, in_server);
 			out_greeting = JobsStart.Onboard(s, in_name)["home"];
 			Assert.Contains("scene: home", out_greeting);
 			Assert.Contains("m_labelTalk: ", out_greeting);
@@ -431,12 +434,15 @@ namespace Tests
 		}
 
 		/// <summary>The day's login bonus greets the first Home of the day (a week's page, today's talk and prize) and
-		/// its prize is in the mailbox; a second start the same day has none.</summary>
+		/// its prize is in the mailbox; a second start the same day has none. The 8th login day (the last was yesterday,
+		/// as the test sets up the server's accounts) greets as the first of the next week.</summary>
 		[Fact]
 		public void LoginBonusGreetsTheDaysFirstHomeAndSendsItsPrize()
 		{
+			string data = Path.Combine(Path.GetTempPath(), "telrorex-test-server-" + Guid.NewGuid().ToString("N"));
+			Process server = ServerFixture.Start(data, out string url);
 			string device;
-			using (HostSession s = Home("Ann", out string greeting))
+			using (HostSession s = Home("Ann", out string greeting, url))
 			{
 				Assert.Equal(new[] { "1 Day", "2 Day", "3 Day", "4 Day", "5 Day", "6 Day", "7 Day" }, JobsShop.labels(greeting, "m_labelDay"));
 				Assert.Equal("Login bonus, day 1", JobsShop.label(greeting, "m_labelTalk"));
@@ -444,9 +450,26 @@ namespace Tests
 				Assert.Contains("Login bonus, day 1", JobsShop.labels(s.Tap("MailButton"), "m_message1"));
 				device = s.saveDir;
 			}
-			using var again = new HostSession(device);
-			Assert.Contains("scene: home", again.screen);
-			Assert.DoesNotContain("m_labelTalk", again.screen);
+			using (var again = new HostSession(device, null, url))
+			{
+				Assert.Contains("scene: home", again.screen);
+				Assert.DoesNotContain("m_labelTalk", again.screen);
+			}
+			server.Kill();
+			server.WaitForExit();
+			string file = Path.Combine(data, "accounts.json");
+			JsonNode saved = JsonNode.Parse(File.ReadAllText(file));
+			saved["accounts"][0]["login_day"] = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
+			saved["accounts"][0]["login_days"] = 7;
+			File.WriteAllText(file, saved.ToJsonString());
+			server = ServerFixture.Start(data, out url);
+			using (var eighth = new HostSession(device, null, url))
+			{
+				Assert.Equal("Login bonus, day 1", JobsShop.label(eighth.screen, "m_labelTalk"));
+				Assert.Equal("300", JobsShop.label(eighth.screen, "m_labelPrizeNum"));
+				Assert.DoesNotContain("[return_btn]", eighth.Tap("return_btn"));
+			}
+			server.Kill();
 		}
 	}
 }

@@ -10,7 +10,6 @@ namespace Tests
 	/// </summary>
 	public static class ServerFixture
 	{
-		static Process s_process;
 		static string s_url;
 
 		public static string Url
@@ -19,29 +18,30 @@ namespace Tests
 			{
 				if (s_url == null)
 				{
-					start();
+					Start(Path.Combine(Path.GetTempPath(), "telrorex-test-server-" + Guid.NewGuid().ToString("N")), out s_url);
 				}
 				return s_url;
 			}
 		}
 
-		static void start()
+		/// <summary>A server stand-in with its accounts in the folder (a test's own, whose accounts the test may set up
+		/// between starts); its URL.</summary>
+		public static Process Start(string in_data, out string out_url)
 		{
 			string dll = Path.Combine(AppContext.BaseDirectory, "server", "TelrorexServer.dll");
-			string data = Path.Combine(Path.GetTempPath(), "telrorex-test-server-" + Guid.NewGuid().ToString("N"));
-			var psi = new ProcessStartInfo("dotnet", $"\"{dll}\" --port 0 --data \"{data}\"")
+			var psi = new ProcessStartInfo("dotnet", $"\"{dll}\" --port 0 --data \"{in_data}\"")
 			{
 				RedirectStandardOutput = true,
 				UseShellExecute = false,
 			};
-			s_process = Process.Start(psi);
-			AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { s_process.Kill(); } catch (InvalidOperationException) { } };
-			for (string line; (line = s_process.StandardOutput.ReadLine()) != null; )
+			Process process = Process.Start(psi);
+			AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { process.Kill(); } catch (InvalidOperationException) { } };
+			for (string line; (line = process.StandardOutput.ReadLine()) != null; )
 			{
 				if (line.StartsWith("listening on "))
 				{
-					s_url = line.Substring("listening on ".Length).Trim();
-					return;
+					out_url = line.Substring("listening on ".Length).Trim();
+					return process;
 				}
 			}
 			throw new InvalidOperationException("the server stand-in did not start");

@@ -296,7 +296,7 @@ namespace Telrorex.ServerStandIn
 				Prize p = rules.login_bonus[i];
 				items.Add(D("prize", PrizeData(p.prize_type, p.prize_id, p.prize_num), "is_mark", i < done ? 1 : 0));
 			}
-			return D("month", DateTimeOffset.FromUnixTimeMilliseconds(now).LocalDateTime.Month, "login_num", a.login_days,
+			return D("month", DateTimeOffset.FromUnixTimeMilliseconds(now).LocalDateTime.Month, "login_num", done,
 				"reward", L(D("prize", PrizeData(today.prize_type, today.prize_id, today.prize_num))), "message", today.title, "item_list", items);
 		}
 
