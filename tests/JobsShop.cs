@@ -317,6 +317,8 @@ namespace Tests
 			string box = s.Tap("MailButton");
 			string[] mails = labels(box, "m_message1");
 			Assert.Equal(new[] { "Welcome: coins", "Welcome: diamonds" }, mails.Take(2));
+			// No present here has a time bonus.
+			Assert.Empty(labels(box, "m_bonusWordLabel"));
 			string one = s.Tap("m_button");
 			Assert.Equal(mails.Skip(1), labels(one, "m_message1"));
 			Assert.Equal(coins + 1000, number(one, "m_coinLabel"));

@@ -73,8 +73,7 @@ namespace Telrorex.ServerStandIn
 			long remain = p.created_ms + rules.present_days * 86400000L - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			string date = DateTimeOffset.FromUnixTimeMilliseconds(p.created_ms).LocalDateTime.ToString("yyyy/MM/dd HH:mm", CultureInfo.InvariantCulture);
 			return D("uid", p.uid, "prize_type", p.prize_type, "prize_id", p.prize_id, "prize_num", p.prize_num, "title", p.title,
-				"date", date, "is_onedari", 0, "remain_time", Math.Max(remain, 0),
-				"time_bonus", D("sale_flg", 0, "remain_time", 0, "prize_type", 0, "prize_id", 0, "prize_num", 0));
+				"date", date, "is_onedari", 0, "remain_time", Math.Max(remain, 0));
 		}
 
 		/// <summary>Presents that are past their days are gone.</summary>
