@@ -147,8 +147,8 @@ namespace Tests
 		}
 
 		/// <summary>J4's items: a checked item is paid from the coins shown and unchecking gives them back; one dearer than the
-		/// coins left is refused with the coin shortage dialog; the round starts with the time item's ten seconds more, and
-		/// the server has taken the items' price.</summary>
+		/// coins left is refused with the coin shortage dialog; the round starts with the time item's ten seconds more, the
+		/// result has the score item's ten percent, and the server has taken the items' price.</summary>
 		[Fact]
 		public void ItemsChosenBeforeARoundArePaidWithCoinsAndTakeEffect()
 		{
@@ -176,8 +176,10 @@ namespace Tests
 
 			s.Tap("StartButton");
 			Assert.True(int.Parse(Label(s.Do("frames 150"), "m_timeLabel")) > 60, s.screen);
-			s.Tap("PauseButton");
-			Assert.Equal(left, Number(Label(s.Tap("m_quitButton"), "m_coinLabel")));
+			s.Do("frames 300");
+			string result = TimeUpAndResult(s);
+			Assert.Equal("(10%)", Label(result, "m_itemBonusPercent"));
+			Assert.Equal(left + Number(Label(result, "m_acquisitionCoin")), Number(Label(s.screen, "m_coinLabel")));
 		}
 
 		// ---- the round's rules ----

@@ -83,7 +83,7 @@ namespace Telrorex.ServerStandIn
 				c["stamina"] = Stamina(c);
 				c["chara_score_data"] = scores;
 				c["game_extension"] = D("weekly_high_score", a.weekly_high_score, "extension_score", 0, "extension_cp", rules.play.curtain_call_cp,
-					"bonus_score_percent", 0, "level_bonus_percent", 0, "item_bonus_percent", play.items.Contains(ITEM_SCORE_UP) ? 10 : 0);
+					"bonus_score_percent", 0, "level_bonus_percent", 0, "item_bonus_percent", play.items.Contains(ITEM_SCORE_UP) ? 100 : 0);
 				c["last_bonus_roulette_list"] = rules.play.last_bonus_roulette_list;
 				c["stage_def"] = rules.play.stage_def;
 				c["sp_list"] = rules.play.sp_list;
@@ -169,8 +169,9 @@ namespace Telrorex.ServerStandIn
 				throw new ApiError(ResCode.BAD_PARAM, "The record of the play does not add up.");
 			}
 
-			int itemBonusPercent = play.items.Contains(ITEM_SCORE_UP) ? 10 : 0;
-			long itemBonus = played * itemBonusPercent / 100;
+			// The score item's bonus in tenths of a percent, as the game reads it.
+			int itemBonusPercent = play.items.Contains(ITEM_SCORE_UP) ? 100 : 0;
+			long itemBonus = played * itemBonusPercent / 1000;
 			long score = played + itemBonus;
 			bool highScore = score > a.high_score;
 			int rankBeforePlay = WeeklyRank(a);
