@@ -380,6 +380,8 @@ namespace Tests
 			Assert.Equal("Lv.1", JobsShop.label(data, "m_playerLevel"));
 			Assert.Equal(JobsShop.label(data, "m_castName"), JobsShop.label(s.screen, "m_charaName"));
 			Assert.Equal(casts.ToString(), JobsShop.label(data, "m_ownCasts"));
+			// The onboarding's round cleared the daily mission "Play once today".
+			Assert.Equal("1", JobsShop.label(data, "m_cleardMissions"));
 			s.Tap("m_awardButton");
 			Assert.Equal("称号2", JobsShop.labels(s.Tap("UiAwardIcon(Clone)#2"), "m_nameLabel").Last());
 		}

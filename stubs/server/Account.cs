@@ -47,6 +47,8 @@ namespace Telrorex.ServerStandIn
 		public Dictionary<int, int> daily_draws = new Dictionary<int, int>();
 		/// <summary>Plays reported today (the daily missions count them).</summary>
 		public int daily_plays;
+		/// <summary>Missions cleared, all told (the personal data shows them).</summary>
+		public int missions_cleared;
 		public string gacha_day = "";
 		public Dictionary<int, int> options = new Dictionary<int, int>();
 		public string achievement = "";

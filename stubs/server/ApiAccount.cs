@@ -154,7 +154,7 @@ namespace Telrorex.ServerStandIn
 				c["personal_data"] = D("player_level", Rank(a).lv, "leader_character_id", a.use_character_id,
 					"leader_character_level", leader != null ? CharacterLevel(leader).lv : 0, "invite_id", a.user_id.ToString(),
 					"high_score", a.high_score, "play_count", a.totals.plays, "max_combo", a.totals.max_combo,
-					"have_character_num", a.characters.Count, "clear_mission_num", 0,
+					"have_character_num", a.characters.Count, "clear_mission_num", a.missions_cleared,
 					"weekly_ranking_history", L(), "rival_ranking_history", L());
 			});
 

@@ -248,6 +248,7 @@ namespace Telrorex.ServerStandIn
 				{
 					AddPresent(a, m.prize_type, m.prize_id, m.prize_num, m.title, c.now);
 					clearedDaily.Add(MissionData(a, m, c.now));
+					a.missions_cleared++;
 				}
 			}
 
