@@ -256,12 +256,15 @@ namespace Tests
 
 		/// <summary>Hearts spent (a round begun and left costs one): below five the status bar counts down to the next heart,
 		/// and asks the server again when the count runs out or the developer's "Cheat Stamina" ends it; with none left the next play opens the no-hearts window,
-		/// from which a friend (another player) is asked for hearts, and is then not listed again.</summary>
+		/// from which a friend (another player) is asked for hearts, and is then not listed again. The friend finds the
+		/// request in her mailbox; receiving it sends the asker a heart, which is in his.</summary>
 		[Fact]
 		public void HeartsRunOutTheTimerRefreshesAndFriendsAreAsked()
 		{
-			using (Home("Mia"))
+			string mia;
+			using (HostSession m = Home("Mia"))
 			{
+				mia = m.saveDir;
 			}
 			using HostSession s = Home("Noa");
 			bool refreshed = false;
@@ -304,6 +307,17 @@ namespace Tests
 			Assert.Equal("STAMINA_REQUEST_CONFIRM", label(s.Tap("_requestBtn"), "_message"));
 			Assert.Equal("STAMINA_REQUEST_COMPLETE", label(s.Tap("_yesButton"), "_message"));
 			Assert.DoesNotContain("Mia", labels(s.Tap("_confirmationButton"), "_name"));
+
+			using (var m = new HostSession(mia))
+			{
+				m.CloseStartupPopups();
+				string[] mails = labels(m.Tap("MailButton"), "m_message1");
+				Assert.Equal("Noa asks for a heart", mails.Last());
+				Assert.Equal("MAIL_RECEIVE_BTN_ONEDARI", labels(m.screen, "m_buttonLabel").Last());
+				Assert.Equal(mails.SkipLast(1), labels(m.Tap("m_button#" + mails.Length), "m_message1"));
+			}
+			s.CloseStartupPopups();
+			Assert.Contains("A heart from Mia", labels(s.Tap("MailButton"), "m_message1"));
 		}
 
 		/// <summary>The mailbox: one present received, a code unknown (107001), a good code (its presents listed), the same

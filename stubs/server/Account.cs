@@ -55,7 +55,7 @@ namespace Telrorex.ServerStandIn
 		public List<string> used_codes = new List<string>();
 		public List<int> bought_point_items = new List<int>();
 		public bool invited;
-		/// <summary>When a heart was last sent, by user id.</summary>
+		/// <summary>When a heart was last sent to or asked of a player, by user id.</summary>
 		public Dictionary<int, long> hearts_sent = new Dictionary<int, long>();
 		public string login_day = "";
 		/// <summary>When the player last sent a request (ms).</summary>
@@ -110,6 +110,8 @@ namespace Telrorex.ServerStandIn
 		public int prize_num;
 		public string title;
 		public long created_ms;
+		/// <summary>A request mail: the player who asks for a heart (0: a present).</summary>
+		public int asker_user_id;
 	}
 
 	/// <summary>The play begun by GameGameStart and not yet reported by GameGameClear.</summary>

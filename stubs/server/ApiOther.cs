@@ -32,10 +32,12 @@ namespace Telrorex.ServerStandIn
 			});
 			Api("GameUpdateFacebookFriend", true, c => c.p.Str("access_token"));
 			Api("GameUpdateGoogleFriend", true, c => c.p.Str("access_token"));
-			// Hearts to other players of this server (those of the rankings).
+			// Hearts to other players of this server (those of the rankings), or with present_type 1 a request for one: a
+			// request mail, which sends the player a heart when the other receives it.
 			Api("GameFriendPresents", true, c =>
 			{
 				Account a = c.account;
+				bool ask = c.p.Int("present_type") == 1;
 				foreach (long userId in c.p.Longs("user_id_list"))
 				{
 					Account to = m_store.FindByUserId(userId);
@@ -49,7 +51,7 @@ namespace Telrorex.ServerStandIn
 						throw new ApiError(ResCode.NOT_ALLOWED, "A heart was sent to " + to.name + " within the hour.");
 					}
 					a.hearts_sent[to.user_id] = c.now;
-					AddPresent(to, PRIZE_STAMINA, 0, 1, "A heart from " + a.name, c.now);
+					AddPresent(to, PRIZE_STAMINA, 0, 1, ask ? a.name + " asks for a heart" : "A heart from " + a.name, c.now).asker_user_id = ask ? a.user_id : 0;
 				}
 			});
 			// The inviter is named by the account id that the invite link carries.

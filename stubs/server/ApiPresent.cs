@@ -28,7 +28,7 @@ namespace Telrorex.ServerStandIn
 				{
 					throw new ApiError(ResCode.BAD_PARAM, "No present is named.");
 				}
-				List<object> characters = new List<object>(), roomItems = new List<object>();
+				List<object> characters = new List<object>(), roomItems = new List<object>(), hearts = new List<object>();
 				bool newRoomItem = false;
 				foreach (long uid in uids)
 				{
@@ -38,6 +38,16 @@ namespace Telrorex.ServerStandIn
 						throw new ApiError(ResCode.ALREADY_DONE, "That present is received already.");
 					}
 					live.Remove(present);
+					if (present.asker_user_id != 0)
+					{
+						// A request mail gives the asker a heart, unless the player declines it.
+						if (c.p.Int("onedari_ng", 0) == 0)
+						{
+							AddPresent(m_store.FindByUserId(present.asker_user_id), PRIZE_STAMINA, 0, 1, "A heart from " + a.name, c.now);
+							hearts.Add(present.asker_user_id);
+						}
+						continue;
+					}
 					Dictionary<string, object> got = Give(a, present.prize_type, present.prize_id, present.prize_num);
 					if (present.prize_type == PRIZE_CHARACTER)
 					{
@@ -60,7 +70,7 @@ namespace Telrorex.ServerStandIn
 				c["room_item_get"] = D("is_room_item_get", roomItems.Count > 0 ? 1 : 0, "result", roomItems);
 				c["present_list"] = rest;
 				c["skill_up_ticket_num"] = a.skill_up_ticket;
-				c["send_heart_user_id_list"] = L();
+				c["send_heart_user_id_list"] = hearts;
 				c["is_new_room_item"] = newRoomItem ? 1 : 0;
 			});
 			// The outcome is the reply's code (HomeMailBox): 0 given, 107001 no such code, 107030 used.

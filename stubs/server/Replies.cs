@@ -73,7 +73,7 @@ namespace Telrorex.ServerStandIn
 			long remain = p.created_ms + rules.present_days * 86400000L - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			string date = DateTimeOffset.FromUnixTimeMilliseconds(p.created_ms).LocalDateTime.ToString("yyyy/MM/dd HH:mm", CultureInfo.InvariantCulture);
 			return D("uid", p.uid, "prize_type", p.prize_type, "prize_id", p.prize_id, "prize_num", p.prize_num, "title", p.title,
-				"date", date, "is_onedari", 0, "remain_time", Math.Max(remain, 0));
+				"date", date, "is_onedari", p.asker_user_id != 0 ? 1 : 0, "remain_time", Math.Max(remain, 0));
 		}
 
 		/// <summary>Presents that are past their days are gone.</summary>
