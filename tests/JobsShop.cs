@@ -181,6 +181,8 @@ namespace Tests
 			int cp = number(s.screen, "m_cpLabel");
 			string shop = s.Tap("ShopMoneyButton");
 			Assert.Equal(new[] { "10", "55", "120" }, labels(shop, "m_labelProduct"));
+			// The packs' prices are the store's.
+			Assert.Equal(new[] { "120", "600", "1,200" }, labels(shop, "m_labelCost"));
 			Assert.Contains("label: Seller: none (stand-in server).", s.Tap("m_legalBtn"));
 			s.Tap("return_btn");
 

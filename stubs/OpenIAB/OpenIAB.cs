@@ -1,6 +1,6 @@
 // Stand-in for OnePF.OpenIAB (OpenIAB, the in-app billing SDK): a store that answers unpaid. Init
-// succeeds (billing supported), a query lists the products asked for and the purchases not yet
-// consumed, and a purchase fails as cancelled by the user. Only a test's own call to
+// succeeds (billing supported), a query lists the products asked for (priced by SkuDetails' table) and
+// the purchases not yet consumed, and a purchase fails as cancelled by the user. Only a test's own call to
 // TestAllowNextPurchase(sku) lets one purchase of that product succeed. Answers come as
 // OpenIABEventManager events on a later frame, as the store's do.
 using System.Collections.Generic;
