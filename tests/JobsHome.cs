@@ -199,8 +199,9 @@ namespace Tests
 			Assert.Equal("HOME_CAST_RANKING", JobsShop.label(s.Tap("CastRankingButton"), "m_rankingTitle"));
 		}
 
-		/// <summary>The daily missions fill from the server's mission list, with the plays of the day counted (the
-		/// first lesson's round was one); a mission's dialog tells the same.</summary>
+		/// <summary>Home's first-missions button is there while one is left (the poster's: this server holds no poster);
+		/// the daily missions fill from the server's mission list, with the plays of the day counted (the first lesson's
+		/// round was one); a mission's dialog tells the same.</summary>
 		[Fact]
 		public void DailyMissionListFillsFromItsResponse()
 		{

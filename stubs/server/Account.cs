@@ -49,6 +49,8 @@ namespace Telrorex.ServerStandIn
 		public int daily_plays;
 		/// <summary>Missions cleared, all told (the personal data shows them).</summary>
 		public int missions_cleared;
+		/// <summary>The first missions (Constants.eFirstMission: beginner, daily, poster), 1 when cleared.</summary>
+		public int[] first_missions = new int[3];
 		public string gacha_day = "";
 		public Dictionary<int, int> options = new Dictionary<int, int>();
 		public string achievement = "";

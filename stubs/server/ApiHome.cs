@@ -57,11 +57,11 @@ namespace Telrorex.ServerStandIn
 				c["party_friend_request_num"] = 0;
 				c["new_friend_num"] = 0;
 				c["party_hiroba_update_num"] = 0;
-				// This server has no missions: the beginner and first missions count as done.
+				// This server holds no beginner missions: they count as done.
 				c["beginner_mission_list"] = L();
 				c["is_beginner_mission_comp"] = 1;
-				c["is_first_mission_clear_all"] = 1;
-				c["first_mission_clear_flg_list"] = L(1, 1, 1);
+				c["is_first_mission_clear_all"] = Array.IndexOf(a.first_missions, 0) < 0 ? 1 : 0;
+				c["first_mission_clear_flg_list"] = a.first_missions;
 				c["gacha_badge"] = 0;
 				c["cast_ranking"] = D("term_str", "", "ranking_character_id_list", L(), "status", 0, "banner_data", Banner(), "now_ranking_list", L());
 				c["point_shop_new_item_flg"] = 0;

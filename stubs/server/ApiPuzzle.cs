@@ -251,6 +251,13 @@ namespace Telrorex.ServerStandIn
 					a.missions_cleared++;
 				}
 			}
+			// The first missions (Constants.eFirstMission) this play clears: the beginner missions (this server holds none, so
+			// the first play clears them), a daily mission (its prize given); never a poster, as none is held.
+			int[] firstNow = { 1 - a.first_missions[0], clearedDaily.Count > 0 ? 1 - a.first_missions[1] : 0, 0 };
+			for (int i = 0; i < firstNow.Length; i++)
+			{
+				a.first_missions[i] |= firstNow[i];
+			}
 
 			c["user_data"] = UserData(a);
 			c["stamina"] = Stamina(c);
@@ -290,9 +297,9 @@ namespace Telrorex.ServerStandIn
 			c["gacha_push_flg"] = 0;
 			c["gacha_banner_data"] = Banner();
 			c["new_character_id_list"] = L();
-			c["first_mission_clear_flg_list"] = L(1, 1, 1);
-			c["first_mission_clear_now_flg_list"] = L(0, 0, 0);
-			c["is_first_mission_clear_all"] = 1;
+			c["first_mission_clear_flg_list"] = a.first_missions;
+			c["first_mission_clear_now_flg_list"] = firstNow;
+			c["is_first_mission_clear_all"] = Array.IndexOf(a.first_missions, 0) < 0 ? 1 : 0;
 			c["travel_medal_box_list"] = L();
 			c["force_disp_beginner_tutorial"] = 0;
 		}
