@@ -47,13 +47,17 @@ namespace Telrorex.ServerStandIn
 		public Dictionary<int, int> daily_draws = new Dictionary<int, int>();
 		/// <summary>Plays reported today (the daily missions count them).</summary>
 		public int daily_plays;
+		/// <summary>Missions cleared, all told (the personal data shows them).</summary>
+		public int missions_cleared;
+		/// <summary>The first missions (Constants.eFirstMission: beginner, daily, poster), 1 when cleared.</summary>
+		public int[] first_missions = new int[3];
 		public string gacha_day = "";
 		public Dictionary<int, int> options = new Dictionary<int, int>();
 		public string achievement = "";
 		public List<string> used_codes = new List<string>();
 		public List<int> bought_point_items = new List<int>();
 		public bool invited;
-		/// <summary>When a heart was last sent, by user id.</summary>
+		/// <summary>When a heart was last sent to or asked of a player, by user id.</summary>
 		public Dictionary<int, long> hearts_sent = new Dictionary<int, long>();
 		public string login_day = "";
 		/// <summary>When the player last sent a request (ms).</summary>
@@ -108,6 +112,8 @@ namespace Telrorex.ServerStandIn
 		public int prize_num;
 		public string title;
 		public long created_ms;
+		/// <summary>A request mail: the player who asks for a heart (0: a present).</summary>
+		public int asker_user_id;
 	}
 
 	/// <summary>The play begun by GameGameStart and not yet reported by GameGameClear.</summary>

@@ -83,7 +83,7 @@ namespace Telrorex.ServerStandIn
 				c["stamina"] = Stamina(c);
 				c["chara_score_data"] = scores;
 				c["game_extension"] = D("weekly_high_score", a.weekly_high_score, "extension_score", 0, "extension_cp", rules.play.curtain_call_cp,
-					"bonus_score_percent", 0, "level_bonus_percent", 0, "item_bonus_percent", play.items.Contains(ITEM_SCORE_UP) ? 10 : 0);
+					"bonus_score_percent", 0, "level_bonus_percent", 0, "item_bonus_percent", play.items.Contains(ITEM_SCORE_UP) ? 100 : 0);
 				c["last_bonus_roulette_list"] = rules.play.last_bonus_roulette_list;
 				c["stage_def"] = rules.play.stage_def;
 				c["sp_list"] = rules.play.sp_list;
@@ -169,8 +169,9 @@ namespace Telrorex.ServerStandIn
 				throw new ApiError(ResCode.BAD_PARAM, "The record of the play does not add up.");
 			}
 
-			int itemBonusPercent = play.items.Contains(ITEM_SCORE_UP) ? 10 : 0;
-			long itemBonus = played * itemBonusPercent / 100;
+			// The score item's bonus in tenths of a percent, as the game reads it.
+			int itemBonusPercent = play.items.Contains(ITEM_SCORE_UP) ? 100 : 0;
+			long itemBonus = played * itemBonusPercent / 1000;
 			long score = played + itemBonus;
 			bool highScore = score > a.high_score;
 			int rankBeforePlay = WeeklyRank(a);
@@ -247,7 +248,15 @@ namespace Telrorex.ServerStandIn
 				{
 					AddPresent(a, m.prize_type, m.prize_id, m.prize_num, m.title, c.now);
 					clearedDaily.Add(MissionData(a, m, c.now));
+					a.missions_cleared++;
 				}
+			}
+			// The first missions (Constants.eFirstMission) this play clears: the beginner missions (this server holds none, so
+			// the first play clears them), a daily mission (its prize given); never a poster, as none is held.
+			int[] firstNow = { 1 - a.first_missions[0], clearedDaily.Count > 0 ? 1 - a.first_missions[1] : 0, 0 };
+			for (int i = 0; i < firstNow.Length; i++)
+			{
+				a.first_missions[i] |= firstNow[i];
 			}
 
 			c["user_data"] = UserData(a);
@@ -288,9 +297,9 @@ namespace Telrorex.ServerStandIn
 			c["gacha_push_flg"] = 0;
 			c["gacha_banner_data"] = Banner();
 			c["new_character_id_list"] = L();
-			c["first_mission_clear_flg_list"] = L(1, 1, 1);
-			c["first_mission_clear_now_flg_list"] = L(0, 0, 0);
-			c["is_first_mission_clear_all"] = 1;
+			c["first_mission_clear_flg_list"] = a.first_missions;
+			c["first_mission_clear_now_flg_list"] = firstNow;
+			c["is_first_mission_clear_all"] = Array.IndexOf(a.first_missions, 0) < 0 ? 1 : 0;
 			c["travel_medal_box_list"] = L();
 			c["force_disp_beginner_tutorial"] = 0;
 		}
