@@ -67,7 +67,8 @@ namespace Tests
 		}
 
 		/// <summary>The selector's tabs show their own gachas and lineups; a draw of the cast gacha is confirmed at its price, revealed
-		/// by a swipe and drawn again from the result; the coins of both are gone when the player is back.</summary>
+		/// by a swipe and drawn again from the result; the coins of both are gone when the player is back. Ten drawn at once are
+		/// revealed one by one, then listed together.</summary>
 		[Fact]
 		public void GachaDrawIsPaidAndRevealed()
 		{
@@ -105,6 +106,28 @@ namespace Tests
 			string back = s.Tap("_BackButtonChara");
 			Assert.Contains("scene: home", back);
 			Assert.Equal(coins - 2000, number(back, "m_coinLabel"));
+
+			// Ten casts for coins bought with the code's diamonds: each revealed in turn, then all ten listed; OK ends the draw.
+			s.Tap("return_btn");
+			JobsStart.MeetTheCodesCast(s);
+			s.Tap("ShopCoinButton");
+			s.Tap("m_buttonObj#2");
+			s.Tap("_yesButton");
+			s.Tap("_confirmationButton");
+			coins = number(s.Tap("m_returnBtn02"), "m_coinLabel");
+			s.Tap("m_gachaButton");
+			s.Tap("_money_buttons_BtnSecond");
+			s.Tap("_yesButton");
+			var drawn = new List<string> { label(s.Do("swipe right"), "_character_name") };
+			for (int i = 1; i < 10; i++)
+			{
+				drawn.Add(label(s.Tap("_OKButtonChara"), "_character_name"));
+			}
+			Assert.Equal(drawn, labels(s.Tap("_OKButtonChara"), "_name"));
+			back = s.Tap("m_okButton");
+			Assert.Contains("scene: home", back);
+			Assert.DoesNotContain("[m_okButton]", back);
+			Assert.Equal(coins - 9000, number(back, "m_coinLabel"));
 		}
 
 		/// <summary>The gold gacha's free draw of the day, then its reset for diamonds, which gives the draw back.</summary>
