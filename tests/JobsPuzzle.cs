@@ -254,14 +254,33 @@ namespace Tests
 
 		/// <summary>The time-up's paid extension: offered once a week's best score exists (not in the week's first round),
 		/// with that best and the player's diamonds; taken, it costs its diamonds and gives ten seconds more, and the next
-		/// time-up of the round goes on to the result without asking again.</summary>
+		/// time-up of the round goes on to the result without asking again. A skill gauge full at time-up spins the roulette
+		/// of the server's scores instead, whose score won goes on to the result.</summary>
 		[Fact]
 		public void TimeUpOffersTheExtensionOnceAWeeksBestExists()
 		{
 			using HostSession s = Home("Encore");
 			StartRound(s);
-			ChainKind(s, CommonestKind(s));
+			// The week's first round: the main cast's pieces fill the skill gauge, which is left unused.
+			int charged = 0;
+			for (int i = 0; i < 20 && charged < 15; i++)
+			{
+				int chained = ChainKind(s, 1);
+				if (chained == 0)
+				{
+					ChainKind(s, CommonestKind(s));
+				}
+				charged += chained;
+			}
+			string roulette = s.Do("frames 2000");
+			string[] scores = { "1,000", "2,000", "3,000", "5,000", "10,000", "20,000" };
+			Assert.Equal(scores, Enumerable.Range(0, 6).Select(i => Label(roulette, "m_label_" + i)));
+			Assert.Equal("PUZZLE_LASTBONUS_SKL_TALK_AFTER", Label(roulette, "m_labelTalk"));
+			long won = Number(Label(roulette, "m_labelGetScore"));
+			Assert.Contains(won.ToString("#,0"), scores);
+			s.Tap("m_buttonOK");
 			long best = Number(Label(TimeUpAndResult(s), "m_highScore"));
+			Assert.True(best > won, best + " after the roulette's " + won);
 			int diamonds = int.Parse(Label(s.screen, "m_cpLabel"));
 
 			StartRound(s);
