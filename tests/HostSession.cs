@@ -62,12 +62,12 @@ namespace Tests
 			return after;
 		}
 
-		/// <summary>Closes what the session's later Homes put up at the start: the news (return_btn), the notices' page (close_btn).</summary>
+		/// <summary>Closes what the session's later Homes put up at the start (the news, the notices' page) by their return buttons.</summary>
 		public void CloseStartupPopups()
 		{
-			for (string close; (close = Array.Find(new[] { "close_btn", "return_btn" }, b => screen.Contains("[" + b + "]"))) != null; )
+			while (screen.Contains("[return_btn]"))
 			{
-				Tap(close);
+				Tap("return_btn");
 			}
 		}
 

@@ -127,12 +127,12 @@ namespace Tests
 			Assert.Equal("1", JobsShop.label(box, "m_labelNumberOfBox"));
 			Assert.Equal("Collect the six props of a box for its prize.", JobsShop.label(box, "m_labelPresentCondition"));
 			Assert.EndsWith("/web/event_help", JobsShop.label(box, "_webView"));
-			s.Tap("close_btn");
+			s.Do("back");
 			string unranked = s.Tap("EventRankingButton");
 			Assert.Equal(new[] { "--" }, JobsShop.labels(unranked.Substring(unranked.IndexOf("m_rankingLabel: ")), "m_rankLabel"));
 			s.Do("back");
 			Assert.EndsWith("/web/event_reward", JobsShop.label(s.Tap("BonusDetailButton"), "_webView"));
-			s.Tap("close_btn");
+			s.Do("back");
 			s.Tap("return_btn");
 
 			s.Tap("m_playBtn");
@@ -188,7 +188,7 @@ namespace Tests
 			Assert.Contains("Finn", JobsShop.labels(friends.Substring(0, friends.IndexOf("[MultiplayButton]")), "m_nameLabel"));
 			Assert.Equal("HOME_CAST_RANKING", JobsShop.label(s.Tap("CastRankingButton"), "m_rankingTitle"));
 			Assert.EndsWith("/web/cast_ranking_help", JobsShop.label(s.Tap("CastRankingHelpButton"), "_webView"));
-			s.Tap("close_btn");
+			s.Tap("return_btn");
 			// Closed by its close button, then by its own button again; each opens again.
 			Assert.Equal("HOME_RANKING", JobsShop.label(s.Tap("RankingCloseButton"), "m_rankingTitle"));
 			Assert.Equal("HOME_FRIEND_RANKING", JobsShop.label(s.Tap("triggerButton"), "m_rankingTitle"));
@@ -284,7 +284,7 @@ namespace Tests
 			s.Tap("return_btn");
 			// Home's third start in the run brings the news first.
 			Assert.EndsWith("/web/notice", JobsShop.label(s.Tap("RoomMenuButton(Clone)"), "_webView"));
-			s.Tap("close_btn");
+			s.Tap("return_btn");
 			Assert.Equal(points, JobsShop.label(s.Tap("PointShopButton"), "m_pointsLabel"));
 		}
 
@@ -340,8 +340,8 @@ namespace Tests
 			Assert.Equal("Leandra", statusName(again.screen));
 		}
 
-		/// <summary>The menu's web pages, Home's information and event pages and its banners show the pages the server
-		/// names; the gacha's banner puts up the gacha.</summary>
+		/// <summary>The menu's web pages (Back closes each), Home's information and event pages and its banners show the pages
+		/// the server names; the gacha's banner puts up the gacha.</summary>
 		[Fact]
 		public void WebPagesShowTheServersPages()
 		{
@@ -350,18 +350,19 @@ namespace Tests
 			{
 				s.Tap("m_menuButton");
 				Assert.EndsWith(page, JobsShop.label(s.Tap("HomeMenuTopCell(Clone)#" + cell), "_webView"));
-				Assert.DoesNotContain("_webView", s.Tap("close_btn"));
+				// Back closes the page (its return button), then the menu's button the menu.
+				Assert.DoesNotContain("_webView", s.Do("back"));
 				s.Tap("return_btn");
 			}
 			Assert.EndsWith("/web/notice", JobsShop.label(s.Tap("InformationButton"), "_webView"));
-			s.Tap("close_btn");
+			s.Tap("return_btn");
 			Assert.EndsWith("/web/event", JobsShop.label(s.Tap("EventButton"), "_webView"));
-			s.Tap("close_btn");
+			s.Tap("return_btn");
 
 			// Home's banners (their pictures from the server's banner folder): the second shows its page, the first
 			// puts up the gacha.
 			Assert.EndsWith("/web/notice", JobsShop.label(s.Tap("01"), "_webView"));
-			s.Tap("close_btn");
+			s.Tap("return_btn");
 			Assert.Contains("_title1: GACHA_SELECT_NORMAL", s.Tap("00"));
 		}
 

@@ -191,7 +191,7 @@ namespace Tests
 			Assert.Contains("scene: home", s.Tap("m_uiButtonBack"));
 			// The session's second Home puts up the news, the server's banners; one shows its page. Closed, it goes.
 			Assert.EndsWith("/web/notice", JobsPuzzle.Label(s.Tap("UiBanner(Clone)#2"), "_webView"));
-			s.Tap("close_btn");
+			s.Do("back");
 			Assert.DoesNotContain("[return_btn]", s.Tap("return_btn"));
 			Assert.Contains("m_message1: Lesson: two pieces", s.Tap("MailButton"));
 			s.Tap("return_btn");
