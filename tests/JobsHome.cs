@@ -230,7 +230,7 @@ namespace Tests
 			}
 			// A skill level not reached yet tells, when tapped, how to reach it.
 			Assert.Contains("_title: HOW TO LEVEL UP SKILL", s.Tap("lockBtn"));
-			Assert.DoesNotContain("HOW TO LEVEL UP SKILL", s.Tap("_yesButton"));
+			Assert.DoesNotContain("HOW TO LEVEL UP SKILL", s.Tap("_confirmationButton"));
 			// The code's skill up ticket raises the skill a level, and is then used up.
 			Assert.Equal("1/5", JobsShop.label(s.screen, "_skillLevel"));
 			Assert.Equal("CHARA_INFO_SKILL_UP_ITEM", JobsShop.label(s.Tap("_skillUpButton"), "_message"));
@@ -402,7 +402,7 @@ namespace Tests
 
 		/// <summary>The invite window offers the share link (Facebook invites only under a Facebook login); a new player
 		/// whose phone opens the game from that link is onboarded, and both players find the invitation's present in
-		/// their mailboxes, the new player's once only.</summary>
+		/// their mailboxes, the new player's once only; the inviter's own link is refused.</summary>
 		[Fact]
 		public void InviteLinkRewardsTheInviterAndTheNewPlayer()
 		{
@@ -424,8 +424,12 @@ namespace Tests
 				again.CloseStartupPopups();
 				Assert.Single(JobsShop.labels(again.Tap("MailButton"), "m_message1"), "Invitation");
 			}
-			using (var s = new HostSession(inviter))
+			// The inviter's phone opened from her own link: the server refuses it (107010), which a one-button error dialog tells.
+			using (var s = new HostSession(inviter, link))
 			{
+				Assert.Contains("_message: ERROR_NETWORK_ANNOUCEMENT_MESSAGE", s.screen);
+				Assert.DoesNotContain("[_noButton]", s.screen);
+				s.Tap("_confirmationButton");
 				s.CloseStartupPopups();
 				Assert.Contains("Invitation", JobsShop.labels(s.Tap("MailButton"), "m_message1"));
 			}
