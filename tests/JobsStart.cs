@@ -238,7 +238,7 @@ namespace Tests
 		}
 
 		/// <summary>A device whose account the server does not know: the login is refused and, the service having
-		/// ended, the error is the closing announcement; its Yes asks the server again, and Home is never reached.</summary>
+		/// ended, the error is the closing announcement; its one button asks the server again, and Home is never reached.</summary>
 		[Fact]
 		public void RefusedLoginStaysBehindTheAnnouncement()
 		{
@@ -252,7 +252,7 @@ namespace Tests
 			File.WriteAllText(prefs, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(prefs), "\"account_id\":\"s:\\d+\"", "\"account_id\":\"s:1\""));
 			using var s = new HostSession(device);
 			Assert.Contains("_message: ERROR_NETWORK_ANNOUCEMENT_MESSAGE", s.screen);
-			Assert.Contains("_message: ERROR_NETWORK_ANNOUCEMENT_MESSAGE", s.Tap("_yesButton"));
+			Assert.Contains("_message: ERROR_NETWORK_ANNOUCEMENT_MESSAGE", s.Tap("_confirmationButton"));
 			Assert.DoesNotContain("m_cpLabel", s.screen);
 		}
 	}
