@@ -337,7 +337,7 @@ namespace Tests
 		// ---- J5 ----
 
 		/// <summary>J5: the app closed while a round was loading (the play's id stays saved on the device): at the next
-		/// start Home asks to play it again; No asks whether to give it up, and No there asks again; giving it up goes on
+		/// start Home asks to play it again; No (or Back) asks whether to give it up, and No (or Back) there asks again; giving it up goes on
 		/// at Home and is not asked again; Yes starts the round, after which nothing is asked.</summary>
 		[Fact]
 		public void RoundCutOffWhileLoadingIsOfferedAgainAtHome()
@@ -354,6 +354,9 @@ namespace Tests
 				Assert.Contains("_message: HOME_RESTART_GAME\n", s.screen);
 				Assert.Contains("_message: HOME_RESTART_GAME_RECONFIRM", s.Tap("_noButton"));
 				Assert.Contains("_message: HOME_RESTART_GAME\n", s.Tap("_noButton"));
+				// Back goes the same way.
+				Assert.Contains("_message: HOME_RESTART_GAME_RECONFIRM", s.Do("back"));
+				Assert.Contains("_message: HOME_RESTART_GAME\n", s.Do("back"));
 				s.Tap("_noButton");
 				string home = s.Tap("_yesButton");
 				Assert.Contains("scene: home", home);

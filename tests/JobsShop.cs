@@ -168,6 +168,10 @@ namespace Tests
 
 			string shop = s.Tap("ShopCoinButton");
 			Assert.Equal(new[] { "5000", "24000" }, labels(shop, "m_labelProduct"));
+			// Back on the confirmation buys nothing.
+			Assert.Equal("SHOP_DIALOG_CONFIRM", label(s.Tap("m_buttonObj"), "_message"));
+			Assert.DoesNotContain("_message", s.Do("back"));
+			Assert.Equal(coins, number(s.screen, "m_coinLabel"));
 			Assert.Equal("SHOP_DIALOG_CONFIRM", label(s.Tap("m_buttonObj"), "_message"));
 			string bought = s.Tap("_yesButton");
 			Assert.Equal("SHOP_DIALOG_PURCHASED", label(bought, "_message"));

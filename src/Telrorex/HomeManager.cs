@@ -1164,7 +1164,7 @@ public class HomeManager : SingletonBase< HomeManager >
 				//戻るが有効なダイアログがあり、それが最前面にある場合、戻る処理を行う。
 				else
 				{
-					UiDialog dialog = forefront_ui.Instance as UiDialog;
+					Framework.UiDialog dialog = forefront_ui.Instance as Framework.UiDialog;
 					if(dialog != null && dialog.Opened )
 					{
 						CriSeManager<sound.eSE_ID>.Play( sound.eSE_ID.sys_ng );
@@ -1348,7 +1348,7 @@ public class HomeManager : SingletonBase< HomeManager >
 				//自ウィンドウが最前面にある場合、戻る処理を行う。
 				if(forefront_ui == m_dialog_handle)
 				{
-					UiDialog dialog = forefront_ui.Instance as UiDialog;
+					Framework.UiDialog dialog = forefront_ui.Instance as Framework.UiDialog;
 					if(dialog != null && dialog.Opened )
 					{
 						CriSeManager<sound.eSE_ID>.Play( sound.eSE_ID.sys_ng );
@@ -1399,7 +1399,7 @@ public class HomeManager : SingletonBase< HomeManager >
 				//自ウィンドウが最前面にある場合、戻る処理を行う。
 				if(forefront_ui == m_dialog_handle)
 				{
-					UiDialog dialog = forefront_ui.Instance as UiDialog;
+					Framework.UiDialog dialog = forefront_ui.Instance as Framework.UiDialog;
 					if(dialog != null && dialog.Opened )
 					{
 						CriSeManager<sound.eSE_ID>.Play( sound.eSE_ID.sys_ng );
