@@ -334,7 +334,7 @@ namespace Tests
 		}
 
 		/// <summary>The mailbox: one present received, a code unknown (107001), a good code (its presents listed), the same
-		/// code again (107030), then all received at once, the cast among them met as a draw is.</summary>
+		/// code again (107030), then all received at once, the cast among them met as a draw is; Home's badge counts the mails.</summary>
 		[Fact]
 		public void MailboxReceivesPresentsAndRedeemsCodes()
 		{
@@ -344,6 +344,7 @@ namespace Tests
 			string box = s.Tap("MailButton");
 			string[] mails = labels(box, "m_message1");
 			Assert.Equal(new[] { "Welcome: coins", "Welcome: diamonds" }, mails.Take(2));
+			Assert.Equal(mails.Length.ToString(), label(box, "m_label"));  // Home's mail badge
 			string one = s.Tap("m_button");
 			Assert.Equal(mails.Skip(1), labels(one, "m_message1"));
 			Assert.Equal(coins + 1000, number(one, "m_coinLabel"));
@@ -365,6 +366,7 @@ namespace Tests
 			Assert.Contains("scene: home", all);
 			Assert.Contains("[RedeemButton]", all);
 			Assert.Empty(labels(all, "m_message1"));
+			Assert.Empty(labels(all, "m_label"));
 			Assert.Equal(cp + 5 + 10, number(all, "m_cpLabel"));
 		}
 	}
