@@ -67,7 +67,8 @@ namespace Tests
 		}
 
 		/// <summary>The selector's tabs show their own gachas and lineups; a draw of the cast gacha is confirmed at its price, revealed
-		/// by a swipe and drawn again from the result; the coins of both are gone when the player is back.</summary>
+		/// by a swipe and drawn again from the result; the coins of both are gone when the player is back. Ten drawn at once are
+		/// revealed one by one, then listed together.</summary>
 		[Fact]
 		public void GachaDrawIsPaidAndRevealed()
 		{
@@ -105,6 +106,28 @@ namespace Tests
 			string back = s.Tap("_BackButtonChara");
 			Assert.Contains("scene: home", back);
 			Assert.Equal(coins - 2000, number(back, "m_coinLabel"));
+
+			// Ten casts for coins bought with the code's diamonds: each revealed in turn, then all ten listed; OK ends the draw.
+			s.Tap("return_btn");
+			JobsStart.MeetTheCodesCast(s);
+			s.Tap("ShopCoinButton");
+			s.Tap("m_buttonObj#2");
+			s.Tap("_yesButton");
+			s.Tap("_confirmationButton");
+			coins = number(s.Tap("m_returnBtn02"), "m_coinLabel");
+			s.Tap("m_gachaButton");
+			s.Tap("_money_buttons_BtnSecond");
+			s.Tap("_yesButton");
+			var drawn = new List<string> { label(s.Do("swipe right"), "_character_name") };
+			for (int i = 1; i < 10; i++)
+			{
+				drawn.Add(label(s.Tap("_OKButtonChara"), "_character_name"));
+			}
+			Assert.Equal(drawn, labels(s.Tap("_OKButtonChara"), "_name"));
+			back = s.Tap("m_okButton");
+			Assert.Contains("scene: home", back);
+			Assert.DoesNotContain("[m_okButton]", back);
+			Assert.Equal(coins - 9000, number(back, "m_coinLabel"));
 		}
 
 		/// <summary>The gold gacha's free draw of the day, then its reset for diamonds, which gives the draw back.</summary>
@@ -145,6 +168,10 @@ namespace Tests
 
 			string shop = s.Tap("ShopCoinButton");
 			Assert.Equal(new[] { "5000", "24000" }, labels(shop, "m_labelProduct"));
+			// Back on the confirmation buys nothing.
+			Assert.Equal("SHOP_DIALOG_CONFIRM", label(s.Tap("m_buttonObj"), "_message"));
+			Assert.DoesNotContain("_message", s.Do("back"));
+			Assert.Equal(coins, number(s.screen, "m_coinLabel"));
 			Assert.Equal("SHOP_DIALOG_CONFIRM", label(s.Tap("m_buttonObj"), "_message"));
 			string bought = s.Tap("_yesButton");
 			Assert.Equal("SHOP_DIALOG_PURCHASED", label(bought, "_message"));
@@ -323,7 +350,7 @@ namespace Tests
 		}
 
 		/// <summary>The mailbox: one present received, a code unknown (107001), a good code (its presents listed), the same
-		/// code again (107030), then all received at once, the cast among them met as a draw is.</summary>
+		/// code again (107030), then all received at once, the cast among them met as a draw is; Home's badge counts the mails.</summary>
 		[Fact]
 		public void MailboxReceivesPresentsAndRedeemsCodes()
 		{
@@ -335,6 +362,7 @@ namespace Tests
 			Assert.Equal(new[] { "Welcome: coins", "Welcome: diamonds" }, mails.Take(2));
 			// No present here has a time bonus.
 			Assert.Empty(labels(box, "m_bonusWordLabel"));
+			Assert.Equal(mails.Length.ToString(), label(box, "m_label"));  // Home's mail badge
 			string one = s.Tap("m_button");
 			Assert.Equal(mails.Skip(1), labels(one, "m_message1"));
 			Assert.Equal(coins + 1000, number(one, "m_coinLabel"));
@@ -356,6 +384,7 @@ namespace Tests
 			Assert.Contains("scene: home", all);
 			Assert.Contains("[RedeemButton]", all);
 			Assert.Empty(labels(all, "m_message1"));
+			Assert.Empty(labels(all, "m_label"));
 			Assert.Equal(cp + 5 + 10, number(all, "m_cpLabel"));
 		}
 	}

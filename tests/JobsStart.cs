@@ -191,7 +191,7 @@ namespace Tests
 			Assert.Contains("scene: home", s.Tap("m_uiButtonBack"));
 			// The session's second Home puts up the news, the server's banners; one shows its page. Closed, it goes.
 			Assert.EndsWith("/web/notice", JobsPuzzle.Label(s.Tap("UiBanner(Clone)#2"), "_webView"));
-			s.Tap("close_btn");
+			s.Do("back");
 			Assert.DoesNotContain("[return_btn]", s.Tap("return_btn"));
 			Assert.Contains("m_message1: Lesson: two pieces", s.Tap("MailButton"));
 			s.Tap("return_btn");
@@ -238,7 +238,7 @@ namespace Tests
 		}
 
 		/// <summary>A device whose account the server does not know: the login is refused and, the service having
-		/// ended, the error is the closing announcement; its Yes asks the server again, and Home is never reached.</summary>
+		/// ended, the error is the closing announcement; its one button asks the server again, and Home is never reached.</summary>
 		[Fact]
 		public void RefusedLoginStaysBehindTheAnnouncement()
 		{
@@ -252,7 +252,7 @@ namespace Tests
 			File.WriteAllText(prefs, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(prefs), "\"account_id\":\"s:\\d+\"", "\"account_id\":\"s:1\""));
 			using var s = new HostSession(device);
 			Assert.Contains("_message: ERROR_NETWORK_ANNOUCEMENT_MESSAGE", s.screen);
-			Assert.Contains("_message: ERROR_NETWORK_ANNOUCEMENT_MESSAGE", s.Tap("_yesButton"));
+			Assert.Contains("_message: ERROR_NETWORK_ANNOUCEMENT_MESSAGE", s.Tap("_confirmationButton"));
 			Assert.DoesNotContain("m_cpLabel", s.screen);
 		}
 	}
