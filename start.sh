@@ -10,6 +10,8 @@
 # accounts; by default both are kept under ${TMPDIR:-/tmp}/telrorex, so that a second start finds the
 # account that the first one registered. LINK is a link the phone opens the game from (a friend's invite
 # link, as `show` lists it after the invite window's share button).
+# With TELROREX_HOLD=title in the environment the start stops at the title (its cache-clear and take-over
+# buttons up) until the next command, as a phone's user has the title while the data loads.
 set -euo pipefail
 cd "$(dirname "$0")"
 base="${TMPDIR:-/tmp}/telrorex"
@@ -37,4 +39,4 @@ done
 [ -n "$url" ] || { echo "the server did not start; see $log" >&2; exit 1; }
 echo "server $url (log $data/server.log), save folder $save" >&2
 
-dotnet host/bin/Debug/net10.0/TelrorexHost.dll --server "$url" --save "$save" ${3:+--link "$3"}
+dotnet host/bin/Debug/net10.0/TelrorexHost.dll --server "$url" --save "$save" ${3:+--link "$3"} ${TELROREX_HOLD:+--hold "$TELROREX_HOLD"}

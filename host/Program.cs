@@ -1,6 +1,7 @@
 // The start: plays the engine's part for the game. It takes its settings from the command line
 // (--server URL, the game server; --save DIR, the device's save folder; --link URL, a link the phone opened the app
-// from, such as a friend's invite link), builds the boot objects and
+// from, such as a friend's invite link; --hold title, the start stops at the title, its objects up, until the next command,
+// as a phone's user has the title before the data has loaded), builds the boot objects and
 // lets the game route to its first scene, then reads typed commands on standard input:
 //   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps; NAME#k the k-th),
 //              else the button of that text that a script's OnGUI drew
@@ -43,6 +44,7 @@ namespace Host
 		static int Main(string[] args)
 		{
 			string server = null, save = null, link = null;
+			bool holdTitle = false;
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{
 				switch (args[i])
@@ -50,6 +52,7 @@ namespace Host
 					case "--server": server = args[i + 1]; break;
 					case "--save": save = args[i + 1]; break;
 					case "--link": link = args[i + 1]; break;
+					case "--hold": holdTitle = args[i + 1] == "title"; break;
 					default: return usage("unknown option " + args[i]);
 				}
 			}
@@ -65,7 +68,7 @@ namespace Host
 			EngineHost.Reset(save);
 			Scenes.Register();
 			Scenes.Boot();
-			settle();
+			settle(holdTitle);
 
 			string line;
 			while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
@@ -217,7 +220,7 @@ namespace Host
 		static int usage(string why)
 		{
 			Console.Error.WriteLine(why);
-			Console.Error.WriteLine("usage: TelrorexHost --server http://127.0.0.1:PORT/ --save DIR [--link URL]");
+			Console.Error.WriteLine("usage: TelrorexHost --server http://127.0.0.1:PORT/ --save DIR [--link URL] [--hold title]");
 			return 2;
 		}
 
@@ -259,12 +262,13 @@ namespace Host
 		}
 
 		/// <summary>Runs frames until the screen has stayed the same, with nothing in progress, for IdleFrames frames
-		/// (PlayIdleFrames while the player holds the board).</summary>
-		static void settle()
+		/// (PlayIdleFrames while the player holds the board); in_atTitle: or until the title's objects are up.</summary>
+		static void settle(bool in_atTitle = false)
 		{
 			string last = screen();
 			int still = 0, clockStill = 0;
-			for (int i = 0; i < MaxFrames && still < (Telrorex.PuzzleCursor.isControllable ? PlayIdleFrames : IdleFrames) && clockStill < ClockIdleFrames && !EngineHost.QuitRequested; i++)
+			for (int i = 0; i < MaxFrames && still < (Telrorex.PuzzleCursor.isControllable ? PlayIdleFrames : IdleFrames) && clockStill < ClockIdleFrames && !EngineHost.QuitRequested
+				&& !(in_atTitle && GameObject.Find(Scenes.TITLE + "(Clone)") != null); i++)
 			{
 				EngineHost.Frame();
 				string now = screen();
