@@ -18,13 +18,13 @@ namespace Tests
 		public string screen { get; private set; }
 
 		/// <summary>A new device (empty save folder), or an earlier session's device when in_saveDir is given; in_link is a
-		/// link that the app is opened from.</summary>
-		public HostSession(string in_saveDir = null, string in_link = null)
+		/// link that the app is opened from; in_holdAtTitle holds the start at the title until the first command (--hold title).</summary>
+		public HostSession(string in_saveDir = null, string in_link = null, bool in_holdAtTitle = false)
 		{
 			saveDir = in_saveDir ?? Path.Combine(Path.GetTempPath(), "telrorex-host-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(saveDir);
 			string dll = Path.Combine(AppContext.BaseDirectory, "host", "TelrorexHost.dll");
-			var psi = new ProcessStartInfo("dotnet", $"\"{dll}\" --server {ServerFixture.Url} --save \"{saveDir}\"" + (in_link != null ? $" --link \"{in_link}\"" : ""))
+			var psi = new ProcessStartInfo("dotnet", $"\"{dll}\" --server {ServerFixture.Url} --save \"{saveDir}\"" + (in_link != null ? $" --link \"{in_link}\"" : "") + (in_holdAtTitle ? " --hold title" : ""))
 			{
 				RedirectStandardInput = true,
 				RedirectStandardOutput = true,

@@ -159,6 +159,26 @@ namespace Tests
 			Assert.Equal("Bob", JobsPuzzle.Label(s.screen, "m_nameLabel"));
 		}
 
+		/// <summary>J29 and the title's take-over (J25), the start held at the title: its cache-clear and take-over buttons
+		/// are up; the cache clear asks before it deletes, the take-over offers the networks to sign in with.</summary>
+		[Fact]
+		public void HeldTitleOffersTheCacheClearAndTheTakeOver()
+		{
+			using (var s = new HostSession(null, null, true))
+			{
+				Assert.Contains("[CacheClearButton]", s.screen);
+				Assert.Contains("[TakeOverButton]", s.screen);
+				Assert.Equal("DIALOG_CACHE_CLEAR_CONFIRMATION", JobsShop.label(s.Tap("CacheClearButton"), "_message"));
+			}
+			using (var s = new HostSession(null, null, true))
+			{
+				string choose = s.Tap("TakeOverButton");
+				Assert.Equal("Login", JobsShop.label(choose, "_title"));
+				Assert.Contains("[facebookBtn]", choose);
+				Assert.Contains("[ReturnButton]", choose);
+			}
+		}
+
 		/// <summary>A lesson from Home's tutorial button: quit from its pause menu and started again, its round cleared by a
 		/// chain, back at Home the news with the server's banners, the lesson's prize in the mailbox; How to play from the
 		/// menu leads back to the menu.</summary>
