@@ -1,7 +1,7 @@
 // The start: plays the engine's part for the game. It takes its settings from the command line
 // (--server URL, the game server; --save DIR, the device's save folder; --link URL, a link the phone opened the app
 // from, such as a friend's invite link; --hold title, the start stops at the title, its objects up, until the next command,
-// as a phone's user has the title before the data has loaded), builds the boot objects and
+// as a phone's user has the title while the data loads), builds the boot objects and
 // lets the game route to its first scene, then reads typed commands on standard input:
 //   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps; NAME#k the k-th),
 //              else the button of that text that a script's OnGUI drew
@@ -68,7 +68,15 @@ namespace Host
 			EngineHost.Reset(save);
 			Scenes.Register();
 			Scenes.Boot();
-			settle(holdTitle);
+			if (holdTitle)
+			{
+				// The frames stop once the title's objects are up; the next command runs them on.
+				EngineHost.RunUntil(() => GameObject.Find(Scenes.TITLE + "(Clone)") != null, MaxFrames);
+			}
+			else
+			{
+				settle();
+			}
 
 			string line;
 			while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
@@ -262,13 +270,12 @@ namespace Host
 		}
 
 		/// <summary>Runs frames until the screen has stayed the same, with nothing in progress, for IdleFrames frames
-		/// (PlayIdleFrames while the player holds the board); in_atTitle: or until the title's objects are up.</summary>
-		static void settle(bool in_atTitle = false)
+		/// (PlayIdleFrames while the player holds the board).</summary>
+		static void settle()
 		{
 			string last = screen();
 			int still = 0, clockStill = 0;
-			for (int i = 0; i < MaxFrames && still < (Telrorex.PuzzleCursor.isControllable ? PlayIdleFrames : IdleFrames) && clockStill < ClockIdleFrames && !EngineHost.QuitRequested
-				&& !(in_atTitle && GameObject.Find(Scenes.TITLE + "(Clone)") != null); i++)
+			for (int i = 0; i < MaxFrames && still < (Telrorex.PuzzleCursor.isControllable ? PlayIdleFrames : IdleFrames) && clockStill < ClockIdleFrames && !EngineHost.QuitRequested; i++)
 			{
 				EngineHost.Frame();
 				string now = screen();
