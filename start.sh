@@ -2,7 +2,7 @@
 # The start: builds the game-server stand-in (stubs/server) and the host (host/), starts the server on a
 # free port with its data folder, and runs the host pointed at it; the server stops when the host ends.
 # Typed commands on standard input (host/Program.cs): tap NAME, type NAME TEXT, slide NAME VALUE, pick NAME ITEM,
-# swipe DIR, drag X,Y ..., pieces, debug, back, away, frames N, show, quit.
+# swipe DIR, drag X,Y ..., pieces, debug, back, away, frames N, load, show, quit.
 #
 #   ./start.sh [SAVE_DIR [SERVER_DATA_DIR [LINK]]]
 #
@@ -10,8 +10,8 @@
 # accounts; by default both are kept under ${TMPDIR:-/tmp}/telrorex, so that a second start finds the
 # account that the first one registered. LINK is a link the phone opens the game from (a friend's invite
 # link, as `show` lists it after the invite window's share button).
-# With TELROREX_HOLD=title in the environment the start stops at the title (its cache-clear and take-over
-# buttons up) until the next command, as a phone's user has the title while the data loads.
+# With TELROREX_HOLD=title in the environment the game's data loads, while the title is up, only at the
+# command `load`, so that its cache-clear and take-over buttons take taps, as a phone's user has the title while the data loads.
 set -euo pipefail
 cd "$(dirname "$0")"
 base="${TMPDIR:-/tmp}/telrorex"

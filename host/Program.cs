@@ -1,7 +1,7 @@
 // The start: plays the engine's part for the game. It takes its settings from the command line
 // (--server URL, the game server; --save DIR, the device's save folder; --link URL, a link the phone opened the app
-// from, such as a friend's invite link; --hold title, the start stops at the title, its objects up, until the next command,
-// as a phone's user has the title while the data loads), builds the boot objects and
+// from, such as a friend's invite link; --hold title, while the title is up the game's data (the server's contents/)
+// loads only at the command `load`, as a phone's user has the title while the data loads), builds the boot objects and
 // lets the game route to its first scene, then reads typed commands on standard input:
 //   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps; NAME#k the k-th),
 //              else the button of that text that a script's OnGUI drew
@@ -17,6 +17,7 @@
 //   debug      the developer's tools over the current scene: the debug settings window (HomeDebugSetting, which the
 //              engine's editor opens), the stamina test buttons (TestEditStamina) and the frame counter (fpsCounter)
 //   frames N   N more frames
+//   load       the game's data, held by --hold title, loads (from then on without holding)
 //   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ],
 //              a web view's page address, then what OnGUI drew ("gui: " labels, [ ] buttons)
 //   quit
@@ -70,13 +71,9 @@ namespace Host
 			Scenes.Boot();
 			if (holdTitle)
 			{
-				// The frames stop once the title's objects are up; the next command runs them on.
-				EngineHost.RunUntil(() => GameObject.Find(Scenes.TITLE + "(Clone)") != null, MaxFrames);
+				HTTP.Request.Held = uri => uri.AbsolutePath.Contains("/contents/") && GameObject.Find(Scenes.TITLE + "(Clone)") != null;
 			}
-			else
-			{
-				settle();
-			}
+			settle();
 
 			string line;
 			while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
@@ -197,6 +194,10 @@ namespace Host
 							break;
 						}
 						EngineHost.RunFrames(n);
+						settle();
+						break;
+					case "load":
+						HTTP.Request.Held = null;
 						settle();
 						break;
 					case "pieces":

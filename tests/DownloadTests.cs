@@ -100,48 +100,6 @@ namespace Tests
 			Assert.Empty(dialogs);
 		}
 
-		/// <summary>J29, the title's cache clear: No keeps everything; Yes deletes the downloaded data, the master data files
-		/// and the web texture cache, so that the next start downloads the data again.</summary>
-		[Fact]
-		public void CacheClearDeletesTheStoredDataOnlyWhenConfirmed()
-		{
-			EngineHost.RegisterPrefab("DialogYesNo", typeof(Dialog2Buttons));
-			EngineHost.RegisterPrefab("DialogConfirmation", typeof(Telrorex.UiDialog));
-			server.answer = (hit, n) => asset(hit.path, REVISION);
-			HomeStart first = start(false);
-			Assert.True(EngineHost.RunUntil(() => first.done, 3000));
-			string master = Path.Combine(saveDir, "DataCharacterBase.data"), texture = Path.Combine(saveDir, "WebTexture", "banner.png");
-			File.WriteAllText(master, "tables");
-			Directory.CreateDirectory(Path.GetDirectoryName(texture));
-			File.WriteAllText(texture, "image");
-			var title = new GameObject("Title");
-			title.AddComponent<MasterDataManagerFenvebex>();
-			title.AddComponent<CommonContainer>();
-			UiCacheClear cacheClear = title.AddComponent<UiCacheClear>();
-			Func<string, bool> tap = button => Framework.UiManager.GetForefrontUI()?.Instance is Framework.UiWindow ui && ui.Opened && EngineHost.Tap(button);
-			// The dialog in front answered by its button, the finger lifted.
-			Func<string, bool> answer = button => EngineHost.RunUntil(() => tap(button), 100) && EngineHost.RunUntil(() => !EngineHost.Touching, 10);
-
-			cacheClear.StartSequence();
-			Assert.True(answer("_noButton"));
-			Assert.True(EngineHost.RunUntil(() => Framework.UiManager.GetForefrontUI() == null, 100));
-			Assert.True(File.Exists(master) && File.Exists(texture));
-			assertStored();
-
-			cacheClear.StartSequence();
-			Assert.True(answer("_yesButton"));
-			Assert.True(answer("_confirmationButton"));
-			Assert.True(EngineHost.RunUntil(() => Framework.UiManager.GetForefrontUI() == null, 100));
-			Assert.False(File.Exists(master) || Directory.Exists(Path.GetDirectoryName(texture)));
-			Assert.False(File.Exists(Path.Combine(saveDir, "AssetBundle", "first_data", "home", "home.bundle")));
-
-			HomeStart next = start(false);
-			Assert.True(EngineHost.RunUntil(() => next.done, 3000));
-			assertStored();
-			Assert.Equal(2, server.Hits().Count(h => h.path.EndsWith("home.bundle")));
-			Assert.Empty(errors);
-		}
-
 		/// <summary>The catalogue or a file times out, the catalogue is of another revision than the server named, or a
 		/// file is not the revision its catalogue names: the error dialog opens, and Yes tries again.</summary>
 		[Theory]

@@ -159,24 +159,36 @@ namespace Tests
 			Assert.Equal("Bob", JobsPuzzle.Label(s.screen, "m_nameLabel"));
 		}
 
-		/// <summary>J29 and the title's take-over (J25), the start held at the title: its cache-clear and take-over buttons
-		/// are up; the cache clear asks before it deletes, the take-over offers the networks to sign in with.</summary>
+		/// <summary>J29 and the title's take-over, the start held at the title (its data loads at `load`): the take-over
+		/// offers the networks to sign in with and Return closes it; the cache clear keeps everything on No, and on Yes
+		/// deletes the master data, the downloads and the web textures and goes back to the start, which downloads the data
+		/// again and reaches Home.</summary>
 		[Fact]
-		public void HeldTitleOffersTheCacheClearAndTheTakeOver()
+		public void HeldTitleTakesOverNothingAndClearsTheCacheOnYes()
 		{
-			using (var s = new HostSession(null, null, true))
+			string device;
+			using (HostSession first = Home("Cleo"))
 			{
-				Assert.Contains("[CacheClearButton]", s.screen);
-				Assert.Contains("[TakeOverButton]", s.screen);
-				Assert.Equal("DIALOG_CACHE_CLEAR_CONFIRMATION", JobsShop.label(s.Tap("CacheClearButton"), "_message"));
+				device = first.saveDir;
 			}
-			using (var s = new HostSession(null, null, true))
-			{
-				string choose = s.Tap("TakeOverButton");
-				Assert.Equal("Login", JobsShop.label(choose, "_title"));
-				Assert.Contains("[facebookBtn]", choose);
-				Assert.Contains("[ReturnButton]", choose);
-			}
+			string master = Path.Combine(device, "DataCharacterBase.data"), bundle = Path.Combine(device, "AssetBundle", "first_data", "homegachastage.bundle");
+			Directory.CreateDirectory(Path.Combine(device, "WebTexture"));
+			using var s = new HostSession(device, null, true);
+			Assert.Contains("[CacheClearButton]", s.screen);
+			string choose = s.Tap("TakeOverButton");
+			Assert.Equal("Login", JobsShop.label(choose, "_title"));
+			Assert.Contains("[facebookBtn]", choose);
+			Assert.DoesNotContain("[facebookBtn]", s.Tap("ReturnButton"));
+
+			Assert.Equal("DIALOG_CACHE_CLEAR_CONFIRMATION", JobsShop.label(s.Tap("CacheClearButton"), "_message"));
+			s.Tap("_noButton");
+			Assert.True(File.Exists(master) && File.Exists(bundle));
+			s.Tap("CacheClearButton");
+			Assert.Equal("DIALOG_CACHE_CLEARED", JobsShop.label(s.Tap("_yesButton"), "_message"));
+			Assert.False(File.Exists(master) || File.Exists(bundle) || Directory.Exists(Path.Combine(device, "WebTexture")));
+			Assert.Contains("[TakeOverButton]", s.Tap("_confirmationButton"));
+			Assert.Equal("Cleo", JobsPuzzle.Label(s.Do("load"), "m_nameLabel"));
+			Assert.True(File.Exists(master) && File.Exists(bundle));
 		}
 
 		/// <summary>A lesson from Home's tutorial button: quit from its pause menu and started again, its round cleared by a

@@ -1,5 +1,6 @@
 // Stand-in for UnityHTTP's HTTP.Request (the UnityHTTP library): a real HTTP request made through
 // System.Net.Http on a background task. The caller polls isDone, exception and response each frame.
+// A host may hold answers, as a slow network does: a request that Held names stays not done until Held lets it go.
 using System;
 using System.Net;
 using System.Net.Http;
@@ -39,7 +40,9 @@ namespace HTTP
 		private volatile Exception error;
 		private volatile Response reply;
 
-		public bool isDone { get { return done; } }
+		public static Func<Uri, bool> Held;
+
+		public bool isDone { get { return done && (Held == null || !Held(uri)); } }
 		public Exception exception { get { return error; } }
 		public Response response { get { return reply; } }
 

@@ -86,6 +86,7 @@ namespace Telrorex.ServerStandIn
 				if (path.StartsWith(Assets.ROOT, StringComparison.Ordinal))
 				{
 					byte[] file = assets.Get(path.Substring(Assets.ROOT.Length));
+					Console.WriteLine(path + (file == null ? ": no such file" : ": " + file.Length + " bytes"));
 					if (file == null)
 					{
 						response.StatusCode = 404;
