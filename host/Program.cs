@@ -1,6 +1,7 @@
 // The start: plays the engine's part for the game. It takes its settings from the command line
 // (--server URL, the game server; --save DIR, the device's save folder; --link URL, a link the phone opened the app
-// from, such as a friend's invite link), builds the boot objects and
+// from, such as a friend's invite link; --hold title, while the title is up the game's data (the server's contents/)
+// loads only at the command `load`, as a phone's user has the title while the data loads), builds the boot objects and
 // lets the game route to its first scene, then reads typed commands on standard input:
 //   tap NAME   the active object of that name gets a tap (the first in tree order that takes taps; NAME#k the k-th),
 //              else the button of that text that a script's OnGUI drew
@@ -16,6 +17,7 @@
 //   debug      the developer's tools over the current scene: the debug settings window (HomeDebugSetting, which the
 //              engine's editor opens), the stamina test buttons (TestEditStamina) and the frame counter (fpsCounter)
 //   frames N   N more frames
+//   load       the game's data, held by --hold title, loads (from then on without holding)
 //   show       the scene, then the active objects' label texts in tree order (the screen as text), buttons in [ ],
 //              a web view's page address, then what OnGUI drew ("gui: " labels, [ ] buttons)
 //   quit
@@ -43,6 +45,7 @@ namespace Host
 		static int Main(string[] args)
 		{
 			string server = null, save = null, link = null;
+			bool holdTitle = false;
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{
 				switch (args[i])
@@ -50,6 +53,7 @@ namespace Host
 					case "--server": server = args[i + 1]; break;
 					case "--save": save = args[i + 1]; break;
 					case "--link": link = args[i + 1]; break;
+					case "--hold": holdTitle = args[i + 1] == "title"; break;
 					default: return usage("unknown option " + args[i]);
 				}
 			}
@@ -65,6 +69,10 @@ namespace Host
 			EngineHost.Reset(save);
 			Scenes.Register();
 			Scenes.Boot();
+			if (holdTitle)
+			{
+				HTTP.Request.Held = uri => uri.AbsolutePath.Contains("/contents/") && GameObject.Find(Scenes.TITLE + "(Clone)") != null;
+			}
 			settle();
 
 			string line;
@@ -188,6 +196,10 @@ namespace Host
 						EngineHost.RunFrames(n);
 						settle();
 						break;
+					case "load":
+						HTTP.Request.Held = null;
+						settle();
+						break;
 					case "pieces":
 						Camera camera = UICamera.mainCamera;
 						foreach (Telrorex.PuzzlePiece piece in Telrorex.PuzzleRiver.GetTouchablePieceList())
@@ -217,7 +229,7 @@ namespace Host
 		static int usage(string why)
 		{
 			Console.Error.WriteLine(why);
-			Console.Error.WriteLine("usage: TelrorexHost --server http://127.0.0.1:PORT/ --save DIR [--link URL]");
+			Console.Error.WriteLine("usage: TelrorexHost --server http://127.0.0.1:PORT/ --save DIR [--link URL] [--hold title]");
 			return 2;
 		}
 

@@ -18,13 +18,14 @@ namespace Tests
 		public string screen { get; private set; }
 
 		/// <summary>A new device (empty save folder), or an earlier session's device when in_saveDir is given; in_link is a
-		/// link that the app is opened from; in_server another server stand-in's URL.</summary>
-		public HostSession(string in_saveDir = null, string in_link = null, string in_server = null)
+		/// link that the app is opened from; in_server another server stand-in's URL; in_holdAtTitle holds the game's data at
+		/// the title until the command load (--hold title).</summary>
+		public HostSession(string in_saveDir = null, string in_link = null, string in_server = null, bool in_holdAtTitle = false)
 		{
 			saveDir = in_saveDir ?? Path.Combine(Path.GetTempPath(), "telrorex-host-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(saveDir);
 			string dll = Path.Combine(AppContext.BaseDirectory, "host", "TelrorexHost.dll");
-			var psi = new ProcessStartInfo("dotnet", $"\"{dll}\" --server {in_server ?? ServerFixture.Url} --save \"{saveDir}\"" + (in_link != null ? $" --link \"{in_link}\"" : ""))
+			var psi = new ProcessStartInfo("dotnet", $"\"{dll}\" --server {in_server ?? ServerFixture.Url} --save \"{saveDir}\"" + (in_link != null ? $" --link \"{in_link}\"" : "") + (in_holdAtTitle ? " --hold title" : ""))
 			{
 				RedirectStandardInput = true,
 				RedirectStandardOutput = true,
