@@ -369,7 +369,8 @@ namespace Tests
 			Assert.Contains("_title1: GACHA_SELECT_NORMAL", s.Tap("00"));
 		}
 
-		/// <summary>Personal data (from the server's record) and the awards, an award's name shown when it is tapped.</summary>
+		/// <summary>Personal data (from the server's record) and the awards, an award's name shown when it is tapped; the window
+		/// closed by its return button or Back leaves Home's status bar.</summary>
 		[Fact]
 		public void PersonalDataAndAwards()
 		{
@@ -385,6 +386,11 @@ namespace Tests
 			Assert.Equal("1", JobsShop.label(data, "m_cleardMissions"));
 			s.Tap("m_awardButton");
 			Assert.Equal("称号2", JobsShop.labels(s.Tap("UiAwardIcon(Clone)#2"), "m_nameLabel").Last());
+			s.Do("back");
+			Assert.DoesNotContain("m_playerName", s.Tap("return_btn"));
+			Assert.Equal("Ned", JobsShop.label(s.Tap("PersonalDataButton"), "m_playerName"));
+			Assert.Contains("[PersonalDataButton]", s.Do("back"));
+			Assert.DoesNotContain("m_playerName", s.screen);
 		}
 
 		/// <summary>Social login from the menu: Facebook and Google Play are offered (no Game Center); with no network

@@ -350,13 +350,16 @@ namespace Tests
 		}
 
 		/// <summary>The mailbox: one present received, a code unknown (107001), a good code (its presents listed), the same
-		/// code again (107030), then all received at once, the cast among them met as a draw is; Home's badge counts the mails.</summary>
+		/// code again (107030), then all received at once, the cast among them met as a draw is; Home's badge counts the mails.
+		/// The mailbox is opened over the gacha selector, which lists its gachas again after the cast is met.</summary>
 		[Fact]
 		public void MailboxReceivesPresentsAndRedeemsCodes()
 		{
 			using HostSession s = Home("Ode");
 			int cp = number(s.screen, "m_cpLabel");
 			int coins = number(s.screen, "m_coinLabel");
+			OpenGacha(s);
+			string[] gachas = labels(s.screen, "_baloon_label");
 			string box = s.Tap("MailButton");
 			string[] mails = labels(box, "m_message1");
 			Assert.Equal(new[] { "Welcome: coins", "Welcome: diamonds" }, mails.Take(2));
@@ -383,6 +386,7 @@ namespace Tests
 			string all = s.Tap("_OKButtonChara");
 			Assert.Contains("scene: home", all);
 			Assert.Contains("[RedeemButton]", all);
+			Assert.Equal(gachas, labels(all, "_baloon_label"));
 			Assert.Empty(labels(all, "m_message1"));
 			Assert.Empty(labels(all, "m_label"));
 			Assert.Equal(cp + 5 + 10, number(all, "m_cpLabel"));

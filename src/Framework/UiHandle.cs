@@ -13,6 +13,8 @@ namespace Framework
 		internal string m_tag;
 		/// <summary>Put on the window stack by Push (Pop takes it off) rather than opened over it.</summary>
 		internal bool m_pushed;
+		/// <summary>Pushed as the scene's base screen: a Close with no target leaves it.</summary>
+		internal bool m_base;
 		internal int m_order;
 		internal bool m_closing;
 		internal bool m_closed;

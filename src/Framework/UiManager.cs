@@ -10,8 +10,8 @@ namespace Framework
 	/// frames: an opened UI is made (its Awake runs) when it is requested, and the next command waits
 	/// until it is prepared and open; a closed UI waits for its close animation. Push puts a window
 	/// on the window stack and Pop takes it off; Open (and CreateDialog) opens a UI over it, Close
-	/// closes one (by default the foremost opened UI, else the top of the stack) and AllClose every
-	/// opened UI. Everything made here carries a tag: Release destroys what carries it, and loading
+	/// closes one (by default the foremost opened UI, else the top of the stack above the scene's
+	/// base screen, what it pushed first) and AllClose every opened UI. Everything made here carries a tag: Release destroys what carries it, and loading
 	/// another scene releases everything not tagged TAG_RESIDENT.
 	/// </summary>
 	public class UiManager : SingletonBase<UiManager>
@@ -73,6 +73,7 @@ namespace Framework
 		private readonly List<Component> m_hiddenParts = new List<Component>();
 		private bool m_executing;
 		private int m_order;
+		private int m_baseFrame = -1;
 		/// <summary>An empty object of the loaded scene; when it is gone, another scene has been loaded.</summary>
 		private GameObject m_sceneAnchor;
 
@@ -429,6 +430,15 @@ namespace Framework
 			handle.m_panel = in_panel;
 			handle.m_tag = in_tag ?? TAG_DEFAULT;
 			handle.m_pushed = in_pushed;
+			if (in_pushed)
+			{
+				// What is pushed onto an empty stack, and in that frame, is the scene's base screen.
+				if (!m_uis.Exists(h => h.m_pushed && !h.m_closing))
+				{
+					m_baseFrame = Time.frameCount;
+				}
+				handle.m_base = m_baseFrame == Time.frameCount;
+			}
 			handle.m_order = ++m_order;
 			ui.handle = handle;
 			m_uis.Add(handle);
@@ -527,7 +537,8 @@ namespace Framework
 			return null;
 		}
 
-		/// <summary>The foremost opened UI (in_opened and there is one), else the top of the window stack.</summary>
+		/// <summary>The foremost opened UI (in_opened and there is one), else the top of the window stack (for in_opened, above
+		/// the scene's base screen).</summary>
 		private UiHandle top(bool in_opened)
 		{
 			UiHandle opened = null;
@@ -540,7 +551,7 @@ namespace Framework
 				}
 				if (handle.m_pushed)
 				{
-					if (is_before(pushed, handle))
+					if (!(in_opened && handle.m_base) && is_before(pushed, handle))
 					{
 						pushed = handle;
 					}

@@ -415,8 +415,8 @@ namespace Telrorex
 			// outcome.
 			Destroy(comm);
 
-			// リクエストが成功した場合のみ
-			if (serverRequestSucceeded && HomeGachaSelector.Instance != null)
+			// リクエストが成功した場合のみ (only a draw's answer holds the gacha list)
+			if (serverRequestSucceeded && _sequenceType == eSequence.Normal && HomeGachaSelector.Instance != null)
 			{
 				// チュートリアル中は更新しない
 				bool not_update_flag = false;
