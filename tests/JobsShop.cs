@@ -114,7 +114,7 @@ namespace Tests
 			s.Tap("m_buttonObj#2");
 			s.Tap("_yesButton");
 			s.Tap("_confirmationButton");
-			coins = number(s.Tap("m_returnBtn02"), "m_coinLabel");
+			coins = number(s.Tap("return_btn"), "m_coinLabel");
 			s.Tap("m_gachaButton");
 			s.Tap("_money_buttons_BtnSecond");
 			s.Tap("_yesButton");
@@ -178,7 +178,9 @@ namespace Tests
 			Assert.Equal(coins + 5000, number(bought, "m_coinLabel"));
 			Assert.Equal(cp - 5, number(bought, "m_cpLabel"));
 			s.Tap("_confirmationButton");
-			s.Tap("m_returnBtn02");
+			// Back closes the shop, as its return button does, and asks nothing.
+			Assert.DoesNotContain("m_labelProduct", s.Do("back"));
+			Assert.DoesNotContain("_message", s.screen);
 
 			s.Tap("m_buyHeartButton");
 			s.Tap("m_buttonObj");
@@ -188,7 +190,7 @@ namespace Tests
 			Assert.True(fullHearts(bought, out int now));
 			Assert.Equal(hearts + 5, now);
 			s.Tap("_confirmationButton");
-			s.Tap("m_returnBtn02");
+			Assert.DoesNotContain("m_labelProduct", s.Do("back"));
 
 			// The 24,000 coins cost more diamonds than are left.
 			s.Tap("ShopCoinButton");
