@@ -182,7 +182,10 @@ namespace Tests
 			Assert.DoesNotContain("m_labelProduct", s.Do("back"));
 			Assert.DoesNotContain("_message", s.screen);
 
-			s.Tap("m_buyHeartButton");
+			// The heart shop's diamond packs for money carry the store's price and currency, as the diamond shop's.
+			string heartShop = s.Tap("m_buyHeartButton");
+			Assert.Equal(new[] { "120", "600", "1,200" }, labels(heartShop, "m_labelCost").TakeLast(3));
+			Assert.Equal(new[] { "JPY", "JPY", "JPY" }, labels(heartShop, "m_moneyIconObj"));
 			s.Tap("m_buttonObj");
 			bought = s.Tap("_yesButton");
 			Assert.Equal("SHOP_DIALOG_PURCHASED", label(bought, "_message"));

@@ -245,6 +245,7 @@ namespace Telrorex
                                     if (shop_response.product_list != null)
                                     {
                                         m_CpShopProductList.AddRange(shop_response.product_list);
+                                        (SGNFW.Common.Singleton<global::InAppPurchaseControl>.Instance as Telrorex.Network.InAppPurchaseControlTelrorex).SetProductList(success, response);
                                     }
 
                                     ok = true;
@@ -428,6 +429,7 @@ namespace Telrorex
                             item.m_parent = this; // closeボタンを無効化するので,親を登録しておく.
                             item.SetIntegratedData(iapCpdata);
                             item.m_integratedData.prize_type = Telrorex.Network.GameDef.ePRIZE_TYPE.STAMINA;
+                            m_itemList.Add(item);
 
                             StartCoroutine(item.UpdateProductIcon(m_shop_type, index));
                             index++;
