@@ -269,10 +269,14 @@ namespace Tests
 			{
 				s.Tap("_confirmationButton");
 			}
-			s.Tap("_money_buttons_BtnFirst#4");
+			// The room's gacha button puts up the gacha selector, one page at a time; Back closes it to Home.
+			Assert.Equal(new[] { "Furniture for your room." }, JobsShop.labels(s.Tap("Room_m_button"), "_baloon_label"));
+			s.Tap("_money_buttons_BtnFirst");
 			s.Tap("_yesButton");
 			string item = JobsShop.label(s.Tap("_tapButton"), "_item_name");
 			s.Tap("_BackButtonItem");
+			Assert.DoesNotContain("_baloon_label", s.Do("back"));
+			Assert.Contains("[ShopMoneyButton]", s.screen);
 
 			s.Tap("RoomButton");
 			string warehouse = s.Tap("RoomMenuButton(Clone)#2");
