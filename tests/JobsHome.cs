@@ -234,12 +234,15 @@ namespace Tests
 			// A skill level not reached yet tells, when tapped, how to reach it.
 			Assert.Contains("_title: HOW TO LEVEL UP SKILL", s.Tap("lockBtn"));
 			Assert.DoesNotContain("HOW TO LEVEL UP SKILL", s.Tap("_confirmationButton"));
-			// The code's skill up ticket raises the skill a level, and is then used up.
+			// The code's skill up ticket raises the skill a level, and is then used up; the info opened again has that level's page open.
 			Assert.Equal("1/5", JobsShop.label(s.screen, "_skillLevel"));
+			int locked = s.screen.Split("[lockBtn]").Length;
 			Assert.Equal("CHARA_INFO_SKILL_UP_ITEM", JobsShop.label(s.Tap("_skillUpButton"), "_message"));
 			Assert.Equal("2/5", JobsShop.label(s.Tap("_yesButton"), "_skillLevel"));
 			Assert.Equal("CHARA_INFO_SKILL_LEVEL_UP", JobsShop.label(s.Tap("_confirmationButton"), "_message"));
 			Assert.DoesNotContain("[_skillUpButton]", s.Tap("_confirmationButton"));
+			s.Tap("return_btn#2");
+			Assert.Equal(locked - 1, s.Tap("HomeCharactersListCell(Clone)#2").Split("[lockBtn]").Length);
 			Assert.Equal(other, JobsShop.label(s.Tap("_titleRoleButton"), "m_charaName"));
 		}
 

@@ -889,6 +889,7 @@ public class CharaInfoWindow : UiWindow
                 this._chara_data = TelrorexComm.ownCharacterDataList.Find(d => d.character_id == id);
                 this._chara_data.skill.exp    = skillup_response.skill.exp;
                 this._chara_data.skill.lv     = skillup_response.skill.lv;
+                this._chara_data.skill_lv     = skillup_response.skill.lv;
                 this._chara_data.skill.max_lv = skillup_response.skill.max_lv;
                 this._chara_data.skill.need_exp = skillup_response.skill.need_exp;
 
