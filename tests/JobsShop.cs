@@ -216,7 +216,7 @@ namespace Tests
 			// The packs' prices are the store's.
 			Assert.Equal(new[] { "120", "600", "1,200" }, labels(shop, "m_labelCost"));
 			Assert.Contains("label: Seller: none (stand-in server).", s.Tap("m_legalBtn"));
-			s.Tap("return_btn");
+			s.Tap("return_btn#2");
 
 			string age = s.Tap("m_buttonObj");
 			Assert.Equal("SHOP_AGE_CONFIRMATION", label(age, "_title"));
