@@ -234,12 +234,15 @@ namespace Tests
 			// A skill level not reached yet tells, when tapped, how to reach it.
 			Assert.Contains("_title: HOW TO LEVEL UP SKILL", s.Tap("lockBtn"));
 			Assert.DoesNotContain("HOW TO LEVEL UP SKILL", s.Tap("_confirmationButton"));
-			// The code's skill up ticket raises the skill a level, and is then used up.
+			// The code's skill up ticket raises the skill a level, and is then used up; the info opened again has that level's page open.
 			Assert.Equal("1/5", JobsShop.label(s.screen, "_skillLevel"));
+			int locked = s.screen.Split("[lockBtn]").Length;
 			Assert.Equal("CHARA_INFO_SKILL_UP_ITEM", JobsShop.label(s.Tap("_skillUpButton"), "_message"));
 			Assert.Equal("2/5", JobsShop.label(s.Tap("_yesButton"), "_skillLevel"));
 			Assert.Equal("CHARA_INFO_SKILL_LEVEL_UP", JobsShop.label(s.Tap("_confirmationButton"), "_message"));
 			Assert.DoesNotContain("[_skillUpButton]", s.Tap("_confirmationButton"));
+			s.Tap("return_btn#2");
+			Assert.Equal(locked - 1, s.Tap("HomeCharactersListCell(Clone)#2").Split("[lockBtn]").Length);
 			Assert.Equal(other, JobsShop.label(s.Tap("_titleRoleButton"), "m_charaName"));
 		}
 
@@ -269,10 +272,14 @@ namespace Tests
 			{
 				s.Tap("_confirmationButton");
 			}
-			s.Tap("_money_buttons_BtnFirst#4");
+			// The room's gacha button puts up the gacha selector, one page at a time; Back closes it to Home.
+			Assert.Equal(new[] { "Furniture for your room." }, JobsShop.labels(s.Tap("Room_m_button"), "_baloon_label"));
+			s.Tap("_money_buttons_BtnFirst");
 			s.Tap("_yesButton");
 			string item = JobsShop.label(s.Tap("_tapButton"), "_item_name");
 			s.Tap("_BackButtonItem");
+			Assert.DoesNotContain("_baloon_label", s.Do("back"));
+			Assert.Contains("[ShopMoneyButton]", s.screen);
 
 			s.Tap("RoomButton");
 			string warehouse = s.Tap("RoomMenuButton(Clone)#2");

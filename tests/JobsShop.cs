@@ -114,7 +114,7 @@ namespace Tests
 			s.Tap("m_buttonObj#2");
 			s.Tap("_yesButton");
 			s.Tap("_confirmationButton");
-			coins = number(s.Tap("m_returnBtn02"), "m_coinLabel");
+			coins = number(s.Tap("return_btn"), "m_coinLabel");
 			s.Tap("m_gachaButton");
 			s.Tap("_money_buttons_BtnSecond");
 			s.Tap("_yesButton");
@@ -178,9 +178,14 @@ namespace Tests
 			Assert.Equal(coins + 5000, number(bought, "m_coinLabel"));
 			Assert.Equal(cp - 5, number(bought, "m_cpLabel"));
 			s.Tap("_confirmationButton");
-			s.Tap("m_returnBtn02");
+			// Back closes the shop, as its return button does, and asks nothing.
+			Assert.DoesNotContain("m_labelProduct", s.Do("back"));
+			Assert.DoesNotContain("_message", s.screen);
 
-			s.Tap("m_buyHeartButton");
+			// The heart shop's diamond packs for money carry the store's price and currency, as the diamond shop's.
+			string heartShop = s.Tap("m_buyHeartButton");
+			Assert.Equal(new[] { "120", "600", "1,200" }, labels(heartShop, "m_labelCost").TakeLast(3));
+			Assert.Equal(new[] { "JPY", "JPY", "JPY" }, labels(heartShop, "m_moneyIconObj"));
 			s.Tap("m_buttonObj");
 			bought = s.Tap("_yesButton");
 			Assert.Equal("SHOP_DIALOG_PURCHASED", label(bought, "_message"));
@@ -188,7 +193,7 @@ namespace Tests
 			Assert.True(fullHearts(bought, out int now));
 			Assert.Equal(hearts + 5, now);
 			s.Tap("_confirmationButton");
-			s.Tap("m_returnBtn02");
+			Assert.DoesNotContain("m_labelProduct", s.Do("back"));
 
 			// The 24,000 coins cost more diamonds than are left.
 			s.Tap("ShopCoinButton");
@@ -211,7 +216,7 @@ namespace Tests
 			// The packs' prices are the store's.
 			Assert.Equal(new[] { "120", "600", "1,200" }, labels(shop, "m_labelCost"));
 			Assert.Contains("label: Seller: none (stand-in server).", s.Tap("m_legalBtn"));
-			s.Tap("return_btn");
+			s.Tap("return_btn#2");
 
 			string age = s.Tap("m_buttonObj");
 			Assert.Equal("SHOP_AGE_CONFIRMATION", label(age, "_title"));
