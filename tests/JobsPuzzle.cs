@@ -112,7 +112,7 @@ namespace Tests
 
 		// ---- J4 ----
 
-		/// <summary>J4: a stage from Home's Play button: the round (a chain on the board), the time-up, the result windows
+		/// <summary>J4: a stage from Home's Play button: the round (a chain on the board), the time-up and its bonus, the result windows
 		/// with the score the server recorded, its play data, Share and Retry, and Home's ranking and coins after it.</summary>
 		[Fact]
 		public void StagePlayedFromHomeEndsInItsResultAndTheRanking()
@@ -121,7 +121,15 @@ namespace Tests
 			long coins = Number(Label(s.screen, "m_coinLabel"));
 			string round = StartRound(s);
 			Assert.Equal("60", Label(round, "m_timeLabel"));
-			Assert.True(ChainKind(s, CommonestKind(s)) >= 2);
+			// At 6 s left, a chain of the commonest kind (its pieces' scores shown) leaves a special piece: at time-up the bonus
+			// counts its 500, then takes OK, its one button.
+			s.Do("frames 1650");
+			int chained = ChainKind(s, CommonestKind(s));
+			long chainScore = JobsShop.labels(s.screen, "m_label").Take(chained).Sum(Number);
+			string bonus = s.Do("frames 200");
+			Assert.Equal("500", Label(bonus, "m_labelTotalScore"));
+			Assert.DoesNotContain("[_confirmationButton]", bonus);
+			s.Tap("m_buttonOK");
 
 			// The result's play data: this round's best combo, the average of the plays with a decimal (the onboarding's
 			// round, left to run out, made none), and the best of them once switched. Its Share asks where to post; the
@@ -138,7 +146,7 @@ namespace Tests
 				Assert.Contains("[StartButton]", r.Tap("m_retryButtonObj"));
 			});
 			long score = Number(Label(result, "m_score"));
-			Assert.True(score > 0, result);
+			Assert.Equal(chainScore + 500, score);
 			Assert.Equal(score, Number(Label(result, "m_highScore")));
 			Assert.Equal("1", JobsShop.labels(result, "combo").First());
 			// Home after the result: the player's row of the weekly ranking holds the score, the coins the ones earned.
