@@ -283,6 +283,7 @@ namespace Tests
 				charged += chained;
 			}
 			string roulette = s.Do("frames 2000");
+			Assert.DoesNotContain(new[] { "[_yesButton]", "[_noButton]", "[_confirmationButton]" }, roulette.Contains);
 			string[] scores = { "1,000", "2,000", "3,000", "5,000", "10,000", "20,000" };
 			Assert.Equal(scores, Enumerable.Range(0, 6).Select(i => Label(roulette, "m_label_" + i)));
 			Assert.Equal("PUZZLE_LASTBONUS_SKL_TALK_AFTER", Label(roulette, "m_labelTalk"));
