@@ -137,6 +137,11 @@ namespace Tests
 			string result = TimeUpAndResult(s, r =>
 			{
 				Assert.Equal(new[] { "1", "0.5" }, JobsShop.labels(r.screen, "combo"));
+				// The tabs: the play data's shows no bonus line, the bonus tab's no play data.
+				Assert.DoesNotContain("m_levelBonus", r.screen);
+				Assert.Empty(JobsShop.labels(r.Tap("m_buttonBonus"), "combo"));
+				Assert.Equal("(0%)", Label(r.screen, "m_levelBonusPercent"));
+				r.Tap("m_buttonPlayData");
 				Assert.Equal(new[] { "1", "1" }, JobsShop.labels(r.Tap("m_switchButtonText"), "combo"));
 				Assert.Equal("RESULT_PLAYDATA_MAX", Label(r.screen, "m_switchButtonText"));
 				Assert.Equal("DIALOG_SHARE_RESULT_MESSAGE", Label(r.Tap("m_buttonShareObject"), "_message"));
@@ -148,7 +153,8 @@ namespace Tests
 			long score = Number(Label(result, "m_score"));
 			Assert.Equal(chainScore + 500, score);
 			Assert.Equal(score, Number(Label(result, "m_highScore")));
-			Assert.Equal("1", JobsShop.labels(result, "combo").First());
+			// The result opens on its bonus lines: the play data shows only on its tab.
+			Assert.Empty(JobsShop.labels(result, "combo"));
 			// Home after the result: the player's row of the weekly ranking holds the score, the coins the ones earned.
 			Assert.Contains(score.ToString("#,0"), JobsShop.labels(s.screen, "m_scoreLabel"));
 			Assert.Equal(coins + Number(Label(result, "m_acquisitionCoin")), Number(Label(s.screen, "m_coinLabel")));
@@ -221,9 +227,10 @@ namespace Tests
 			Assert.Equal("2", Label(s.screen, "m_countLabel"));
 			Assert.Equal("0", Label(s.Do("frames 120"), "m_countLabel"));
 
-			string result = TimeUpAndResult(s);
-			Assert.Equal("2", JobsShop.labels(result, "combo").First());
-			Assert.Equal("1", JobsShop.labels(result, "missmatch").First());
+			string playData = null;
+			string result = TimeUpAndResult(s, r => playData = r.screen);
+			Assert.Equal("2", JobsShop.labels(playData, "combo").First());
+			Assert.Equal("1", JobsShop.labels(playData, "missmatch").First());
 			Assert.True(Number(Label(result, "m_score")) > 0);
 		}
 
@@ -257,9 +264,10 @@ namespace Tests
 			}
 			Assert.True(erased >= 60, "pieces erased: " + erased);
 
-			string result = TimeUpAndResult(s);
-			Assert.Equal("1", JobsShop.labels(result, "skill").First());
-			Assert.Equal("1", JobsShop.labels(result, "fever").First());
+			string playData = null;
+			TimeUpAndResult(s, r => playData = r.screen);
+			Assert.Equal("1", JobsShop.labels(playData, "skill").First());
+			Assert.Equal("1", JobsShop.labels(playData, "fever").First());
 		}
 
 		/// <summary>The time-up's paid extension: offered once a week's best score exists (not in the week's first round),
