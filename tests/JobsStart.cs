@@ -200,7 +200,10 @@ namespace Tests
 			using var s = new HostSession();
 			Onboard(s, "Cleo");
 
-			Assert.Equal("1/8", JobsPuzzle.Label(s.Tap("TutorialButton"), "m_pageLabel"));
+			string lessons = s.Tap("TutorialButton");
+			Assert.Equal("1/8", JobsPuzzle.Label(lessons, "m_pageLabel"));
+			// Past the tutorial, the lessons offer no Skip; the first page no Prev (the last no Next, below).
+			Assert.DoesNotContain(new[] { "[m_uiButtonPrev]", "[m_uiButtonSkip]" }, lessons.Contains);
 			// Quit from its pause menu, a lesson goes back to the lessons; it is then started again.
 			for (int round = 0; round < 2; round++)
 			{
@@ -230,6 +233,12 @@ namespace Tests
 
 			s.Tap("m_menuButton");
 			Assert.Equal("1/8", JobsPuzzle.Label(s.Tap("HomeMenuTopCell(Clone)#2"), "m_pageLabel"));
+			for (int i = 0; i < 7; i++)
+			{
+				screen = s.Tap("m_uiButtonNext");
+			}
+			Assert.Equal("8/8", JobsPuzzle.Label(screen, "m_pageLabel"));
+			Assert.DoesNotContain("[m_uiButtonNext]", screen);
 			screen = s.Tap("m_uiButtonBack");
 			Assert.Contains("scene: home", screen);
 			Assert.Contains("_name: MENU_HOW_TO_PLAY", screen);
