@@ -112,7 +112,7 @@ namespace Tests
 
 		// ---- J4 ----
 
-		/// <summary>J4: a stage from Home's Play button: the round (a chain on the board), the time-up, the result windows
+		/// <summary>J4: a stage from Home's Play button: the round (a chain on the board), the time-up and its bonus, the result windows
 		/// with the score the server recorded, its play data, Share and Retry, and Home's ranking and coins after it.</summary>
 		[Fact]
 		public void StagePlayedFromHomeEndsInItsResultAndTheRanking()
@@ -121,7 +121,15 @@ namespace Tests
 			long coins = Number(Label(s.screen, "m_coinLabel"));
 			string round = StartRound(s);
 			Assert.Equal("60", Label(round, "m_timeLabel"));
-			Assert.True(ChainKind(s, CommonestKind(s)) >= 2);
+			// At 6 s left, a chain of the commonest kind (its pieces' scores shown) leaves a special piece: at time-up the bonus
+			// counts its 500, then takes OK, its one button.
+			s.Do("frames 1650");
+			int chained = ChainKind(s, CommonestKind(s));
+			long chainScore = JobsShop.labels(s.screen, "m_label").Take(chained).Sum(Number);
+			string bonus = s.Do("frames 200");
+			Assert.Equal("500", Label(bonus, "m_labelTotalScore"));
+			Assert.DoesNotContain("[_confirmationButton]", bonus);
+			s.Tap("m_buttonOK");
 
 			// The result's play data: this round's best combo, the average of the plays with a decimal (the onboarding's
 			// round, left to run out, made none), and the best of them once switched. Its Share asks where to post; the
@@ -129,6 +137,11 @@ namespace Tests
 			string result = TimeUpAndResult(s, r =>
 			{
 				Assert.Equal(new[] { "1", "0.5" }, JobsShop.labels(r.screen, "combo"));
+				// The tabs: the play data's shows no bonus line, the bonus tab's no play data.
+				Assert.DoesNotContain("m_levelBonus", r.screen);
+				Assert.Empty(JobsShop.labels(r.Tap("m_buttonBonus"), "combo"));
+				Assert.Equal("(0%)", Label(r.screen, "m_levelBonusPercent"));
+				r.Tap("m_buttonPlayData");
 				Assert.Equal(new[] { "1", "1" }, JobsShop.labels(r.Tap("m_switchButtonText"), "combo"));
 				Assert.Equal("RESULT_PLAYDATA_MAX", Label(r.screen, "m_switchButtonText"));
 				Assert.Equal("DIALOG_SHARE_RESULT_MESSAGE", Label(r.Tap("m_buttonShareObject"), "_message"));
@@ -138,9 +151,10 @@ namespace Tests
 				Assert.Contains("[StartButton]", r.Tap("m_retryButtonObj"));
 			});
 			long score = Number(Label(result, "m_score"));
-			Assert.True(score > 0, result);
+			Assert.Equal(chainScore + 500, score);
 			Assert.Equal(score, Number(Label(result, "m_highScore")));
-			Assert.Equal("1", JobsShop.labels(result, "combo").First());
+			// The result opens on its bonus lines: the play data shows only on its tab.
+			Assert.Empty(JobsShop.labels(result, "combo"));
 			// Home after the result: the player's row of the weekly ranking holds the score, the coins the ones earned.
 			Assert.Contains(score.ToString("#,0"), JobsShop.labels(s.screen, "m_scoreLabel"));
 			Assert.Equal(coins + Number(Label(result, "m_acquisitionCoin")), Number(Label(s.screen, "m_coinLabel")));
@@ -213,9 +227,10 @@ namespace Tests
 			Assert.Equal("2", Label(s.screen, "m_countLabel"));
 			Assert.Equal("0", Label(s.Do("frames 120"), "m_countLabel"));
 
-			string result = TimeUpAndResult(s);
-			Assert.Equal("2", JobsShop.labels(result, "combo").First());
-			Assert.Equal("1", JobsShop.labels(result, "missmatch").First());
+			string playData = null;
+			string result = TimeUpAndResult(s, r => playData = r.screen);
+			Assert.Equal("2", JobsShop.labels(playData, "combo").First());
+			Assert.Equal("1", JobsShop.labels(playData, "missmatch").First());
 			Assert.True(Number(Label(result, "m_score")) > 0);
 		}
 
@@ -249,9 +264,10 @@ namespace Tests
 			}
 			Assert.True(erased >= 60, "pieces erased: " + erased);
 
-			string result = TimeUpAndResult(s);
-			Assert.Equal("1", JobsShop.labels(result, "skill").First());
-			Assert.Equal("1", JobsShop.labels(result, "fever").First());
+			string playData = null;
+			TimeUpAndResult(s, r => playData = r.screen);
+			Assert.Equal("1", JobsShop.labels(playData, "skill").First());
+			Assert.Equal("1", JobsShop.labels(playData, "fever").First());
 		}
 
 		/// <summary>The time-up's paid extension: offered once a week's best score exists (not in the week's first round),
@@ -275,6 +291,7 @@ namespace Tests
 				charged += chained;
 			}
 			string roulette = s.Do("frames 2000");
+			Assert.DoesNotContain(new[] { "[_yesButton]", "[_noButton]", "[_confirmationButton]" }, roulette.Contains);
 			string[] scores = { "1,000", "2,000", "3,000", "5,000", "10,000", "20,000" };
 			Assert.Equal(scores, Enumerable.Range(0, 6).Select(i => Label(roulette, "m_label_" + i)));
 			Assert.Equal("PUZZLE_LASTBONUS_SKL_TALK_AFTER", Label(roulette, "m_labelTalk"));
