@@ -11,8 +11,9 @@ namespace Framework
 	/// until it is prepared and open; a closed UI waits for its close animation. Push puts a window
 	/// on the window stack and Pop takes it off; Open (and CreateDialog) opens a UI over it, Close
 	/// closes one (by default the foremost opened UI, else the top of the stack above the scene's
-	/// base screen, what it pushed first) and AllClose every opened UI. Everything made here carries a tag: Release destroys what carries it, and loading
-	/// another scene releases everything not tagged TAG_RESIDENT.
+	/// base screen, what it pushed first) and AllClose every opened UI. Everything made here carries
+	/// a tag: Release destroys what carries it, and loading another scene releases everything not
+	/// tagged TAG_RESIDENT.
 	/// </summary>
 	public class UiManager : SingletonBase<UiManager>
 	{
