@@ -62,7 +62,7 @@ public static class DownloadUtil
 			}
 
             // 3. データのロード開始が始まったら、データの総数を最新の状態にする
-			while ( downloader != null ) {
+			while ( downloader != null && downloader.isDone == false ) {
 				if(downloader.isBegunFirstLoad == true) {
 					if( assetBundleWait != null ) {
 						// The counts are read again once loading starts, because the totals are
