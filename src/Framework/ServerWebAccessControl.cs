@@ -187,7 +187,7 @@ namespace Framework
         void OnDestroy()
         {
             if (instanceDic.ContainsKey(this.ServerType) && instanceDic[this.ServerType] == this) {
-                instanceDic[ServerType] = null;
+                instanceDic.Remove(ServerType);
             }
         }
 
