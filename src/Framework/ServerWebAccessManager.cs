@@ -254,7 +254,7 @@ namespace Framework
                                 // ハンドラ内で終了以外の処理を行うとき
                             } else {
                                 ServerResponseDelegate reqestRespErrDlgt = m_CurrentWebRequest.m_respErrDlgt;
-                                Action deligate = new Action(() => { reqestRespErrDlgt(this.ServerType); m_WebResponseQueue.Clear(); }) + FatalErrorCloseDelegate;
+                                Action deligate = new Action(() => { if (reqestRespErrDlgt != null) { reqestRespErrDlgt(this.ServerType); } m_WebResponseQueue.Clear(); }) + FatalErrorCloseDelegate;
                                 m_ErrorDelegateHandledbyDialog = true;
                                 NetworkExceptionDialog.CALLER_ID callerID = NetworkExceptionDialog.CALLER_ID.WEBACCESS_FATAL;
 
@@ -330,7 +330,7 @@ namespace Framework
                                 // ハンドラ内で終了以外の処理を行うとき
                             } else {
                                 ServerResponseDelegate reqestRespErrDlgt = m_CurrentWebRequest.m_respErrDlgt;
-                                NetworkExceptionDialog.Request(NetworkExceptionDialog.CALLER_ID.WEBACCESS_NORMAL, m_Exception, ()=> reqestRespErrDlgt(this.ServerType), null,
+                                NetworkExceptionDialog.Request(NetworkExceptionDialog.CALLER_ID.WEBACCESS_NORMAL, m_Exception, ()=> { if (reqestRespErrDlgt != null) { reqestRespErrDlgt(this.ServerType); } }, null,
                                     webresponse.res_code == 400 ? "DIALOG_INFORMATION" : null);
                                 m_ErrorDelegateHandledbyDialog = true;
                             }
@@ -389,7 +389,7 @@ namespace Framework
             m_WebResponseQueue.Clear();
 
             if (instanceDic.ContainsKey(this.ServerType) && instanceDic[this.ServerType] == this) {
-                instanceDic[ServerType] = null;
+                instanceDic.Remove(ServerType);
             }
         }
 
