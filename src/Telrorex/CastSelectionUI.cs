@@ -72,9 +72,8 @@ namespace Telrorex
             foreach( var data in TelrorexComm.networkData.characterListData )
             {
                 GameObject go = SingletonBase<UiManager>.Instance.Instantiate( m_castNodePrefab, "cast_select", trns );
-                // Names are the list index, so the alphabetical sort below keeps list order only
-                // while there are fewer than 10 nodes.
-                go.name = id.ToString();
+                // Names are the zero-padded list index, so the alphabetical sort below keeps list order.
+                go.name = id.ToString( "D10" );
                 ++id;
 
                 m_castNodeList.Add( go );
@@ -122,6 +121,7 @@ namespace Telrorex
         {
             CastSelectionCharacterNode node = obj.GetComponent<CastSelectionCharacterNode>();
             m_selectedNode = node;
+            m_curCastNodeIndex = m_castNodeList.IndexOf( obj );
 
             // Literal "\n" sequences in the data are turned into real line breaks below.
             string cast_name = m_selectedNode.CharacterBase.names[LocalizationManager.GetLanguageId()] + "\n (" + TelrorexComm.GetFairytaleName( m_selectedNode.CharacterBase.fairytale_id ) + ")";
