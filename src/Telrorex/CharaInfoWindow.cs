@@ -1051,10 +1051,10 @@ public class CharaInfoWindow : UiWindow
     private static void parseAddSpecialPiece(UISkillDescription ui_skill, SkillData.LevelParam param)
     {
         ui_skill.panels[0].Name = Localization.Get("CHARA_INFO_SP_APPEARING");
-        ui_skill.panels[0].Value = param.m_addSpecialPieceParam.m_pieceLevel.ToString();
+        ui_skill.panels[0].Value = param.m_addSpecialPieceParam.m_createPosArray.Length.ToString();
 
         ui_skill.panels[1].Name = Localization.Get("CHARA_INFO_SP_LEVEL");
-        ui_skill.panels[1].Value = param.m_addSpecialPieceParam.m_createPosArray.Length.ToString();
+        ui_skill.panels[1].Value = param.m_addSpecialPieceParam.m_pieceLevel.ToString();
 
         ui_skill.panels[2].Name = ui_skill.panels[2].Name = Localization.Get("CHARA_INFO_CHARGES");
         ui_skill.panels[2].Value = param.m_chargePieceNum.ToString();
