@@ -185,7 +185,7 @@ namespace Telrorex
 				for( int i = 0; i < deltaCount; ++i )
 				{
 					UILabel label = m_labelList[textLineCount + i];
-					Destroy(label.gameObject);
+					Destroy(label.transform.parent.gameObject);
 				}
 				m_labelList.RemoveRange(textLineCount, deltaCount);
 			}
