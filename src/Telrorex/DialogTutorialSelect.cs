@@ -284,14 +284,19 @@ public class DialogTutorialSelect : UiDialog
 		}
 	}
 	/// <summary>
-	/// Turns one page after 1.5 seconds; on the last page change_next_page does nothing, leaving
-	/// the colliders disabled.
+	/// Turns one page after 1.5 seconds; on the last page change_next_page does nothing, so the
+	/// colliders are enabled here instead.
 	/// </summary>
 	IEnumerator routine_auto_page_ejection()
 	{
 		m_autoPageEjection = false;
 		yield return new WaitForSeconds( 1.5f );
+		int pageIdx = PuzzleTutorialManager.currentPageIndex;
 		change_next_page();
+		if( pageIdx == PuzzleTutorialManager.currentPageIndex )
+		{
+			StartCoroutine( routine_button_enable() );
+		}
 	}
 	IEnumerator routine_button_enable()
 	{
