@@ -106,7 +106,7 @@ namespace Telrorex
 			//セル作成
 			{
 				var cell_list = new List<HomeEventRankingCell>();
-				foreach( var ranking_data in m_rankingDataArray )
+				foreach( var ranking_data in m_rankingDataArray ?? new Telrorex.Network.EventRankingData[0] )
 				{
 					var go = SingletonBase<UiManager>.Instance.Instantiate(m_cellPrefab, UiManager.TAG_DEFAULT, m_grid.transform);
 					var cell = go.GetComponent<HomeEventRankingCell>();
