@@ -90,6 +90,7 @@ namespace Telrorex
 		Telrorex.Network.EventRankingData[]	m_rankingDataArray;
 		Telrorex.Network.EventRankingData	m_myRankingData;
 		string								m_unitStr;
+		bool								m_loadFailed;
 
 
 
@@ -158,6 +159,12 @@ namespace Telrorex
 
 			// ---- ランキングデータ取得 ---- //
 			yield return StartCoroutine(routine_load_ranking_data(in_tab));
+			if( m_loadFailed )
+			{
+				// 取得失敗時は表示を変えず、ボタンを押せるように戻す.
+				Array.ForEach(m_tabParamArray, t => t.m_button.isEnabled = true);
+				yield break;
+			}
 
 			// ---- セル作成 ---- //
 
@@ -232,6 +239,7 @@ namespace Telrorex
 		private IEnumerator routine_load_ranking_data(eTab in_tab)
 		{
 			//ランキングを取得する
+			m_loadFailed = false;
 			int event_id = Telrorex.TelrorexComm.Event.eventId;
 			// With an event id of 0 or below no request is sent and the previous data is kept.
 			if( event_id > 0 )
@@ -253,6 +261,7 @@ namespace Telrorex
 					yield return null;
 				}
 				if( !comm.isSuccess ){
+					m_loadFailed = true;
 					yield break;
 				}
 			}
