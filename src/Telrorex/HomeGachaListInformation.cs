@@ -83,7 +83,7 @@ namespace Telrorex
                   }
                   List<Pair<RoomItemBase, GachaLineup>> pairs2;
                   //レア度5を先に表示
-                  pairs2 = _roomItemDic[5];
+                  pairs2 = _roomItemDic.ContainsKey(5) ? _roomItemDic[5] : new List<Pair<RoomItemBase, GachaLineup>>();
                   foreach (var pair2 in pairs2)
                   {
                     this.addItem(pair2.first, pair2.second);
