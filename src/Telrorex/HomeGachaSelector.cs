@@ -253,6 +253,8 @@ namespace Telrorex
         /// </summary>
         public void OnGachaResetTimeOut()
         {
+            // 作り直す前に表示中のセルを消す
+            Array.ForEach(m_tabArray, tab => { foreach (Transform child in tab.m_cellRoot) { Destroy(child.gameObject); } });
             StartCoroutine(co_Prepare());
         }
 
