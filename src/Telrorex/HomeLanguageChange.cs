@@ -122,6 +122,7 @@ namespace Telrorex
 				} else {
 					// 成功しなかったのでトグル状態を戻す
 					UpdateToggles();
+					m_returnButton.isEnabled = true;
 				}
 			} );
 			
