@@ -402,6 +402,7 @@ namespace Telrorex
       {
         HomeManager.PopUiReq();
       }
+      m_updateMode.Req( null );
     }
 
     #endregion
