@@ -126,11 +126,17 @@ namespace Telrorex {
 			// Step 1. Get currency symbol, and remove from price
 			if( string.IsNullOrEmpty(currency) ) {
 				int splitter = price.IndexOf(' ');
-				// A space means the symbol comes after the amount. For example, "120 JPY" gives
-				// price "120" and currency "JPY".
+				// A space separates the symbol from the amount, on either side. For example,
+				// "120 JPY" gives price "120" and currency "JPY".
 				if( splitter >= 0 ) {	// round currency-symbol
-					currency = price.Substring(splitter + 1);
-					price = price.Substring(0, splitter);
+					if( char.IsDigit(price[0]) || price[0] == '.' ) {
+						currency = price.Substring(splitter + 1);
+						price = price.Substring(0, splitter);
+					}
+					else {
+						currency = price.Substring(0, splitter);
+						price = price.Substring(splitter + 1);
+					}
 				}
 				else {	// unround currency-symbol
 					// With no space, every leading character that is not a digit or '.' becomes
