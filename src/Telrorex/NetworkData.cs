@@ -110,7 +110,7 @@ namespace Telrorex
 			// The stored value is scaled by 1/1000 on read, so a server value of 2500 reads back
 			// as 2.5f.
 			get{ return ((float)reload_time_friend) * 0.001f; }
-			set{ reload_time_friend = (int)value; }
+			set{ reload_time_friend = (int)Math.Round(value * 1000.0f); }
 		}
 		
 		public int presentNum
