@@ -451,7 +451,7 @@ namespace Telrorex
         // that were paused before.
         m_pauseParticleSystemArray = System.Array.FindAll(m_currentActParam.m_animator.GetComponentsInChildren<ParticleSystem>(),
           (ParticleSystem p)=>{
-            return !(p.isPaused);
+            return p.isPlaying;
         });
         System.Array.ForEach(m_pauseParticleSystemArray, (ParticleSystem p)=>{
           p.Pause(false);
