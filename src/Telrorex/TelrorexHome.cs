@@ -1138,7 +1138,7 @@ public class TelrorexHome : UiWindow
 		CastRankingInfo data = TelrorexComm.networkData.castRankingInfo;
 		// Status 1 shows the running-ranking layout. Any other value shows the totalization
 		// layout.
-		if(data.status == 1) {
+		if(data != null && data.status == 1) {
 			m_castRanking.normalRoot.SetActive(true);
 			m_castRanking.totalizationRoot.SetActive(false);
 		}
