@@ -920,9 +920,12 @@ namespace Telrorex
 			{
 				return( string.Empty );
 			}
-			// Every "[D]" occurrence is removed, not just a leading one. Example: "[D]ERR_X" is
-			// looked up as "ERR_X".
-			in_string = in_string.Replace( "[D]", string.Empty );
+			// Text carrying "[D]" is a server message: every "[D]" occurrence is removed and the
+			// rest is shown as is. Example: "[D]ERR_X" is shown as "ERR_X".
+			if( in_string.Contains( "[D]" ) )
+			{
+				return( in_string.Replace( "[D]", string.Empty ) );
+			}
 			return( LocalizationManager.Get( in_string ) );
 		}
 	}
