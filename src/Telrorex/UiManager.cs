@@ -98,7 +98,7 @@ namespace Telrorex
         /// </summary>
         protected override int getUILayerMask()
         {
-            return 33562368;
+            return 16785152;
         }
 
     }
