@@ -56,6 +56,10 @@ namespace Telrorex
 				{
 					m_subMissionArray[i].Initialize(stage_data.sub_mission_list[i]);
 				}
+				for (int i = count; i < m_subMissionArray.Length; i++)
+				{
+					m_subMissionArray[i].Initialize();
+				}
 
 				//! アイコンを更新
 				if (m_stageCell != null)
