@@ -57,8 +57,8 @@ namespace Telrorex
 			if( !PuzzleCursor.isCaptured )
 			{
 				float threshold = RuleDefinition.flow.m_swipePaging.m_showSignThreshold;	//ターゲット座標
-				// Shown only when no touchable piece sits below the threshold height.
-				bool do_show = !PuzzleRiver.GetTouchablePieceList().Exists( p => p.transform.position.y < threshold );	//このしきい値より低い位置に１つでも駒があったら表示
+				// Shown when any touchable piece sits below the threshold height.
+				bool do_show = PuzzleRiver.GetTouchablePieceList().Exists( p => p.transform.position.y < threshold );	//このしきい値より低い位置に１つでも駒があったら表示
 
 				var state = m_animator.GetCurrentAnimatorStateInfo( 0 );
 				if( do_show )
