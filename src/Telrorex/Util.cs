@@ -1103,8 +1103,8 @@ namespace Telrorex
 
 			public void UnloadReq()
 			{
-				// Only unloads what LoadReq requested and Initialize loaded.
-				if(!string.IsNullOrEmpty(m_requestedFile) && m_prefab != null)
+				// Only unloads what LoadReq requested.
+				if(!string.IsNullOrEmpty(m_requestedFile))
 				{
 					Framework.AssetBundleManager.UnloadFile(m_requestedFile);
 					m_requestedFile = null;
