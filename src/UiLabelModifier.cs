@@ -78,7 +78,7 @@ public class UiLabelModifier : UnityEngine.MonoBehaviour
     /// </summary>
     void Modify()
 	{
-		if(hasModifed)
+		if(hasModifed || !UnityEngine.Application.isPlaying)
 			return;
 
 		hasModifed = true;

@@ -30,6 +30,7 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return s_persistentDataPath; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
 		public static string version { get { return "1.0"; } }
 		public static string identifier { get { return "com.example.telrorex"; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
