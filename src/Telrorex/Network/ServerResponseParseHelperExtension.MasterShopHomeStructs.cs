@@ -5,11 +5,12 @@ using System.Text;
 namespace Telrorex.Network
 {
 	/// <summary>
-	/// Struct parsers that the response parsers of pieces .23 to .27 call and no other piece defines:
+	/// Struct parsers that the response parsers of the home screen, master data, shop and billing,
+	/// account and friends, and character, gacha and event pieces call and no other piece defines:
 	/// the master data rows, the shop products, and the home screen's login bonus, cast ranking,
 	/// friend ranking event and weekly ranking reset, in the form and with the logging of
 	/// ServerResponseParseHelperExtension.cs. ParseStructArray_EventRankingData reads each row with
-	/// the core that .22.cs defines for the single form.
+	/// the core that ServerResponseParseHelperExtension.Structs.cs defines for the single form.
 	/// </summary>
 	public static partial class ServerResponseParseHelperExtension
 	{
