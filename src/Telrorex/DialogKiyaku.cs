@@ -58,16 +58,16 @@ namespace Telrorex
 					float height = vertices[3] - vertices[1];
 					// Center of the drawn area in label space, e.g. x from -100 to 300 gives 100,
 					// then shifted by the label's local position into the parent panel's space.
-					float denominator = (vertices[2] + vertices[0]) * 0.5f;
-					float molecule = (vertices[3] + vertices[1]) * 0.5f;
+					float centerX = (vertices[2] + vertices[0]) * 0.5f;
+					float centerY = (vertices[3] + vertices[1]) * 0.5f;
 					Vector3 v = label.transform.localPosition;
-					denominator += v.x;
-					molecule += v.y;
+					centerX += v.x;
+					centerY += v.y;
 
 					// The collider sits on the label's parent panel, so each panel prefab must
 					// carry a BoxCollider.
 					BoxCollider collider = label.transform.parent.GetComponent<BoxCollider>();
-					collider.center = new Vector3(denominator, molecule, 0);
+					collider.center = new Vector3(centerX, centerY, 0);
 					collider.size = new Vector3(width, height, 0);
 				}
 			}
