@@ -43,13 +43,13 @@ public class UiLabelModifier : UnityEngine.MonoBehaviour
         paramMap.Clear();
 
 		// Only the first entry per language counts; later duplicates are ignored.
-		for(int i = parameters.Length, n = 0; n < i; ++n)
+		for(int count = parameters.Length, i = 0; i < count; ++i)
 		{
-			string languageKey = LocalizationManager.language_names[(int)parameters[n].language];
+			string languageKey = LocalizationManager.language_names[(int)parameters[i].language];
 
 			if(!paramMap.ContainsKey(languageKey))
 			{
-				paramMap.Add(languageKey, parameters[n]);
+				paramMap.Add(languageKey, parameters[i]);
 			}
 		}
 	}
@@ -83,11 +83,11 @@ public class UiLabelModifier : UnityEngine.MonoBehaviour
 
 		hasModifed = true;
 
-        string v = Localization.language;
+        string language = Localization.language;
         Parameter p;
 
 		// Languages with no parameter entry leave the label unchanged.
-		if(paramMap.TryGetValue(v, out p))
+		if(paramMap.TryGetValue(language, out p))
 		{
             label.spacingX += p.spacingX;
             label.spacingY += p.spacingY;

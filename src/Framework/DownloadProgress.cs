@@ -161,8 +161,8 @@ public class DownloadProgress : UiWindow
 			if ( m_AllDataNum > 0 ) {
 				// The remaining count is taken from the total. For example, m_DataNum 10,
 				// Progresss 4 and m_AllDataNum 50 give 44/50, or 0.88.
-				float prevDataNum = Mathf.Max( 0, m_DataNum - Progresss );
-				float currentDataNum = ( m_AllDataNum - prevDataNum );
+				float remainingDataNum = Mathf.Max( 0, m_DataNum - Progresss );
+				float currentDataNum = ( m_AllDataNum - remainingDataNum );
 				sliderValue = currentDataNum / m_AllDataNum;
 
 				// カウント更新

@@ -43,7 +43,7 @@ namespace Framework
         private HTTP.Request oRequest = null;
         private Dictionary<string, string> oWebHeaderCollection = null;
         private CookieCollection oCookieCollection = null;
-        private Exception		stException;
+        private Exception		oException;
         private string			stReturn;
         private HttpStatusCode	oHttpStatusCode = HttpStatusCode.OK;
 		private bool m_TimeoutFlg = false;
@@ -121,7 +121,7 @@ namespace Framework
             case Phase.RequestWait:
                 m_accessWaitCount += Time.unscaledDeltaTime;
                 if (m_accessWaitCount >= m_accessWaitTime) {
-                    stException = null;
+                    oException = null;
 					m_TimeoutFlg = false;
                     ePhase = Phase.Request;
                 }
@@ -140,7 +140,7 @@ namespace Framework
                 break;
 
             case Phase.Wait:
-                if (stException != null) {
+                if (oException != null) {
                     ePhase = Phase.Error;
                 } else if (eHTTPPhase == HTTPPhase.Complete) {
                     ePhase = Phase.Done;
@@ -168,8 +168,8 @@ namespace Framework
             case Phase.Error:
                 {
                     if (oWebRequest != null) {
-						if (stException != null) {
-							oWebRequest.Exception = stException;
+						if (oException != null) {
+							oWebRequest.Exception = oException;
 						}
 						else {
 							oWebRequest.Exception = new System.Exception("error");
@@ -335,7 +335,7 @@ namespace Framework
                 oRequest.Send();
                 eHTTPPhase = HTTPPhase.Busy;
             } catch (Exception e) {
-                stException = e;
+                oException = e;
                 eHTTPPhase = HTTPPhase.Error;
             }
             if (eHTTPPhase == HTTPPhase.Error) {
@@ -346,7 +346,7 @@ namespace Framework
             while (!oRequest.isDone) {
                 if (oRequest.exception != null) {
                     // ネットワークエラー
-                    stException = oRequest.exception;
+                    oException = oRequest.exception;
                     eHTTPPhase = HTTPPhase.Error;
                 }
                 if (eHTTPPhase == HTTPPhase.Error) {
@@ -394,7 +394,7 @@ namespace Framework
                         }
                 }
             } catch (Exception e) {
-                stException = e;
+                oException = e;
                 eHTTPPhase = HTTPPhase.Error;
             }
 
