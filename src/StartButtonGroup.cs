@@ -33,15 +33,13 @@ public class StartButtonGroup : MonoBehaviour
 	/// </summary>
 	public void SetStartButton(GameObject go)
 	{
-		UIButton b = go.GetComponentInChildren<UIButton>();
-		this.startButton = b;
+		this.startButton = go.GetComponentInChildren<UIButton>();
 		go.transform.SetParent(grid.transform);
 	}
 
 	public void SetStartLoginButton(GameObject go)
 	{
-		UIButton b = go.GetComponentInChildren<UIButton>();
-		this.startLoginButton = b;
+		this.startLoginButton = go.GetComponentInChildren<UIButton>();
 		go.transform.SetParent(grid.transform);
 	}
 

@@ -300,10 +300,7 @@ namespace Framework
                 else
                 {
                     // POSTでリクエスト発行処理.
-                    byte[] reqBytes = null;
-                    reqBytes = abDataForPostData;
-
-                    oRequest = new HTTP.Request("POST", URL, reqBytes);
+                    oRequest = new HTTP.Request("POST", URL, abDataForPostData);
                     oRequest.headers.Set("Content-Type", "application/x-www-form-urlencoded");
                     oRequest.headers.Set("Content-Length", abDataForPostData.Length.ToString());
                 }

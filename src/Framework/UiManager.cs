@@ -248,7 +248,7 @@ namespace Framework
 				return null;
 			}
 			check_scene();
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate(in_prefab, in_parent);
+			GameObject obj = UnityEngine.Object.Instantiate(in_prefab, in_parent);
 			if (in_parent != null)
 			{
 				layerCheck(in_parent.gameObject, obj);
@@ -416,7 +416,7 @@ namespace Framework
 		{
 			check_scene();
 			Transform parent = GetPanel(in_panel).transform;
-			GameObject obj = (GameObject)UnityEngine.Object.Instantiate(in_prefab, parent);
+			GameObject obj = UnityEngine.Object.Instantiate(in_prefab, parent);
 			layerCheck(parent.gameObject, obj);
 
 			UiWindow ui = obj.GetComponent<UiWindow>();
