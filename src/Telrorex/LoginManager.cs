@@ -85,7 +85,7 @@ public class LoginManager : SingletonBase<LoginManager> {
 
     string                                                 device_id = SystemInfo.deviceModel;
     // Platform code sent to the server: 2 for Android, 1 for anything else.
-    int                                                    platform = (Application.platform == RuntimePlatform.Android ? 2 : 1);
+    int                                                    platform = (Application.platform == RuntimePlatform.Android ? (int)Telrorex.Network.GameDef.ePLATFORM.ANDROID : (int)Telrorex.Network.GameDef.ePLATFORM.IOS);
     int                                                    register_route = 0;
     if(Singleton<SysNoahFacade>.Instance != null)
       if(Singleton<SysNoahFacade>.Instance.CommitResultState == NoahUnity.Noah.ResultState.NOAH_RESULT_COMMIT_STATE_SUCCESS)
@@ -147,7 +147,7 @@ public class LoginManager : SingletonBase<LoginManager> {
     if (String.IsNullOrEmpty(SaveContext.uuid))
       yield return StartCoroutine(SaveContext.PrepareUUID());
 
-    int                                                   platform = (Application.platform == RuntimePlatform.Android ? 2 : 1);
+    int                                                   platform = (Application.platform == RuntimePlatform.Android ? (int)Telrorex.Network.GameDef.ePLATFORM.ANDROID : (int)Telrorex.Network.GameDef.ePLATFORM.IOS);
 
     comm.RequestComm(
       Telrorex.Network.GameLoginRequest.Create

@@ -410,9 +410,9 @@ namespace Telrorex
 		// チュートリアルチャレンジが終わったか（2、4、8、32、64ビットが立っている事）
 		public bool CheckTutorialFlagChallengeAll()
 		{
-			// 0x6E is 2+4+8+32+64 = 110, which is bits 1, 2, 3, 5 and 6. Bits 0 and 4 are ignored
+			// TutorialChallengeAllFlags is 2+4+8+32+64 = 110 (0x6E), which is bits 1, 2, 3, 5 and 6. Bits 0 and 4 are ignored
 			// here, and every one of the five must be set for this to return true.
-			return ((user_data.tutorial_flag & 0x6EL) == 0x6EL);
+			return ((user_data.tutorial_flag & Constants.TutorialChallengeAllFlags) == Constants.TutorialChallengeAllFlags);
 		}
 
 		public class tutorial_data_t

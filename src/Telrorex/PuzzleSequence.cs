@@ -941,7 +941,7 @@ namespace Telrorex
 			foreach( var piece in PuzzleRiver.GetTouchablePieceList() ) {
 				// Kind ids of 10000 and above mark special pieces and are cast directly to their
 				// special kind.
-				if( piece.kindId >= 10000 ) {
+				if( piece.kindId >= PieceParam.c_specialKindIdMin ) {
 					PieceParam.eSpecialKindID special_kind_id = (PieceParam.eSpecialKindID)(piece.kindId);
 					if( special_piece_dict.ContainsKey( special_kind_id ) ) {
 						++special_piece_dict[special_kind_id];

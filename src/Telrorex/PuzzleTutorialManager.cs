@@ -530,7 +530,7 @@ namespace Telrorex
 		{
 			show_arrow(
 					UiSkillGauge.Instance.m_tutorialArrowTargetArray[ (int)RuleManager.skillButtonPosition ].position,
-					( (int)RuleManager.skillButtonPosition == 0 ) ? 35f : -35f );
+					( RuleManager.skillButtonPosition == RuleManager.eSkillButtonPosition.Left ) ? 35f : -35f );
 		}
 
 		private void hide_arrow()
@@ -2768,7 +2768,7 @@ namespace Telrorex
 			yield return routine_good_common();
 
 			// 磁石以外ポンっ
-			List< PuzzlePiece > erase_piece_list = PuzzleRiver.GetTouchablePieceList().FindAll( p => p.kindId != 10002 );
+			List< PuzzlePiece > erase_piece_list = PuzzleRiver.GetTouchablePieceList().FindAll( p => p.kindId != (int)PieceParam.eSpecialKindID.MagnetBomb );
 			if( erase_piece_list.Count > 0 )
 			{
 				PuzzlePiece.EraseOnSuccess( erase_piece_list, 0f, PuzzleContainer.GetPrefab( PuzzleContainer.ePrefab.EfcErase ), PuzzlePiece.eScoreDispType.Individual, 0 );

@@ -583,8 +583,8 @@ namespace Telrorex
                         // still ends.
                         switch(response.res_code)
                         {
-                        case 107000:
-                        case 107010:
+                        case Telrorex.Network.ResCode.ATOM_SERVER_CONNECTION_ERROR:
+                        case Telrorex.Network.ResCode.ATOM_REWARD_INTERNAL_ERROR:
                             if(inviteResultCallback != null)
                             {
                                 inviteResultCallback(false);

@@ -822,10 +822,10 @@ public class TelrorexHome : UiWindow
 	public string convert_RankingPosition(int value)
 	{
 		string ret = value.ToString();
-		int num = LocalizationManager.GetLanguageId();
-		switch(num)
+		int languageId = LocalizationManager.GetLanguageId();
+		switch(languageId)
 		{
-		case 1:
+		case (int)GameDef.eLANGUAGE.EN:
 			string unit = LocalizationManager.Get ("HOME_UNIT_TH");
 			// The suffix follows only the last digit: 21 gets the "ST" text and 22 the "ND" text.
 			// Other languages place the value through the HOME_UNIT text instead.
@@ -840,12 +840,12 @@ public class TelrorexHome : UiWindow
 			}
 			ret = value + unit;
 			break;
-		case 4:
+		case (int)GameDef.eLANGUAGE.TH:
 			string unit_3 = LocalizationManager.Get ("HOME_UNIT");
 			ret = ( unit_3 + " " + value.ToString());
 			break;
-		case 2:
-		case 3:
+		case (int)GameDef.eLANGUAGE.SC:
+		case (int)GameDef.eLANGUAGE.TC:
 			string unit_2 = LocalizationManager.Get ("HOME_UNIT");
 			ret = string.Format (unit_2, value);
 			break;
@@ -1138,7 +1138,7 @@ public class TelrorexHome : UiWindow
 		CastRankingInfo data = TelrorexComm.networkData.castRankingInfo;
 		// Status 1 shows the running-ranking layout. Any other value shows the totalization
 		// layout.
-		if(data != null && data.status == 1) {
+		if(data != null && data.status == (int)GameDef.eCAST_RANKING_STATUS.ACTIVE) {
 			m_castRanking.normalRoot.SetActive(true);
 			m_castRanking.totalizationRoot.SetActive(false);
 		}

@@ -36,7 +36,7 @@ namespace Telrorex
         IEnumerator Start()
         {
             // テキスト言語変更
-            if ((langId > 0) && (langId < 5)) {
+            if ((langId > 0) && (langId < (int)Telrorex.Network.GameDef.eLANGUAGE.MAX)) {
                 Framework.LocalizationManager.language = language_names [langId];
                 yield return StartCoroutine(LocalizeFontHelper.Instance.PreUpdateLanguageId());
                 yield return StartCoroutine(LocalizeFontHelper.Instance.PostUpdateLanguageId());
@@ -53,7 +53,7 @@ namespace Telrorex
         IEnumerator coroutin_UpdateText () {
             while (true) {
                 // テキスト言語変更
-                if (langId != langId_Old && (langId > 0) && (langId < 5)) {
+                if (langId != langId_Old && (langId > 0) && (langId < (int)Telrorex.Network.GameDef.eLANGUAGE.MAX)) {
                     langId_Old = langId;
                     Framework.LocalizationManager.language = language_names [langId];
                     yield return StartCoroutine (LocalizeFontHelper.Instance.PreUpdateLanguageId ());

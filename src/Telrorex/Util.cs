@@ -649,7 +649,7 @@ namespace Telrorex
 		}
 
 		public static int currentAppStore() {
-			return 2;
+			return (int)Network.GameDef.eAPP_STORE.GOOGLE_PLAY;
 		}
 
 	    /// <summary>

@@ -146,7 +146,7 @@ public static class SE {
     /// </summary>
     public static Params GetParam( eSE_ID id ) {
       int idx = (int)id - 1;
-      if( (int)id == 0 )                             return null; // idx == -1
+      if( id == eSE_ID.None )                         return null; // idx == -1
       // A negative id other than 0 gives a negative idx that this check does not catch, so
       // array[idx] would throw.
       if( array.Count <= idx )                       return null; // プログラミングミス
