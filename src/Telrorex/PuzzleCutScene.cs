@@ -301,9 +301,9 @@ namespace Telrorex
       // ストーリーの時だけ。キャラの立ち絵を使う
       if (m_currentBgAnimType == BgAnimType.FairyTale) {
         // For stories the story id is also the key into the atlas map.
-        int charaId = GetFairytaleAtlasId(m_currentBgAnimId);
-        if (charaId >= 0) {
-          PuzzleContainer.AssetBundle.AddRequest( get_atlas_prefab_filename(charaId) );
+        int atlasId = GetFairytaleAtlasId(m_currentBgAnimId);
+        if (atlasId >= 0) {
+          PuzzleContainer.AssetBundle.AddRequest( get_atlas_prefab_filename(atlasId) );
         }
       }
       
@@ -316,8 +316,8 @@ namespace Telrorex
       
       // リクエスト
       foreach( eAct act in System.Enum.GetValues(typeof(eAct)) ) {
-        string acbFilename = get_bg_anim_prefab_filename(act);
-        PuzzleContainer.AssetBundle.AddRequest( acbFilename );
+        string prefabFilename = get_bg_anim_prefab_filename(act);
+        PuzzleContainer.AssetBundle.AddRequest( prefabFilename );
       }
 
       // BGM
@@ -341,9 +341,9 @@ namespace Telrorex
       
       // リクエスト
       foreach( eAct act in System.Enum.GetValues(typeof(eAct)) ) {
-        string acbFilename = get_prerelease_obj_filename(act);
-        if (!string.IsNullOrEmpty(acbFilename)) {
-          PuzzleContainer.AssetBundle.AddRequest( acbFilename );
+        string prefabFilename = get_prerelease_obj_filename(act);
+        if (!string.IsNullOrEmpty(prefabFilename)) {
+          PuzzleContainer.AssetBundle.AddRequest( prefabFilename );
         }
       }
     }

@@ -2287,9 +2287,9 @@ namespace Telrorex
 			
 			bool be_open_curtain	= false;
 			bool be_show_message	= false;
-			HomeGacha.Event = ( gacha_id ) =>
+			HomeGacha.Event = ( gacha_event ) =>
 			{
-				switch( gacha_id )
+				switch( gacha_event )
 				{
 					case HomeGacha.eEvent.OnAppearCharacter:
 						be_open_curtain = true;

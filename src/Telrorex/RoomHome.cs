@@ -108,7 +108,7 @@ namespace Telrorex
             public void Create(RoomDef.eMenuButtonSet in_menuButtonSet)
             {
                 m_currentMenuButtonSet = in_menuButtonSet;
-                var route = m_buttonSetArray[(int)in_menuButtonSet];
+                var buttonSet = m_buttonSetArray[(int)in_menuButtonSet];
 
                 button_pos_t pos = null;
 
@@ -117,7 +117,7 @@ namespace Telrorex
                 {
                     // Initialize has sorted m_buttonPosArray, so the first match is the tightest
                     // fit; a set of 3 buttons skips a 2-slot layout and takes a 4-slot one.
-                    if(b.m_posArray.Length >= route.m_buttonArray.Length)
+                    if(b.m_posArray.Length >= buttonSet.m_buttonArray.Length)
                     {
                         pos = b;
                         break;
@@ -133,11 +133,11 @@ namespace Telrorex
 
                 // Caps the loop at the smaller of slot count and button count, so neither array is
                 // indexed past its end.
-                var count = Mathf.Min(pos.m_posArray.Length, route.m_buttonArray.Length);
+                var count = Mathf.Min(pos.m_posArray.Length, buttonSet.m_buttonArray.Length);
 
                 for (var i = 0; i < count; i++)
                 {
-                    var b = route.m_buttonArray[i];
+                    var b = buttonSet.m_buttonArray[i];
 
                     // None leaves its slot empty, but the index still advances, so later buttons
                     // keep their own slot positions.

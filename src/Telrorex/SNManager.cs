@@ -1401,17 +1401,17 @@ namespace Telrorex
             }
             else if(string.IsNullOrEmpty(m_account_id) == false)
             {
-                var go = Framework.UiManager.CreateDialog(UiDialogFactory.getPrefab("DialogLinkSN"), Framework.UiManager.ePanel.Front, false, Framework.UiManager.TAG_RESIDENT, null);
-                var scr = go.Instance.GetComponent<DialogLinkSN>();
-                scr.title = "Link Option";
+                var handle = Framework.UiManager.CreateDialog(UiDialogFactory.getPrefab("DialogLinkSN"), Framework.UiManager.ePanel.Front, false, Framework.UiManager.TAG_RESIDENT, null);
+                var dialog = handle.Instance.GetComponent<DialogLinkSN>();
+                dialog.title = "Link Option";
                 // The dialog is polled every frame until the player makes a choice. It is closed
                 // before the chosen flow runs.
-                while(scr.choice == DialogLinkSN.Choice.NONE)
+                while(dialog.choice == DialogLinkSN.Choice.NONE)
                 {
                     yield return null;
                 }
-                DialogLinkSN.Choice choice = scr.choice;
-                scr.Close();
+                DialogLinkSN.Choice choice = dialog.choice;
+                dialog.Close();
 
                 if(choice == DialogLinkSN.Choice.SWITCH)
                 {

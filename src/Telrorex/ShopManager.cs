@@ -6,17 +6,17 @@ using Telrorex.Network;
 namespace Telrorex {
 	/// <summary>
 	/// Opens the money shop and shows a dialog when the player does not have enough currency.
-	/// is_active counts how many times the shop has been opened without being closed.
+	/// m_openCount counts how many times the shop has been opened without being closed.
 	/// </summary>
 	public class ShopManager : SingletonBase<ShopManager> {
 		[SerializeField]
 		private GameObject m_ShopMoneyPrefab = null;
 
-		private int is_active = 0;
+		private int m_openCount = 0;
 
 		private bool isShopActive
 		{
-			get { return is_active > 0; }
+			get { return m_openCount > 0; }
 		}
 
 		protected override void OnSingletonAwake() {
@@ -45,7 +45,7 @@ namespace Telrorex {
 		/// Has to be called once for each OpenShop. Otherwise IsShopActive stays true.
 		/// </summary>
 		public static void SetShopClose() {
-			SingletonBase<ShopManager>.Instance.is_active--;
+			SingletonBase<ShopManager>.Instance.m_openCount--;
 		}
 
 		public IEnumerator OpenLackMoneyProcess( HomeShopMoney.eShopType in_type, UiManager.ePanel in_panel = UiManager.ePanel.Middle ) {
@@ -54,7 +54,7 @@ namespace Telrorex {
 
 		private void open_shop( HomeShopMoney.eShopType in_type, UiManager.ePanel in_panel, bool in_home )
 		{
-			is_active++;
+			m_openCount++;
 
 			UiManager.CommandOption option = new UiManager.CommandOption();
 			option.panel = in_panel;

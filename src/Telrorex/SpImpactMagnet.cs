@@ -67,8 +67,8 @@ namespace Telrorex
 			RuleDefinition.piece_t.magnet_param_t param = RuleDefinition.Instance.m_piece.m_magnetParam;
 			GameObject efcMoveObj = PuzzleContainer.CreateByPool(PuzzleContainer.ePrefab.UiEfcMagnet, PoolManager.ePOOL_TYPE.OBJECT, UiManager.ePanel.MiddleLow);
 			SpImpactMagnet magnet = efcMoveObj.GetComponent<SpImpactMagnet>();
-			List<PuzzlePiece> m_pieceList = PuzzleRiver.GetTouchablePieceList(in_position, param.m_range);
-			magnet.begin(in_position, m_pieceList, in_scoreRatio);
+			List<PuzzlePiece> piece_list = PuzzleRiver.GetTouchablePieceList(in_position, param.m_range);
+			magnet.begin(in_position, piece_list, in_scoreRatio);
 		}
 
 		private void begin(Vector2 in_position, List<PuzzlePiece> in_pieceList, float in_scoreRatio)

@@ -941,9 +941,9 @@ public class TelrorexHome : UiWindow
 		center.CenterOn(wrap_tf.GetChild(0));
 
 		// ランプ追加.
-		Transform transform = m_lampGrid.transform;
+		Transform lamp_grid = m_lampGrid.transform;
 		for(int count = 0; count < m_banner_num; ++count) {
-			GameObject obj = SingletonBase<UiManager>.Instance.Instantiate(m_lampPrefab, "home", transform);
+			GameObject obj = SingletonBase<UiManager>.Instance.Instantiate(m_lampPrefab, "home", lamp_grid);
 			m_lamp_base.Add(obj);
 			// Each lamp prefab must contain "banner_lamp/lamp". m_lamp indexes line up with the
 			// banner indexes.
@@ -978,8 +978,8 @@ public class TelrorexHome : UiWindow
 		// Only the lamp at lamp_num is switched on. The others are turned off only if they are
 		// currently active.
 		int index = 0;
-		foreach(Transform game_obj in m_lamp) {
-			GameObject obj = game_obj.gameObject;
+		foreach(Transform lamp in m_lamp) {
+			GameObject obj = lamp.gameObject;
 			if(index == lamp_num)
 			{
 				obj.SetActive(true);
@@ -1183,18 +1183,18 @@ public class TelrorexHome : UiWindow
 		m_mailBadge.SetNumber(network.presentNum);
 		m_invitationBadge.SetNumber(network.invitationNum);
 		
-		List<CharacterData> row_Owns = TelrorexComm.networkData.ownCharacterDataList;
+		List<CharacterData> own_chara_list = TelrorexComm.networkData.ownCharacterDataList;
 		
 		// キャスト一覧.
 		bool notice_flag = ( !network.CheckTutorialFlag(GameDef.eTUTORIAL_FLAG_TYPE.CHARACTER_MAIN) 
-			|| (!network.CheckTutorialFlag(GameDef.eTUTORIAL_FLAG_TYPE.CHARACTER_SUB) && row_Owns.Count > 1));
+			|| (!network.CheckTutorialFlag(GameDef.eTUTORIAL_FLAG_TYPE.CHARACTER_SUB) && own_chara_list.Count > 1));
 			
 		// 新キャラフラグだったら、No1 バッヂ.
-		if (!notice_flag) notice_flag = row_Owns.Exists(d => d.new_flg == 1);
+		if (!notice_flag) notice_flag = own_chara_list.Exists(d => d.new_flg == 1);
 		// キャラストーリー.
-		if (!notice_flag) notice_flag = row_Owns.Exists(d => d.new_story_flg == 1);
+		if (!notice_flag) notice_flag = own_chara_list.Exists(d => d.new_story_flg == 1);
 		// 上限解放.
-		if (!notice_flag) notice_flag = row_Owns.Exists(d => d.level_cap.put_on == 1);
+		if (!notice_flag) notice_flag = own_chara_list.Exists(d => d.level_cap.put_on == 1);
 		m_castListBadge.SetNotice(notice_flag);
 		
 		// ガチャ.

@@ -121,17 +121,17 @@ namespace Telrorex
 
 		void set_fever(bool in_onoff)
 		{
-			UiFigure[] newFigure = null;
+			UiFigure[] inactiveFigureArray = null;
 			if (in_onoff) {
 				// Only the inactive set is hidden here; the active set is expected to be shown by
 				// SetFigureArray when it redraws.
 				m_activeFigureArray = m_feverArray;
-				newFigure = m_normalArray;
+				inactiveFigureArray = m_normalArray;
 			}else{
 				m_activeFigureArray = m_normalArray;
-				newFigure = m_feverArray;
+				inactiveFigureArray = m_feverArray;
 			}
-			System.Array.ForEach(newFigure
+			System.Array.ForEach(inactiveFigureArray
 									, (e) =>
 									{
 										e.m_rootObj.SetActive(false);

@@ -57,8 +57,8 @@ namespace Telrorex
             string explanationEx = string.Format( explanation, RuleDefinition.act.GetScoreRatio( PuzzleCutScene.eAct.Revue ) );
             set_text( m_explanationLabel, explanationEx );
 
-            int char_id = CommonContainer.GetSpriteId( Telrorex.TelrorexComm.currentCharaId );
-            CommonContainer.SetSpriteName( m_faceIconSprite, char_id );
+            int sprite_id = CommonContainer.GetSpriteId( Telrorex.TelrorexComm.currentCharaId );
+            CommonContainer.SetSpriteName( m_faceIconSprite, sprite_id );
             
             set_progress( m_totalTime, m_progressTime );
             if( in_isAnimation )
