@@ -81,9 +81,8 @@ namespace Tests
 	}
 	/// <summary>
 	/// The jobs of Home and its menu, through the program as started (HostSession) against the server stand-in, each
-	/// on a new player onboarded through the game: the start-up popups (J13), events (J14), rankings (J15), missions
-	/// (J16), the cast (J17), the room (J19), options (J20), language (J21), rename (J22), web pages (J23), personal
-	/// data and awards (J24), social login (J25) and invites (J26).
+	/// on a new player onboarded through the game: the start-up popups, events, rankings, missions, the cast, the
+	/// room, options, language, rename, web pages, personal data and awards, social login and invites.
 	/// </summary>
 	public class JobsHome
 	{

@@ -110,9 +110,9 @@ namespace Tests
 			return long.Parse(in_text.Replace(",", ""));
 		}
 
-		// ---- J4 ----
+		// ---- a stage ----
 
-		/// <summary>J4: a stage from Home's Play button: the round (a chain on the board), the time-up and its bonus, the result windows
+		/// <summary>A stage from Home's Play button: the round (a chain on the board), the time-up and its bonus, the result windows
 		/// with the score the server recorded, its play data, Share and Retry, and Home's ranking and coins after it.</summary>
 		[Fact]
 		public void StagePlayedFromHomeEndsInItsResultAndTheRanking()
@@ -160,7 +160,7 @@ namespace Tests
 			Assert.Equal(coins + Number(Label(result, "m_acquisitionCoin")), Number(Label(s.screen, "m_coinLabel")));
 		}
 
-		/// <summary>J4's items: a checked item is paid from the coins shown and unchecking gives them back; one dearer than the
+		/// <summary>A stage's items: a checked item is paid from the coins shown and unchecking gives them back; one dearer than the
 		/// coins left is refused with the coin shortage dialog; the round starts with the time item's ten seconds more, the
 		/// result has the score item's ten percent, and the server has taken the items' price.</summary>
 		[Fact]
@@ -316,9 +316,9 @@ namespace Tests
 			Assert.Equal(diamonds - price, int.Parse(Label(s.screen, "m_cpLabel")));
 		}
 
-		// ---- J6 ----
+		// ---- the pause menu ----
 
-		/// <summary>J6: the pause menu holds the round (its clock stands), keeps the volume the slider set for the next
+		/// <summary>The pause menu holds the round (its clock stands), keeps the volume the slider set for the next
 		/// round, continues the round, opens when another app comes in front, and quits the round to Home without a
 		/// result.</summary>
 		[Fact]
@@ -353,9 +353,9 @@ namespace Tests
 			Assert.Equal("3", Label(s.Tap("PauseButton"), "m_volumeLabelBGM"));
 		}
 
-		// ---- J5 ----
+		// ---- a round cut off ----
 
-		/// <summary>J5: the app closed while a round was loading (the play's id stays saved on the device): at the next
+		/// <summary>The app closed while a round was loading (the play's id stays saved on the device): at the next
 		/// start Home asks to play it again; No (or Back) asks whether to give it up, and No (or Back) there asks again; giving it up goes on
 		/// at Home and is not asked again; Yes starts the round, after which nothing is asked.</summary>
 		[Fact]
@@ -410,9 +410,9 @@ namespace Tests
 			File.WriteAllText(file, JsonSerializer.Serialize(prefs));
 		}
 
-		// ---- J18 ----
+		// ---- a cast's story ----
 
-		/// <summary>J18: a cast's story, from its info window in the character list: locked for a cast whose story no round
+		/// <summary>A cast's story, from its info window in the character list: locked for a cast whose story no round
 		/// has played to the revue; the main cast's (whose first round reached it) plays in the story player under its
 		/// title, which ends back at the character list, as does leaving it from its pause menu.</summary>
 		[Fact]

@@ -12,8 +12,8 @@ namespace Tests
 {
 	/// <summary>
 	/// The money jobs, through the program as started (HostSession) against the server stand-in, each on a new player
-	/// onboarded through the game: the gacha (J7) and its daily gold gacha, the shops (J8), purchase info (J9), the
-	/// point shop (J10), hearts (J11) and the mailbox with its codes (J12).
+	/// onboarded through the game: the gacha and its daily gold gacha, the shops, purchase info, the
+	/// point shop, hearts and the mailbox with its codes.
 	/// </summary>
 	public class JobsShop
 	{

@@ -8,8 +8,8 @@ namespace Tests
 {
 	/// <summary>
 	/// The start of the game as a player meets it, through the program as started (HostSession) against the server
-	/// stand-in: a new player's onboarding (J2), a returning player's way to Home (J1), the lessons from Home and the
-	/// menu (J3), the Back key at Home (J28), and the start's login branches that the checks in force stand behind.
+	/// stand-in: a new player's onboarding, a returning player's way to Home, the lessons from Home and the
+	/// menu, the Back key at Home, and the start's login branches that the checks in force stand behind.
 	/// </summary>
 	public class JobsStart
 	{
@@ -159,7 +159,7 @@ namespace Tests
 			Assert.Equal("Bob", JobsPuzzle.Label(s.screen, "m_nameLabel"));
 		}
 
-		/// <summary>J29 and the title's take-over, the start held at the title (its data loads at `load`): the take-over
+		/// <summary>The cache clear and the title's take-over, the start held at the title (its data loads at `load`): the take-over
 		/// offers the networks to sign in with and Return closes it; the cache clear keeps everything on No, and on Yes
 		/// deletes the master data, the downloads and the web textures and goes back to the start, which downloads the data
 		/// again and reaches Home.</summary>

@@ -190,7 +190,7 @@ namespace Telrorex.ServerStandIn
 				}
 				CharacterBase cb = m_data.Character(oc.character_id);
 				Level skill = SkillLevel(oc);
-				Gacha tutorial = new Gacha { gacha_group_id = 1, name = "", gacha_type = 1, info = "" };
+				Gacha tutorial = new Gacha { gacha_group_id = 1, name = "", gacha_type = GACHA_TYPE_NORMAL, info = "" };
 				foreach (int id in rules.tutorial_characters)
 				{
 					tutorial.lineup.Add(new GachaItem { prize_type = PRIZE_CHARACTER, prize_id = id, prize_num = 1, rarity = Rarity(id), weight = 1 });
