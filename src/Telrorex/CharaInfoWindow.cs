@@ -427,22 +427,22 @@ public class CharaInfoWindow : UiWindow
     /// <summary>
     /// ボタンを大きくする
     /// </summary>
-    /// <param name="numb">Numb.</param>
-    private void highlightButton(int numb)
+    /// <param name="index">Index of the skill button.</param>
+    private void highlightButton(int index)
     {
 
         // スキルのボタン表示は最大６個なので
         // それ以上表示の時は除外
-        if ( numb > 6 )
+        if ( index > 6 )
         {
             return;
         }
 
-        foreach ( GameObject skilscl in m_skillButton )
+        foreach ( GameObject skillButton in m_skillButton )
         {
-            skilscl.transform.localScale = new Vector3( 1.0f, 1.0f, 1.0f );
+            skillButton.transform.localScale = new Vector3( 1.0f, 1.0f, 1.0f );
         }
-        m_skillButton[numb].transform.localScale = new Vector3( 1.3f, 1.3f, 1.3f );
+        m_skillButton[index].transform.localScale = new Vector3( 1.3f, 1.3f, 1.3f );
     }
 
 

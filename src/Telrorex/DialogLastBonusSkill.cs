@@ -61,21 +61,21 @@ namespace Telrorex
 			foreach(score_range_t scoreRange in m_scoreRangeArray)
 			{
 				// Out-of-range indices clamp to the list ends.
-				int index = in_scoreList[Mathf.Clamp(scoreRange.m_scoreIndex, 0, in_scoreList.Count - 1)];
-				scoreRange.m_score = index;
-				if(index < 1000000)
+				int slotScore = in_scoreList[Mathf.Clamp(scoreRange.m_scoreIndex, 0, in_scoreList.Count - 1)];
+				scoreRange.m_score = slotScore;
+				if(slotScore < 1000000)
 				{
-					scoreRange.m_label.text = string.Format("{0:#,0}", index);
+					scoreRange.m_label.text = string.Format("{0:#,0}", slotScore);
 				}
-				else if(index < 2000000)
+				else if(slotScore < 2000000)
 				{
 					// e.g. 1000015 shows as "15%".
-					scoreRange.m_label.text = string.Format("{0:#,0}", index - 1000000) + "%";
+					scoreRange.m_label.text = string.Format("{0:#,0}", slotScore - 1000000) + "%";
 				}
 				else
 				{
 					// e.g. 2000010 shows as "+10s".
-					scoreRange.m_label.text = "+" + string.Format("{0:#,0}", index - 2000000) + "s";
+					scoreRange.m_label.text = "+" + string.Format("{0:#,0}", slotScore - 2000000) + "s";
 				}
 			}
 			

@@ -144,8 +144,8 @@ namespace Telrorex
 			var _encodeColor = NGUIText.EncodeColor( m_fontColor );
 			// Wraps the text in NGUI colour markup, so the saved font colour applies while the
 			// label itself stays white.
-			var _message = string.Format( "[{0}]{1}[-]" , _encodeColor , _string );
-			return _message;
+			var _coloredText = string.Format( "[{0}]{1}[-]" , _encodeColor , _string );
+			return _coloredText;
 		}
 
 		#endregion

@@ -29,14 +29,14 @@ namespace Telrorex
 				// SNログインしていない場合は、新規アカウント作成の前にSNログイン確認
 				UiDialogHandle handle = UiManager.CreateDialog( UiDialogFactory.getPrefab( "DialogChooseLogin" )
 				                                               , UiManager.ePanel.Front, false, UiManager.TAG_RESIDENT );
-				DialogChooseLogin out_dialog = handle.Instance.GetComponent<DialogChooseLogin>();
-				out_dialog.title = "Login";
+				DialogChooseLogin dialog = handle.Instance.GetComponent<DialogChooseLogin>();
+				dialog.title = "Login";
 				// Polled once per frame until the player has picked a login method in the dialog.
-				while( !out_dialog.IsDone )
+				while( !dialog.IsDone )
 				{
 					yield return null;
 				}
-				out_dialog.Close();
+				dialog.Close();
 				// Only Facebook, Google Play and Game Center start a link; any other choice ends
 				// the routine with nothing linked.
 				if( SNManager.Instance.LoginMethod == SNManager.LoginMethodType.FACEBOOK )

@@ -82,30 +82,30 @@ namespace Telrorex
 				m_buttonPosterMission.SetActive( false );
 			}
 
-			List<int> m_missionClearList = null;
+			List<int> missionClearList = null;
 
             if ( m_isResult )
 			{
                 // リザルトなら
-				m_missionClearList = new List<int>();
+				missionClearList = new List<int>();
 				// The result list is copied, so this window never changes the manager's flag list.
-				m_missionClearList.AddRange( SingletonBase<HomeResultManager>.Instance.firstMissionClearFlagList );
+				missionClearList.AddRange( SingletonBase<HomeResultManager>.Instance.firstMissionClearFlagList );
 			}
 			else
 			{
 				// ホーム画面なら( 起動時 )
-                m_missionClearList = TelrorexComm.networkData.firstMissionClearList; 
+                missionClearList = TelrorexComm.networkData.firstMissionClearList; 
 			}
 
 
 			// クリアしているならチェックフラグを表示
-            for ( int i = 0; i < m_missionClearList.Count; ++i )
+            for ( int i = 0; i < missionClearList.Count; ++i )
             {
                 // Each index of the clear list maps to the mark at the same index; a list longer
                 // than m_clearMark throws here.
-                m_clearMark[i].SetActive( ( m_missionClearList[i] == 1 ) );
+                m_clearMark[i].SetActive( ( missionClearList[i] == 1 ) );
 
-                if( m_missionClearList[i] == 1 )
+                if( missionClearList[i] == 1 )
 				{
 					// Marks already cleared replay their in-animation at once; newly cleared ones
 					// are played later, one at a time, by co_clear.
@@ -114,15 +114,15 @@ namespace Telrorex
             }
 
 
-			Network.MissionData cwData = null;
+			Network.MissionData beginnerMission = null;
 
 			if( TelrorexComm.networkData.isBeginnerMissionComplete == false )
 			{
 				// ビギナーミッションがクリアできていない
-				cwData = TelrorexComm.networkData.beginnerMissionList[ 0 ];
+				beginnerMission = TelrorexComm.networkData.beginnerMissionList[ 0 ];
 				// Only the first beginner mission is shown; its clear value is grouped by
 				// thousands, so 12000 shows as "12,000".
-				m_beginnerMissionLabel.text = string.Format( LocalizationManager.Get( "HOME_BEGINNER_MISSION_TARGET" ), cwData.clear_value.ToString( "#,0" ) );
+				m_beginnerMissionLabel.text = string.Format( LocalizationManager.Get( "HOME_BEGINNER_MISSION_TARGET" ), beginnerMission.clear_value.ToString( "#,0" ) );
 			}
 			else
 			{

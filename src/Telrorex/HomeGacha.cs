@@ -770,19 +770,19 @@ namespace Telrorex
 		/// </summary>
 		public static string PrizeDataToName( int prize_type, int prize_id )
 		{
-			string sprite_name = string.Empty;
+			string name = string.Empty;
 
 			if(prize_type == (int)GameDef.ePRIZE_TYPE.DOLLER){		// コイン
-				sprite_name = LocalizationManager.Get("ITEM_COIN");
+				name = LocalizationManager.Get("ITEM_COIN");
 			}else if(prize_type == (int)GameDef.ePRIZE_TYPE.CHARGE){// ダイヤ
-				sprite_name = LocalizationManager.Get("ITEM_DIA");
+				name = LocalizationManager.Get("ITEM_DIA");
 			}else if(prize_type == (int)GameDef.ePRIZE_TYPE.HP){	// Heart
-				sprite_name = LocalizationManager.Get("ITEM_STAMINA");
+				name = LocalizationManager.Get("ITEM_STAMINA");
 			}else{
-				sprite_name = LocalizationManager.Get("ITEM_NAME"+prize_id);//アイテム
+				name = LocalizationManager.Get("ITEM_NAME"+prize_id);//アイテム
 			}
 
-			return sprite_name;
+			return name;
 		}
 
 		/// <summary>
@@ -791,21 +791,21 @@ namespace Telrorex
 		/// </summary>
 		public static string PrizeDataToType( int prize_type )
 		{
-			string sprite_name = string.Empty;
+			string type_name = string.Empty;
 			
 			if(prize_type == (int)GameDef.ePRIZE_TYPE.DOLLER){		// コイン
-				sprite_name = LocalizationManager.Get("ITEM_COIN");
+				type_name = LocalizationManager.Get("ITEM_COIN");
 			}else if(prize_type == (int)GameDef.ePRIZE_TYPE.CHARGE){// ダイヤ
-				sprite_name = LocalizationManager.Get("ITEM_DIA");
+				type_name = LocalizationManager.Get("ITEM_DIA");
 			}else if(prize_type == (int)GameDef.ePRIZE_TYPE.HP){	// Heart
-				sprite_name = LocalizationManager.Get ("ITEM_STAMINA");
+				type_name = LocalizationManager.Get ("ITEM_STAMINA");
 			}else if(prize_type == (int)GameDef.ePRIZE_TYPE.GACHA_ITEM){// キャラ
-				sprite_name = LocalizationManager.Get ("ITEM_CHARACTER");
+				type_name = LocalizationManager.Get ("ITEM_CHARACTER");
 			}else{
-				sprite_name = LocalizationManager.Get ("ITEM_GENERAL");//アイテム
+				type_name = LocalizationManager.Get ("ITEM_GENERAL");//アイテム
 			}
 			
-			return sprite_name;
+			return type_name;
 		}
 
 		/// <summary>

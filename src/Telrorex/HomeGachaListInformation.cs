@@ -81,12 +81,12 @@ namespace Telrorex
                     var list = this._roomItemDic[roomItemBase.rarity];
                     list.Add(new Pair<RoomItemBase, GachaLineup>(roomItemBase, gachaLineup));
                   }
-                  List<Pair<RoomItemBase, GachaLineup>> pairs2;
+                  List<Pair<RoomItemBase, GachaLineup>> rarity5Pairs;
                   //レア度5を先に表示
-                  pairs2 = _roomItemDic.ContainsKey(5) ? _roomItemDic[5] : new List<Pair<RoomItemBase, GachaLineup>>();
-                  foreach (var pair2 in pairs2)
+                  rarity5Pairs = _roomItemDic.ContainsKey(5) ? _roomItemDic[5] : new List<Pair<RoomItemBase, GachaLineup>>();
+                  foreach (var pair in rarity5Pairs)
                   {
-                    this.addItem(pair2.first, pair2.second);
+                    this.addItem(pair.first, pair.second);
                   }
                   //5以外があれば他ボタンを追加
                   if (this._roomItemDic.ContainsKey(1) || this._roomItemDic.ContainsKey(2) || this._roomItemDic.ContainsKey(3) || this._roomItemDic.ContainsKey(4))
@@ -156,11 +156,11 @@ namespace Telrorex
           // Every click pushes a new window instance.
           UiHandle handle = UiManager.CommandReq(UiManager.eCommand.Push, _RoomItemListWindowPrefab, null);
 
-          HomeGachaRoomItemList la = handle.InstanceAs< HomeGachaRoomItemList >();
+          HomeGachaRoomItemList roomItemList = handle.InstanceAs< HomeGachaRoomItemList >();
           // The dictionary is shared by reference, not copied, and it still holds the rarity-5
           // group.
-          la.Data = _roomItemDic;
-          la.Caution = LocalizationManager.Get("GACHA_SELECT_ROOM_ITEM_CAUTION");
+          roomItemList.Data = _roomItemDic;
+          roomItemList.Caution = LocalizationManager.Get("GACHA_SELECT_ROOM_ITEM_CAUTION");
         }
 
         public void addItem(int character_id, GachaLineup data)

@@ -60,9 +60,9 @@ namespace Telrorex
                 _characterRoot.SetActive(true);
                 if(_item_root != null) _item_root.gameObject.SetActive(false);
 
-                Pair<UIAtlas, string> a = CommonContainer.FindMiddleIconSpriteData(value);
-                _character_sprite.atlas = a.first;
-                _character_sprite.spriteName = a.second;
+                Pair<UIAtlas, string> icon = CommonContainer.FindMiddleIconSpriteData(value);
+                _character_sprite.atlas = icon.first;
+                _character_sprite.spriteName = icon.second;
 
                 CharacterBase chara = TelrorexComm.GetCharacterBase(value);
                 // names is indexed by language id, so it needs an entry for every language.

@@ -111,19 +111,19 @@ public class HomeLoginBonus : UiWindow
 			GameObject	obj				=	UiManager.Instance.Instantiate( m_prefabCell, UiManager.TAG_DEFAULT, UiManager.ePanel.Middle );
 
 			// MonoBehavior決定
-			HomeLoginBonusCell	status	=	obj.GetComponent<HomeLoginBonusCell>();
+			HomeLoginBonusCell	cell	=	obj.GetComponent<HomeLoginBonusCell>();
 
 			// 追加
 			m_grid.AddChild( obj.transform );
 
 			// Cellの情報設定
-			status.day		=	day + 1;
-			status.check	=	( bonusItem.is_mark > 0 );
-			status.next		=	false;
-			status.prizeData	=	bonusItem.prize;
+			cell.day		=	day + 1;
+			cell.check	=	( bonusItem.is_mark > 0 );
+			cell.next		=	false;
+			cell.prizeData	=	bonusItem.prize;
 
 			// リストに追加
-			homeLoginBonusCellList.Add( status );
+			homeLoginBonusCellList.Add( cell );
 		}
 
 		// Today's position within the page. For login 13 and a start of 10, the index is 2. This

@@ -117,10 +117,10 @@ namespace Telrorex
 		// ============================================================
 		// [UI] 個別受取
 		// ============================================================
-		public void OnPushReceive( HomeMail in_patisserieMail )
+		public void OnPushReceive( HomeMail in_mail )
 		{
 			m_in_progress = true;
-			StartCoroutine( mail_receive( in_patisserieMail ) );
+			StartCoroutine( mail_receive( in_mail ) );
 		}
 		
 		// ============================================================

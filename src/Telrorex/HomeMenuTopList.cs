@@ -196,13 +196,13 @@ namespace Telrorex
             else
             {// ログイン
                 UiDialogHandle handle = UiManager.CreateDialog(UiDialogFactory.getPrefab("DialogChooseLogin"), UiManager.ePanel.Front, false, UiManager.TAG_RESIDENT, null);
-                DialogChooseLogin out_dialog = handle.Instance.GetComponent<DialogChooseLogin>();
-                out_dialog.title = "Login";
+                DialogChooseLogin dialog = handle.Instance.GetComponent<DialogChooseLogin>();
+                dialog.title = "Login";
                 // Polls once per frame until the user has chosen. The dialog is closed only after
                 // that.
-                while (out_dialog.IsDone == false)
+                while (dialog.IsDone == false)
                     yield return null;
-                out_dialog.Close();
+                dialog.Close();
 
 
                 // A method other than these three links nothing, but the label is still refreshed

@@ -75,8 +75,8 @@ namespace Telrorex
 			_name.text = FontUtil.ReplaceUndrawable(_name.trueTypeFont, RefData.name, '?');
 			LastAccessTime = RefData.last_access;
 			UserID = RefData.user_id;
-            var result = CommonContainer.GetSpriteId(RefData.use_character_id);
-            var iconData = CommonContainer.FindSmallIconSpriteData(result);
+            var spriteId = CommonContainer.GetSpriteId(RefData.use_character_id);
+            var iconData = CommonContainer.FindSmallIconSpriteData(spriteId);
             _icon.atlas = iconData.first;
             _icon.spriteName = iconData.second;
 		}

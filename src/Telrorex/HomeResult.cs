@@ -1268,14 +1268,14 @@ namespace Telrorex
             {
                 // ログインしているアカウントから選択していく
                 var handle = UiManager.CreateDialog(UiDialogFactory.getPrefab("DialogChooseLogin"), UiManager.ePanel.Front, false, UiManager.TAG_RESIDENT);
-                DialogChooseLogin out_dialog = handle.Instance.GetComponent<DialogChooseLogin>();
-                out_dialog.title = "Login";
+                DialogChooseLogin dialog = handle.Instance.GetComponent<DialogChooseLogin>();
+                dialog.title = "Login";
                 // Polls every frame until the player has chosen in the dialog.
-                while (out_dialog.IsDone == false)
+                while (dialog.IsDone == false)
                 {
                     yield return null;
                 }
-                out_dialog.Close();
+                dialog.Close();
 
                 // 選ばれた種別に合わせて、関数処理をスルー
                 if (SNManager.Instance.LoginMethod == SNManager.LoginMethodType.FACEBOOK)

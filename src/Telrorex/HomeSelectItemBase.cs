@@ -139,14 +139,14 @@ namespace Telrorex
 		}
 		protected void	fill( PuzzleItemData[] in_puzzle_item_data_array )
 		{
-			foreach( var property in in_puzzle_item_data_array )
+			foreach( var puzzleItemData in in_puzzle_item_data_array )
 			{
 				// m_itemDataArray is indexed by enum value; entries whose base id falls outside it
 				// are ignored.
-				if( property.base_puzzle_item_id < m_itemDataArray.Length )
+				if( puzzleItemData.base_puzzle_item_id < m_itemDataArray.Length )
 				{
-					var itemData = m_itemDataArray[property.base_puzzle_item_id];
-					itemData.Fill( property );
+					var itemData = m_itemDataArray[puzzleItemData.base_puzzle_item_id];
+					itemData.Fill( puzzleItemData );
 				}
 			}
 		}
