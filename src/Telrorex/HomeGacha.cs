@@ -186,7 +186,7 @@ namespace Telrorex
 			if( obj != null ){
 				try{
 					// ガチャ演出の種類を指定し直す
-					_sequenceType = (eSequence)Enum.Parse(typeof(eSequence),(string)obj.ToString() );
+					_sequenceType = (eSequence)Enum.Parse(typeof(eSequence),obj.ToString() );
 				}catch{
 				}
 			}
@@ -714,22 +714,22 @@ namespace Telrorex
 				// IDs 1 to 6 and 1003 are matched by literal value; the rest use GameDef.eITEM
 				// constants.
 				switch( prize_id ) {
-				case 1:
+				case ItemDef.TIME_PLUS_TICKET:
 					sprite_name = "time_plus_ticket";
 					break;
-				case 2:
+				case ItemDef.PIECE_MINUS_TICKET:
 					sprite_name = "piece_minus_ticket";
 					break;
-				case 3:
+				case ItemDef.SP_MATCH_TICKET:
 					sprite_name = "sp_match_ticket";
 					break;
-				case 4:
+				case ItemDef.SCORE_UP_TICKET:
 					sprite_name = "score_up_ticket";
 					break;
-				case 5:
+				case ItemDef.EXP_UP_TICKET:
 					sprite_name = "exp_up_ticket";
 					break;
-				case 6:
+				case ItemDef.COIN_UP_TICKET:
 					sprite_name = "coin_up_ticket";
 					break;
 				case ( int )GameDef.eITEM.SKILL:
@@ -752,7 +752,7 @@ namespace Telrorex
 				case ( int )GameDef.eITEM.EVENT_GACHA:
 					sprite_name = "event_gacha_ticket";
 					break;
-				case 1003:/*gold_gacha_ticket*/
+				case ItemDef.GOLD_GACHA_TICKET:
 					sprite_name = "gold_gacha_ticket";
 					break;
 				case ( int )GameDef.eITEM.SUPER_PREMIUM_GACHA_TICKET:

@@ -89,7 +89,7 @@ namespace Telrorex
 		{
 			if( in_skip == false){
 				// None (0) has no root to show, so Play does nothing for it.
-				if( ( int )Type != 0 ) {
+				if( Type != eType.None ) {
 					// _typeRoots is indexed by eType, so its order must match the enum.
 					GameObject target_object = _typeRoots[ (int)Type ];
 					target_object.SetActive( true );

@@ -184,8 +184,8 @@ namespace Telrorex
 
         private void callbackOnShowCharacterInfo()
         {
-            // Prize type 1000 opens no character window. The check is against this raw value only.
-            if (this._data.prize.prize_type != 1000)
+            // A room item (prize type 1000) opens no character window.
+            if (this._data.prize.prize_type != (int)GameDef.ePRIZE_TYPE.ROOMITEM)
             {
                 var window = UiWindowFactory.OpenCharaInfo(CharaInfoWindow.charaInfoType.gacha, null, this._data.character_id);
                 window.InstanceAs<CharaInfoWindow>().SetSkillParamText(this._data.skill.exp, this._data.skill.need_exp, this._data.skill.lv, this._data.skill.max_lv);

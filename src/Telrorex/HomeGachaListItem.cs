@@ -258,11 +258,11 @@ namespace Telrorex
 				// Reads Data, so the data has to be assigned before prices are set.
 				switch (( Network.GameDef.eGACHA_TYPE )(Data.gacha_type)) {
 					default:
-					case Network.GameDef.eGACHA_TYPE.NORMAL:			item_id = 1000;	break;
-					case Network.GameDef.eGACHA_TYPE.PREMIUM:			item_id = 1001;	break;
-					case Network.GameDef.eGACHA_TYPE.EVENT:				item_id = 1002;	break;
-					case Network.GameDef.eGACHA_TYPE.DAILY_FREE:		item_id = 1003;	break;
-					case Network.GameDef.eGACHA_TYPE.PREMIUMX5:			item_id = 1004;	break;
+					case Network.GameDef.eGACHA_TYPE.NORMAL:			item_id = Network.ItemDef.NORMAL_GACHA_TICKET;	break;
+					case Network.GameDef.eGACHA_TYPE.PREMIUM:			item_id = Network.ItemDef.PREMIUM_GACHA_TICKET;	break;
+					case Network.GameDef.eGACHA_TYPE.EVENT:				item_id = Network.ItemDef.EVENT_GACHA_TICKET;	break;
+					case Network.GameDef.eGACHA_TYPE.DAILY_FREE:		item_id = Network.ItemDef.GOLD_GACHA_TICKET;	break;
+					case Network.GameDef.eGACHA_TYPE.PREMIUMX5:			item_id = Network.ItemDef.SUPER_PREMIUM_GACHA_TICKET;	break;
 				}
 				_money_icons[i].spriteName = HomeStatics.PrizeNameToSpriteName( Network.GameDef.ePRIZE_TYPE.ITEM, item_id );
 			} else {

@@ -502,31 +502,31 @@ namespace Telrorex
 					{
 						case Telrorex.Network.GameDef.eGACHA_TYPE.PREMIUM:
 						{
-							item_id = 1001;
+							item_id = Telrorex.Network.ItemDef.PREMIUM_GACHA_TICKET;
 							break;
 						}
 
 						case Telrorex.Network.GameDef.eGACHA_TYPE.EVENT:
 						{
-							item_id = 1002;
+							item_id = Telrorex.Network.ItemDef.EVENT_GACHA_TICKET;
 							break;
 						}
 
 						case Telrorex.Network.GameDef.eGACHA_TYPE.DAILY_FREE:
 						{
-							item_id = 1003;
+							item_id = Telrorex.Network.ItemDef.GOLD_GACHA_TICKET;
 							break;
 						}
                         case Telrorex.Network.GameDef.eGACHA_TYPE.PREMIUMX5:
                         {
-                            item_id = 1004;
+                            item_id = Telrorex.Network.ItemDef.SUPER_PREMIUM_GACHA_TICKET;
                             break;
                         }
 
 						case Telrorex.Network.GameDef.eGACHA_TYPE.NORMAL:
 						default:
 						{
-							item_id = 1000;
+							item_id = Telrorex.Network.ItemDef.NORMAL_GACHA_TICKET;
 							break;
 						}
                     }

@@ -336,7 +336,7 @@ public class HomeManager : SingletonBase< HomeManager >
 
 			go.transform.SetParent( this.transform, false );
 
-			m_titleCurtain = go.GetComponent< TitleCurtain >() as TitleCurtain;
+			m_titleCurtain = go.GetComponent< TitleCurtain >();
 
 
 
@@ -889,7 +889,7 @@ public class HomeManager : SingletonBase< HomeManager >
 			// A character id of 0 means no tutorial character is set yet. The purchase tutorial is
 			// armed at step 2 and the player is sent to cast selection. DoTutorialPurchase checks
 			// is_starting_from_cast_selection on the way back.
-			if(tutorial_chara ==0)
+			if(tutorial_chara == Constants.c_invalidCharaId)
 			{
 				while( isInLogo || isInMovie )
 				{
@@ -1015,7 +1015,7 @@ public class HomeManager : SingletonBase< HomeManager >
 			{
 				m_startupPrfabCue.Enqueue(SingletonBase<HomeContainer>.Instance.m_uiStartupPrefabs[(int)Home.eStartupUi.Hiroba]);
 			}
-			//G2U-1108
+			// No first cast chosen yet: the player chooses one.
 			if(TelrorexComm.networkData.userData.tutorial_chara_id <= 0)
 			{
 				yield return StartCoroutine(routine_firstCharacterSelect());
@@ -1027,7 +1027,7 @@ public class HomeManager : SingletonBase< HomeManager >
 				m_startupPrfabCue.Enqueue(SingletonBase<HomeContainer>.Instance.m_uiStartupPrefabs[(int)Home.eStartupUi.Goldgacha]);
 			}
 
-			//T000_230_H_d4
+			// Medal boxes recovered from a travel event.
 			if(SingletonBase< HomeStatics >.Instance.m_startup != Home.eStartup.Result && TelrorexComm.networkData.recoveryEventMedalBoxList.Count > 0)
 			{
 				m_startupPrfabCue.Enqueue(HomeContainer.GetUiPrefab( Home.eUiPrefab.TravelEventMedalGet ) );
@@ -1883,7 +1883,7 @@ public class HomeManager : SingletonBase< HomeManager >
 	IEnumerator cast_selection()
 	{
 		int tutorial_chara = TelrorexComm.networkData.CheckTutorialCharacter();
-		if(tutorial_chara ==0)
+		if(tutorial_chara == Constants.c_invalidCharaId)
 		{
 			tutorialPurchaseGacha = true;
 			tutorialPurchaseGachaStep = 2;

@@ -309,9 +309,9 @@ namespace Telrorex
       if( Fade.IsDone )
       {
         // 各情報ウィンドウを開くフラグを立てる
-        m_isOpenInfoFlags[0] = !isHirobaPlay;						// レベルアップ
-        m_isOpenInfoFlags[1] = true;                            // リザルト
-				m_isOpenInfoFlags[2] = isHirobaPlay && !isInvitationPlay;		// 広場チャレンジ送信結果
+        m_isOpenInfoFlags[(int)eInfoPrefab.ExpGet] = !isHirobaPlay;						// レベルアップ
+        m_isOpenInfoFlags[(int)eInfoPrefab.Result] = true;                            // リザルト
+				m_isOpenInfoFlags[(int)eInfoPrefab.HirobaSent] = isHirobaPlay && !isInvitationPlay;		// 広場チャレンジ送信結果
 
         // 各ウィンドウを順番に表示
         m_infoIdx = 0;

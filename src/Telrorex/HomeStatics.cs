@@ -28,20 +28,20 @@ namespace Telrorex
 		/// </summary>
 		private static readonly Dictionary<int, string>	c_itemSpriteNameDict = new Dictionary<int, string>()
 		{
-			{ 1,	"ticket_item_icon" },
-			{ 2,	"ticket_item_icon" },
-			{ 3,	"ticket_item_icon" },
-			{ 4,	"ticket_item_icon" },
-			{ 5,	"ticket_item_icon" },
-			{ 6,	"ticket_item_icon" },
+			{ ItemDef.TIME_PLUS_TICKET,	"ticket_item_icon" },
+			{ ItemDef.PIECE_MINUS_TICKET,	"ticket_item_icon" },
+			{ ItemDef.SP_MATCH_TICKET,	"ticket_item_icon" },
+			{ ItemDef.SCORE_UP_TICKET,	"ticket_item_icon" },
+			{ ItemDef.EXP_UP_TICKET,	"ticket_item_icon" },
+			{ ItemDef.COIN_UP_TICKET,	"ticket_item_icon" },
 
-			{ 100,	"ticket_skill_icon" },
+			{ ItemDef.SKILL_UP_TICKET,	"ticket_skill_icon" },
 
-			{ 1000,	"ticket_normal_icon" },
-			{ 1001, "ticket_premium_icon" },
-			{ 1002, "ticket_special_icon" },
-			{ 1003, "ticket_free_icon" },
-			{ 1004, "ticket_normal_icon" },
+			{ ItemDef.NORMAL_GACHA_TICKET,	"ticket_normal_icon" },
+			{ ItemDef.PREMIUM_GACHA_TICKET,	"ticket_premium_icon" },
+			{ ItemDef.EVENT_GACHA_TICKET,	"ticket_special_icon" },
+			{ ItemDef.GOLD_GACHA_TICKET,	"ticket_free_icon" },
+			{ ItemDef.SUPER_PREMIUM_GACHA_TICKET,	"ticket_normal_icon" },
 		};
 
 		private static readonly Dictionary<GameDef.ePRICE_TYPE, string>	c_priceSpriteNameDict = new Dictionary<GameDef.ePRICE_TYPE, string>()
@@ -67,18 +67,18 @@ namespace Telrorex
 		/// </summary>
 		private static readonly Dictionary<int, string>	c_itemTypeNameDict = new Dictionary<int, string>()
 		{
-			{ 1,	"ITEM_TIME_PLUS" },
-			{ 2,	"ITEM_PIECE_MINUS" },
-			{ 3,	"ITEM_SP_MATCH" },
-			{ 4,	"ITEM_SCORE_UP" },
-			{ 5,	"ITEM_EXP_UP" },
-			{ 6,	"ITEM_COIN_UP" },
+			{ ItemDef.TIME_PLUS_TICKET,	"ITEM_TIME_PLUS" },
+			{ ItemDef.PIECE_MINUS_TICKET,	"ITEM_PIECE_MINUS" },
+			{ ItemDef.SP_MATCH_TICKET,	"ITEM_SP_MATCH" },
+			{ ItemDef.SCORE_UP_TICKET,	"ITEM_SCORE_UP" },
+			{ ItemDef.EXP_UP_TICKET,	"ITEM_EXP_UP" },
+			{ ItemDef.COIN_UP_TICKET,	"ITEM_COIN_UP" },
 
-			{ 100,	"ITEM_SKILL_TICKET" },
+			{ ItemDef.SKILL_UP_TICKET,	"ITEM_SKILL_TICKET" },
 
-			{ 1000,	"ITEM_NORMAL_TICKET" },
-			{ 1001, "ITEM_PREMIUM_TICKET" },
-			{ 1002, "ITEM_EVENT_TICKET" },
+			{ ItemDef.NORMAL_GACHA_TICKET,	"ITEM_NORMAL_TICKET" },
+			{ ItemDef.PREMIUM_GACHA_TICKET,	"ITEM_PREMIUM_TICKET" },
+			{ ItemDef.EVENT_GACHA_TICKET,	"ITEM_EVENT_TICKET" },
 		};
 
 		/// <summary>
