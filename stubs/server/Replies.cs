@@ -83,10 +83,6 @@ namespace Telrorex.ServerStandIn
 			return c.account.presents;
 		}
 
-		/// <summary>
-		/// The weekly ranking of all accounts of this server (top 30), or with rival the ten around
-		/// the player.
-		/// </summary>
 		/// <summary>The accounts in weekly ranking order (best weekly score first, then the older account).</summary>
 		private List<Account> WeeklyOrder()
 		{
