@@ -711,7 +711,7 @@ namespace Telrorex
 				}
 				return sprite_name;
 			} else if( prize_type == ( int )GameDef.ePRIZE_TYPE.ITEM ) {	//アイテム
-				// IDs 1 to 6 and 1003 are matched by literal value; the rest use GameDef.eITEM
+				// IDs 1 to 6 and 1003 are matched by their ItemDef names; the rest use GameDef.eITEM
 				// constants.
 				switch( prize_id ) {
 				case ItemDef.TIME_PLUS_TICKET:
