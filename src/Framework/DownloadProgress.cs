@@ -135,19 +135,19 @@ public class DownloadProgress : UiWindow
 		// While an error is active the bar stays frozen until Retry clears the flag.
 		if ( m_Error == true ) return;		// エラーで停止しているときはすぐ帰る
 
-		int DL_CopmlCount = SingletonBase<AssetBundleDownload>.Instance.GetCurrentCount();
-		int DB_CompleCount = SingletonBase<AssetBundleLoad>.Instance.GetCurrentCount();
+		int downloadedCount = SingletonBase<AssetBundleDownload>.Instance.GetCurrentCount();
+		int loadedCount = SingletonBase<AssetBundleLoad>.Instance.GetCurrentCount();
 
-		int CompleCount = DL_CopmlCount + DB_CompleCount;
+		int doneCount = downloadedCount + loadedCount;
 		// m_PrevNum adds the items finished before a retry, because the managers' counters restart
 		// on retry.
-		m_CurrentNum = m_PrevNum + CompleCount;
+		m_CurrentNum = m_PrevNum + doneCount;
 
-		float DL_Progresss = SingletonBase<AssetBundleDownload>.Instance.GetProgress();
-		float DB_Progresss = SingletonBase<AssetBundleLoad>.Instance.GetProgress();
+		float downloadProgress = SingletonBase<AssetBundleDownload>.Instance.GetProgress();
+		float loadProgress = SingletonBase<AssetBundleLoad>.Instance.GetProgress();
 
 		// 進捗状況取得
-		float Progresss = (float)m_CurrentNum + DL_Progresss + DB_Progresss;
+		float progress = (float)m_CurrentNum + downloadProgress + loadProgress;
 
 		// スライダー値の更新
 		if ( m_Complete ) {
@@ -160,8 +160,8 @@ public class DownloadProgress : UiWindow
 			// 全カウント表示モードだったら現在のDL数 / 全DL数で計算する
 			if ( m_AllDataNum > 0 ) {
 				// The remaining count is taken from the total. For example, m_DataNum 10,
-				// Progresss 4 and m_AllDataNum 50 give 44/50, or 0.88.
-				float remainingDataNum = Mathf.Max( 0, m_DataNum - Progresss );
+				// progress 4 and m_AllDataNum 50 give 44/50, or 0.88.
+				float remainingDataNum = Mathf.Max( 0, m_DataNum - progress );
 				float currentDataNum = ( m_AllDataNum - remainingDataNum );
 				sliderValue = currentDataNum / m_AllDataNum;
 
@@ -172,7 +172,7 @@ public class DownloadProgress : UiWindow
 			}
 		} else {
 			if ( m_DataNum > 0 ) {
-				sliderValue = Progresss / m_DataNum;
+				sliderValue = progress / m_DataNum;
 			}
 		}
 	}
@@ -214,11 +214,11 @@ public class DownloadProgress : UiWindow
 	/// </summary>
 	public void UpdateDownloadDataNum()
 	{
-		int DL_CompleTotal = SingletonBase<AssetBundleDownload>.Instance.TotalCount;
-		int DB_CompleTotal = SingletonBase<AssetBundleLoad>.Instance.TotalCount;
+		int downloadTotal = SingletonBase<AssetBundleDownload>.Instance.TotalCount;
+		int loadTotal = SingletonBase<AssetBundleLoad>.Instance.TotalCount;
 
 		// 全体の Download数の取得
-		m_DataNum = DL_CompleTotal + DB_CompleTotal;
+		m_DataNum = downloadTotal + loadTotal;
 	}
 
 	public void Complete()
@@ -232,24 +232,24 @@ public class DownloadProgress : UiWindow
 
 	public void Reload()
 	{
-		int DL_CompleTotal = SingletonBase<AssetBundleDownload>.Instance.TotalCount;
-		int DB_CompleTotal = SingletonBase<AssetBundleLoad>.Instance.TotalCount;
+		int downloadTotal = SingletonBase<AssetBundleDownload>.Instance.TotalCount;
+		int loadTotal = SingletonBase<AssetBundleLoad>.Instance.TotalCount;
 
 		// 全体の Download数の取得
-		m_DataNum = DL_CompleTotal + DB_CompleTotal;
+		m_DataNum = downloadTotal + loadTotal;
 	}
 
 	private void Retry()
 	{
 		m_Error = false;
 
-		int DL_CompleTotal = SingletonBase<AssetBundleDownload>.Instance.TotalCount;
-		int DB_CompleTotal = SingletonBase<AssetBundleLoad>.Instance.TotalCount;
+		int downloadTotal = SingletonBase<AssetBundleDownload>.Instance.TotalCount;
+		int loadTotal = SingletonBase<AssetBundleLoad>.Instance.TotalCount;
 
-		int CompleTotal = DL_CompleTotal + DB_CompleTotal;
+		int total = downloadTotal + loadTotal;
 
 		// Retry 前のカウントを取得しておく
-		m_PrevNum = m_DataNum - CompleTotal;
+		m_PrevNum = m_DataNum - total;
 	}
 
 	private void Error()
