@@ -101,8 +101,8 @@ public static class DownloadUtil
             additionalDownloadRequest();
             // With nothing to download, the extra requests are still issued and loaded from
             // storage or downloaded without a progress UI.
-            var ret = AssetBundleManager.LoadStorageOrDownloadStart();
-            while (ret.isDone == false)
+            var wait = AssetBundleManager.LoadStorageOrDownloadStart();
+            while (wait.isDone == false)
             {
                 yield return null;
             }

@@ -201,7 +201,7 @@ namespace Framework
                 {
                     // Server responses carry their own text, so it is returned as is with no error
                     // number appended.
-                    return (exception as ServerWebResponseException).Message;
+                    return exception.Message;
                 }
                 else if (exception is WebException)
                 {
@@ -398,21 +398,21 @@ namespace Framework
                 else
                 {
                     // 分からん例外の場合は、処理コードと例外の種類でエラー番号をつける
-                    string str = exception.ToString();
+                    string typeName = exception.ToString();
                     // ToString starts with the full type name, optionally followed by ": message";
                     // this keeps the part before the colon and then the short name after the last
                     // dot.
-                    if (str.IndexOf(':') >= 0)
+                    if (typeName.IndexOf(':') >= 0)
                     {
-                        str = str.Substring(0, str.IndexOf(':'));
+                        typeName = typeName.Substring(0, typeName.IndexOf(':'));
                     }
-                    str = str.Substring(str.LastIndexOf('.') + 1);
+                    typeName = typeName.Substring(typeName.LastIndexOf('.') + 1);
 
-                    byte[] ch = System.Text.Encoding.ASCII.GetBytes(str);
+                    byte[] nameBytes = System.Text.Encoding.ASCII.GetBytes(typeName);
                     // The first two ASCII characters of the short type name fill the low 16 bits,
                     // e.g. "Foo" adds 'F'*256 + 'o' = 0x466F.
-                    if (ch.Length > 0) { errorNumber += (int)ch[0] * 256; }
-                    if (ch.Length > 1) { errorNumber += (int)ch[1]; }
+                    if (nameBytes.Length > 0) { errorNumber += (int)nameBytes[0] * 256; }
+                    if (nameBytes.Length > 1) { errorNumber += (int)nameBytes[1]; }
                 }
             }
             else

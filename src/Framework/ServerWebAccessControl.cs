@@ -96,8 +96,7 @@ namespace Framework
 
         void Awake()
         {
-            IWebProxy defaultProxy = WebRequest.GetSystemWebProxy();
-            WebRequest.DefaultWebProxy = defaultProxy;
+            WebRequest.DefaultWebProxy = WebRequest.GetSystemWebProxy();
         }
 
         void Start()
@@ -323,8 +322,7 @@ namespace Framework
                 // Basic認証
                 if (!String.IsNullOrEmpty(NetworkContext.authUser))
                 {
-                    System.Text.Encoding oEncodingASCII = System.Text.Encoding.ASCII;
-                    string base64str = System.Convert.ToBase64String(oEncodingASCII.GetBytes(NetworkContext.authUser + ":" + NetworkContext.authPassword));
+                    string base64str = System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(NetworkContext.authUser + ":" + NetworkContext.authPassword));
                     oRequest.headers.Set("Authorization", "Basic " + base64str);
 				}
 
@@ -379,8 +377,7 @@ namespace Framework
                     // OK.
                     case HttpStatusCode.OK:
                         {
-                            Encoding oEncoding = System.Text.Encoding.UTF8;
-                            stReturn = oEncoding.GetString(oResponse.Bytes);
+                            stReturn = Encoding.UTF8.GetString(oResponse.Bytes);
                             eHTTPPhase = HTTPPhase.Complete;
                         }
                         break;

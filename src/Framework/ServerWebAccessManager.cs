@@ -254,13 +254,13 @@ namespace Framework
                                 // ハンドラ内で終了以外の処理を行うとき
                             } else {
                                 ServerResponseDelegate reqestRespErrDlgt = m_CurrentWebRequest.m_respErrDlgt;
-                                Action deligate = new Action(() => { if (reqestRespErrDlgt != null) { reqestRespErrDlgt(this.ServerType); } m_WebResponseQueue.Clear(); }) + FatalErrorCloseDelegate;
+                                Action closeDelegate = new Action(() => { if (reqestRespErrDlgt != null) { reqestRespErrDlgt(this.ServerType); } m_WebResponseQueue.Clear(); }) + FatalErrorCloseDelegate;
                                 m_ErrorDelegateHandledbyDialog = true;
                                 NetworkExceptionDialog.CALLER_ID callerID = NetworkExceptionDialog.CALLER_ID.WEBACCESS_FATAL;
 
 								// 1.Data update error
 								if (m_DataUpdateFlg) {
-                                    deligate += () => ExternalBrowser.LaunchAppDownloadPage();
+                                    closeDelegate += () => ExternalBrowser.LaunchAppDownloadPage();
                                     callerID = NetworkExceptionDialog.CALLER_ID.WEBACCESS_DATAUPDATE;
                                 }
 								// 2.Maintenance error
@@ -277,7 +277,7 @@ namespace Framework
                                 if (FatalErrorOpenDelegate != null) {
                                     FatalErrorOpenDelegate();
                                 }
-                                NetworkExceptionDialog.Request(callerID, m_Exception, deligate);
+                                NetworkExceptionDialog.Request(callerID, m_Exception, closeDelegate);
                             }
                             m_Phase = Phase.Error;
 						} else if (m_RetryFlg) {

@@ -193,7 +193,7 @@ namespace Framework
                 case TouchPhase.Ended:
                     // _startPos keeps its last value, so an Ended with no Began before it measures
                     // from the previous start, or from zero on the first run.
-                    _endPos = new Vector2(t.position.x, t.position.y);
+                    _endPos = t.position;
 
                     // This is the absolute horizontal distance, for example start x 100 and end x
                     // 180 gives 80, which passes a threshold of 50.

@@ -151,7 +151,7 @@ namespace Framework
 		{
 			if (Instance != null)
 			{
-				Instance.release(tagged => tagged == in_tag);
+				Instance.release(tag => tag == in_tag);
 			}
 		}
 
