@@ -176,7 +176,7 @@ namespace Telrorex
 					// In a plaza, COIN_UP and EXP_UP are never restored, matching
 					// SetEnableButtonAll.
 					if( HomeStatics.Instance.hirobaID != 0 && (itemEnum == GameDef.ePUZZLE_ITEM.COIN_UP || itemEnum == GameDef.ePUZZLE_ITEM.EXP_UP) ) continue;
-					if( check_item_is_buy_before( (GameDef.ePUZZLE_ITEM)i ) )
+					if( check_item_is_buy_before( itemEnum ) )
 					{
 						if( m_itemDataArray[i].ticketNum <= 0 )
 						{
@@ -267,8 +267,7 @@ namespace Telrorex
 
 		protected void	set_coin_amount()
 		{
-			var userData = TelrorexComm.userData;
-			CoinOwn = userData.coin;
+			CoinOwn = TelrorexComm.userData.coin;
 		}
 
 		private bool	check_item_is_buy_before( GameDef.ePUZZLE_ITEM in_puzzle_item )

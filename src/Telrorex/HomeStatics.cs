@@ -281,8 +281,7 @@ namespace Telrorex
 			{
 				keyString = Util.GetDictValue<GameDef.ePRIZE_TYPE, string>( c_prizeTypeNameDict, in_prizeType, "ITEM_COIN" );
 			}
-			string prizeName = Framework.LocalizationManager.Get( keyString );
-			return prizeName;
+			return Framework.LocalizationManager.Get( keyString );
 		}
 
 		public static string PrizeDataToPrizeName( PrizeData in_prizeData )
@@ -329,16 +328,16 @@ namespace Telrorex
 			m_collectionBoxResultList.Clear();
 
 			if( m_game_clear_response == null ) return;
-			var eventDro = m_game_clear_response.collection_event_drop;
-			if( eventDro == null ) return;
-			if( eventDro.drop_data_list == null ) return;
-			if( eventDro.status_list == null ) return;
+			var eventDrop = m_game_clear_response.collection_event_drop;
+			if( eventDrop == null ) return;
+			if( eventDrop.drop_data_list == null ) return;
+			if( eventDrop.status_list == null ) return;
 
 			// Pairs drop_data_list[i] with status_list[i]; status_list must be at least as long,
 			// or indexing throws.
-			for( int i = 0; i < eventDro.drop_data_list.Length; ++i )
+			for( int i = 0; i < eventDrop.drop_data_list.Length; ++i )
 			{
-				m_collectionBoxResultList.AddLast( new collection_box_result_t() { m_dropData = eventDro.drop_data_list[i], m_status = eventDro.status_list[i] } );
+				m_collectionBoxResultList.AddLast( new collection_box_result_t() { m_dropData = eventDrop.drop_data_list[i], m_status = eventDrop.status_list[i] } );
 			}
 		}
 

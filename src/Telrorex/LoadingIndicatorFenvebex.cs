@@ -61,9 +61,9 @@ namespace Telrorex
 				// When maxIndex reaches 0, the pool is rebuilt from every key except the one just
 				// shown.
 				if (m_randomTipsKey.maxIndex == 0) {
-					List<int> tmpList = new List<int>(m_tipsKeyArray);
-					tmpList.Remove(key);
-					m_randomTipsKey.initialize(tmpList.ToArray());
+					List<int> remainingKeys = new List<int>(m_tipsKeyArray);
+					remainingKeys.Remove(key);
+					m_randomTipsKey.initialize(remainingKeys.ToArray());
 				}
 			}
 			if (!isFadingIn) {

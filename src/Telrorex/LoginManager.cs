@@ -113,9 +113,8 @@ public class LoginManager : SingletonBase<LoginManager> {
       if( success ) {
         Telrorex.Network.GameRegistAccountResponse typed_response = response as Telrorex.Network.GameRegistAccountResponse;
         if( typed_response != null ) {
-          var new_account = typed_response.account_id;
           // SN account is cleared so a new account does not inherit an old link.
-          SaveContext.loginAccount = new_account;
+          SaveContext.loginAccount = typed_response.account_id;
           SaveContext.SNAccount = string.Empty;
           TelrorexComm.userData.name = in_name;
           m_isReg = true;
@@ -130,7 +129,7 @@ public class LoginManager : SingletonBase<LoginManager> {
     GameObject.Destroy(comm);
   }
 
-  private IEnumerator request_login (string in_tryID, bool force_uuid, bool in_isShowIndicator, bool in_isJBDetected) {
+  private IEnumerator request_login (string in_accountId, bool force_uuid, bool in_isShowIndicator, bool in_isJBDetected) {
     //実はlogin時に実行しない方がいいのだが（エラー画面から復旧できない為）
     //Ver.2.5でのロジック変更が怖いのでこの形とする
     (Singleton<InAppPurchaseInitSequence>.Instance as InAppPurchaseInitSequenceTrois).RequestInitialize();
@@ -152,7 +151,7 @@ public class LoginManager : SingletonBase<LoginManager> {
     comm.RequestComm(
       Telrorex.Network.GameLoginRequest.Create
       (
-        in_tryID    // string  account_id
+        in_accountId    // string  account_id
       , SaveContext.uuid    // string  uuid
       , noah_id_str     // string  noah_id
       , device_id       // string  device_id
@@ -169,8 +168,7 @@ public class LoginManager : SingletonBase<LoginManager> {
       if( success ) {
         Telrorex.Network.GameLoginResponse typed_response = response as Telrorex.Network.GameLoginResponse;
         if( typed_response != null ) {
-          string sn_id = typed_response.sn_id;
-          SaveContext.SNAccount   = sn_id;
+          SaveContext.SNAccount   = typed_response.sn_id;
           AchievementManager.serverAchievement = typed_response.achievement;
           inquiryID               = typed_response.inquiry_id;
           m_isLoggedIn = true;
@@ -178,7 +176,7 @@ public class LoginManager : SingletonBase<LoginManager> {
           TelrorexComm.networkData.Set(typed_response);
 
           // Push registration uses the id sent in the request, not one taken from the response.
-          Util.registerPushNotification(in_tryID, Util.getPNCategories());
+          Util.registerPushNotification(in_accountId, Util.getPNCategories());
         }
         else {
           // err

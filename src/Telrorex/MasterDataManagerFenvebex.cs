@@ -97,12 +97,12 @@ namespace Telrorex
 			}
 		}
 
-		public static Telrorex.Network.RoomItemBase FindRoomItemBase(int in_roomItemIndex)
+		public static Telrorex.Network.RoomItemBase FindRoomItemBase(int in_roomItemId)
 		{
 			DataRoomItemBaseResponse res = GetWebResponse<DataRoomItemBaseResponse>("room_item");
 			// Linear search by id; returns null when no item matches.
 			int index = System.Array.FindIndex(res.room_item_base_list, 
-            (Telrorex.Network.RoomItemBase item) => item.id == in_roomItemIndex);
+            (Telrorex.Network.RoomItemBase item) => item.id == in_roomItemId);
 			return index >= 0 ? res.room_item_base_list[index] : null;
 		}
 
@@ -138,14 +138,14 @@ namespace Telrorex
 			// A temporary component for this one download, destroyed after communication ends.
 			SimServerComm comm = gameObject.AddComponent<SimServerComm>();
 
-			Telrorex.Network.GameGetMasterDataRequest mdr =
+			Telrorex.Network.GameGetMasterDataRequest request =
 				Telrorex.Network.GameGetMasterDataRequest.Create(mVer);
 
 			clearMasterDataEncryption();
 
 			comm.showIndicator = m_isShowIndicator;
 
-			comm.RequestComm(mdr,
+			comm.RequestComm(request,
 			                 delegate(bool success, ServerWebResponse response) {
 				if (success)
 				{

@@ -376,8 +376,7 @@ namespace Telrorex
 		{
 			// Indexes by the enum value, so the enum must stay numbered 0 upward with no gaps.
 			// Before the URL reply arrives, every entry is null.
-			string url = URLs[(int)id];
-			return url;
+			return URLs[(int)id];
 		}
 
 		// チュートリアルフラグがONか
@@ -645,8 +644,7 @@ namespace Telrorex
 			/// </summary>
 			public int GetRoomImpactParam(RoomDef.eItemParamType in_itemParamType)
 			{
-				var impact_param = Util.GetDictValue(m_roomImpactDict, in_itemParamType, 0);
-				return impact_param;
+				return Util.GetDictValue(m_roomImpactDict, in_itemParamType, 0);
 			}
 
 		}
@@ -1044,14 +1042,14 @@ namespace Telrorex
 				if (target_index >= 0)
 				{
 					// Each user who was just sent a heart has the timer set to the fixed value
-					// 3600000 in both ranking lists. Ids that are in neither list are skipped.
-					weekly_score_data[target_index].time_till_present = 3600000;
+					// FRIEND_PRESENT_REC_TIME in both ranking lists. Ids that are in neither list are skipped.
+					weekly_score_data[target_index].time_till_present = GameDef.FRIEND_PRESENT_REC_TIME;
 				}
 				
 				target_index = rival_score_data.FindIndex(d => d.user_id == user_id);
 				if (target_index >= 0)
 				{
-					rival_score_data[target_index].time_till_present = 3600000;
+					rival_score_data[target_index].time_till_present = GameDef.FRIEND_PRESENT_REC_TIME;
 				}
 			}
 			
@@ -1428,9 +1426,9 @@ namespace Telrorex
 		public void InitializeAwardBaseList()
 		{
 			// Replaces the whole award list from master data, which GetAwardBase then searches.
-			var master_award_base_list = MasterDataManagerFenvebex.GetWebResponse<DataAwardBaseResponse>("award");
+			var award_base_response = MasterDataManagerFenvebex.GetWebResponse<DataAwardBaseResponse>("award");
 			award_base_list.Clear();
-			award_base_list.AddRange(master_award_base_list.award_base_list);
+			award_base_list.AddRange(award_base_response.award_base_list);
 		}
 
 		public bool isFirstMissionClear(Constants.eFirstMission in_firstMission)

@@ -139,7 +139,7 @@ namespace Telrorex
 		} }
 		bool m_isCurtainCalled = false;
 		
-		Framework.sound.HandleOfBGM m_bgmCurtaicallHandle;
+		Framework.sound.HandleOfBGM m_bgmCurtainCallHandle;
 
 
 		protected override void OnSingletonAwake()
@@ -264,11 +264,11 @@ namespace Telrorex
 			// per piece. With 50 pieces each piece adds 0.02.
 			float add_fever_gauge_amount_per_piece = RuleDefinition.feverGauge.m_numberOfPiece > 0 ? (1.0f / RuleDefinition.feverGauge.m_numberOfPiece) : 0;
 			
-			int fever_gauge_boost_ratio_i = TelrorexComm.networkData.gameStartData.GetRoomImpactParam( RoomDef.eItemParamType.FeverGaugeBoost );
+			int fever_gauge_boost_percent = TelrorexComm.networkData.gameStartData.GetRoomImpactParam( RoomDef.eItemParamType.FeverGaugeBoost );
 			// Only a boost above 100 scales the amount, read as a percentage: 150 turns 0.02 per
 			// piece into 0.03. Values of 100 or less leave the base rate unchanged.
-			if( fever_gauge_boost_ratio_i > 100 ) {
-				add_fever_gauge_amount_per_piece *= fever_gauge_boost_ratio_i;
+			if( fever_gauge_boost_percent > 100 ) {
+				add_fever_gauge_amount_per_piece *= fever_gauge_boost_percent;
 				add_fever_gauge_amount_per_piece *= 0.01f;
 			}
 			
@@ -480,9 +480,9 @@ namespace Telrorex
 			
 			float item_impact_time_plus = 0;
 			if( RuleManager.IsUseItem( GameDef.ePUZZLE_ITEM.TIME_PLUS ) ) {
-				RuleDefinition.item_impact_t.param_t time_plus_pram = RuleDefinition.Instance.m_itemImpact.get_param( GameDef.ePUZZLE_ITEM.TIME_PLUS );
-				if( time_plus_pram != null ) {
-					item_impact_time_plus = time_plus_pram.m_impact;
+				RuleDefinition.item_impact_t.param_t time_plus_param = RuleDefinition.Instance.m_itemImpact.get_param( GameDef.ePUZZLE_ITEM.TIME_PLUS );
+				if( time_plus_param != null ) {
+					item_impact_time_plus = time_plus_param.m_impact;
 				}
 			}
 			
@@ -669,7 +669,7 @@ namespace Telrorex
 
 		IEnumerator routine_continue_play()
 		{
-			safe_bgm_stop( ref m_bgmCurtaicallHandle );								// アンコール曲停止
+			safe_bgm_stop( ref m_bgmCurtainCallHandle );								// アンコール曲停止
 			yield return coroutine_show_countdown( AnimatorUpdateMode.UnscaledTime );	// カウントダウン
 			
 			SeManagerBase.Unpause();
@@ -705,7 +705,7 @@ namespace Telrorex
 			bool first = true;
 			
 			// 再:アンコール BGM
-			m_bgmCurtaicallHandle = Framework.CriBgmManager<Telrorex.sound.eBGM_ID>.Play( Telrorex.sound.eBGM_ID.curtain_call, 1f );
+			m_bgmCurtainCallHandle = Framework.CriBgmManager<Telrorex.sound.eBGM_ID>.Play( Telrorex.sound.eBGM_ID.curtain_call, 1f );
 			
 			UiTimesUpFlashing.isEnabled = false;
 			UiSwipeSign.SetHideMask(UiSwipeSign.eHideMask.NoPlaying, true);
@@ -806,7 +806,7 @@ namespace Telrorex
 					}
 					UiGameTimer.SetImmediate();
 					
-					safe_bgm_stop( ref m_bgmCurtaicallHandle );							// アンコール曲停止
+					safe_bgm_stop( ref m_bgmCurtainCallHandle );							// アンコール曲停止
 					yield return coroutine_show_countdown( AnimatorUpdateMode.UnscaledTime );	// カウントダウン
 					
 					// 再:再開
@@ -854,7 +854,7 @@ namespace Telrorex
 					continue;
 
 				} else {
-					safe_bgm_stop( ref m_bgmCurtaicallHandle );						// アンコール曲停止
+					safe_bgm_stop( ref m_bgmCurtainCallHandle );						// アンコール曲停止
 					
 					yield return wait_for_real_seconds(0.25f);
 					Util.Unpause();
