@@ -15,8 +15,7 @@ namespace Telrorex
 
         public override AssetBundleManager.WaitForLoadingCombined Load(string scene, Dictionary<string, object> args)
         {
-            AssetBundleManager.WaitForLoadingCombined result = base.Load(scene, args);
-            return result;
+            return base.Load(scene, args);
         }
 
         /// <summary>

@@ -1811,7 +1811,7 @@ public class CharaInfoWindow : UiWindow
     /// <summary>
     /// チュートリアルセットアップ
     /// </summary>
-    private void finalize_tutorial(GameDef.eTUTORIAL_FLAG_TYPE in_game_def)
+    private void finalize_tutorial(GameDef.eTUTORIAL_FLAG_TYPE in_tutorialFlag)
     {
         // ボタン解放
         Util.SetEnableButtons(gameObject, true, false);
@@ -1822,9 +1822,9 @@ public class CharaInfoWindow : UiWindow
         HomeStatus.SetButtonEnable(true, false);
 
         // チュートリアルフラグ
-        if(in_game_def != GameDef.eTUTORIAL_FLAG_TYPE.INVALID)
+        if(in_tutorialFlag != GameDef.eTUTORIAL_FLAG_TYPE.INVALID)
         {
-            TelrorexComm.SendTutorialFlag(in_game_def, false);
+            TelrorexComm.SendTutorialFlag(in_tutorialFlag, false);
         }
     }
 

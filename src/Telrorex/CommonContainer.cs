@@ -404,7 +404,7 @@ namespace Telrorex
 			// Gacha, SmallIcon and MiddleIcon are skipped here because atlas_file_initialize_home
 			// and atlas_file_deinitialize_home own them; every other entry is initialized
 			// unconditionally, without the m_prefab null check the other paths use.
-			for (int i = m_atlasFileArray.Length, idx = 0; idx < i; idx++)
+			for (int count = m_atlasFileArray.Length, idx = 0; idx < count; idx++)
 			{
 				switch (idx)
 				{
@@ -418,9 +418,7 @@ namespace Telrorex
 
 				tmp_atlasFile.Initialize();
 
-				var tmp_atlas = tmp_atlasFile.m_prefab.GetComponent<UIAtlas>();
-
-				tmp_atlasFile.m_atlas = tmp_atlas;
+				tmp_atlasFile.m_atlas = tmp_atlasFile.m_prefab.GetComponent<UIAtlas>();
 			}
 		}
 		void atlas_file_initialize(eAtlasFile id)
@@ -436,16 +434,14 @@ namespace Telrorex
 
 			tmp_atlasFile.Initialize();
 
-			var tmp_atlas = tmp_atlasFile.m_prefab.GetComponent<UIAtlas>();
-
-			tmp_atlasFile.m_atlas = tmp_atlas;
+			tmp_atlasFile.m_atlas = tmp_atlasFile.m_prefab.GetComponent<UIAtlas>();
 		}
 		
 		void atlas_file_initialize_home()
 		{
 			// Only the three home atlases pass the switch; every other index falls through to
 			// continue.
-			for (int i = m_atlasFileArray.Length, idx = 0; idx < i; idx++)
+			for (int count = m_atlasFileArray.Length, idx = 0; idx < count; idx++)
 			{
 				switch (idx)
 				{
@@ -468,15 +464,13 @@ namespace Telrorex
 
 				tmp_atlasFile.Initialize();
 
-				var tmp_atlas = tmp_atlasFile.m_prefab.GetComponent<UIAtlas>();
-
-				tmp_atlasFile.m_atlas = tmp_atlas;
+				tmp_atlasFile.m_atlas = tmp_atlasFile.m_prefab.GetComponent<UIAtlas>();
 			}
 		}
 
 		void atlas_file_deinitialize_home()
 		{
-			for (int i = m_atlasFileArray.Length, idx = 0; idx < i; idx++)
+			for (int count = m_atlasFileArray.Length, idx = 0; idx < count; idx++)
 			{
 				switch (idx)
 				{

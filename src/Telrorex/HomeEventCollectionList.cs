@@ -92,8 +92,8 @@ namespace Telrorex
 		{
 			// Preparation only starts for collection events. For other types this window starts no
 			// routine and sets no selfPrepared.
-			bool	f = (TelrorexComm.Event.eventType == GameDef.eEVENT_TYPE.COLLECTION);
-			if( f )
+			bool	isCollectionEvent = (TelrorexComm.Event.eventType == GameDef.eEVENT_TYPE.COLLECTION);
+			if( isCollectionEvent )
 			{
 				StartCoroutine(routine_prepare());
 			}

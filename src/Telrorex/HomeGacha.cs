@@ -205,8 +205,8 @@ namespace Telrorex
 			case eSequence.GetFirstCharacter:	// 初回ガチャ
 			case eSequence.GetFirstCharacterAtHome:
 				_gachaParam.type	= GameDef.eGACHA_TYPE.NORMAL;
-				// ID 1 also switches the effect controller into tutorial mode in co_effect.
-				_gachaParam.ID		= 1;
+				// The tutorial gacha ID also switches the effect controller into tutorial mode in co_effect.
+				_gachaParam.ID		= GameDef.GACHA_ID_TUTORIAL;
 				_gachaParam.count	= 1;
 				_gachaParam.coin	= 0;
 				_gachaParam.cp		= 0;
@@ -265,7 +265,7 @@ namespace Telrorex
 
 			GameObject stage_prefab = ResourceLoader.Load<GameObject>( c_stagePrefabFile );
 
-			GameObject stage_object = GameObject.Instantiate( stage_prefab, Vector3.zero, Quaternion.identity ) as GameObject;
+			GameObject stage_object = GameObject.Instantiate( stage_prefab, Vector3.zero, Quaternion.identity );
 			stage_object.transform.parent = this.transform;
 			this.stage = stage_object.GetComponent<HomeGachaStage>();
 			// The stage is given the gacha type before co_gacha starts.
@@ -503,9 +503,9 @@ namespace Telrorex
 
 			effectController.Stage				= stage;
 			effectController.UI					= ui;
-			// Tutorial mode depends only on gacha ID 1, which the first-character sequences also
+			// Tutorial mode depends only on the tutorial gacha ID, which the first-character sequences also
 			// use.
-			effectController.Tutorial			= _gachaParam.ID == 1 ? true : false;
+			effectController.Tutorial			= _gachaParam.ID == GameDef.GACHA_ID_TUTORIAL ? true : false;
 
 			// アイテムガチャはインタラクトできないので、タップタイプにしておく
 			if( _gachaParam.type == GameDef.eGACHA_TYPE.ROOM_ITEM ) {
@@ -529,8 +529,7 @@ namespace Telrorex
 
 				if(target_gacha_data != null){
 					//リトライ可能判定 0であれば可能
-					bool activeRetryBtn = target_gacha_data.now_step == 0;
-					hasRetryButton = activeRetryBtn;
+					hasRetryButton = target_gacha_data.now_step == 0;
 				}
 			}
 

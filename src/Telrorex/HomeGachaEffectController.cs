@@ -221,19 +221,19 @@ namespace Telrorex
 
         private void seq_action_wait()
         {
-            bool flag = false;
+            bool actionDone = false;
             if (this._bAction)
             {
-                flag = true;
+                actionDone = true;
                 // Only a real swipe or tap advances the stage. On skip, co_skip has already called
                 // Stage.Skip.
                 this.Stage.AdvanceEffectSeq();
             }
             else if (this._bSkip)
             {
-                flag = true;
+                actionDone = true;
             }
-            if (flag)
+            if (actionDone)
             {
                 this.UI.Action.Stop();
                 this._seq_func.Req(new TinyMode.ModeFuncDelegate(this.seq_wait_for_end));

@@ -24,15 +24,15 @@ namespace Telrorex
 		[SerializeField] private Animator m_animator;
 
 		private ePhase m_phase = ePhase.Idle;
-		private GameDef.eGACHA_TYPE m_eventType;
+		private GameDef.eGACHA_TYPE m_gachaType;
 		private int m_rarity;
 
 		public GameDef.eGACHA_TYPE EventType
 		{
-			get { return m_eventType; }
+			get { return m_gachaType; }
 			set
 			{
-				m_eventType = value;
+				m_gachaType = value;
 				if (m_animator != null)
 				{
 					m_animator.SetInteger("type", (int)value);

@@ -93,20 +93,20 @@ namespace Telrorex
 			}
 		}
 
-		public IEnumerator Coroutine_SetSetting( string name, bool in_isShowIndicator )
+		public IEnumerator Coroutine_SetSetting( string in_language, bool in_isShowIndicator )
 		{
 			SimServerComm comm = gameObject.AddComponent<SimServerComm>();
 			comm.showIndicator = in_isShowIndicator;
 
 			// The server is sent the numeric id of the chosen language, not its name.
-			comm.RequestComm( CommonSetSettingRequest.Create( LocalizationManager.GetLanguageId( name ) ), ( bool success, ServerWebResponse response ) => {
+			comm.RequestComm( CommonSetSettingRequest.Create( LocalizationManager.GetLanguageId( in_language ) ), ( bool success, ServerWebResponse response ) => {
 
 				if( success )
 				{
 					// 成功なら閉じる
 					Close();
 					// Inspector上で行うと言語切り替えが二回走ってしまうのでここに移動
-                    LocalizationManager.SetLanguageNoBroadcast(name);
+                    LocalizationManager.SetLanguageNoBroadcast(in_language);
 					// ビリング言語設定フラグ
 					OnePF.OpenIAB.setGameUserId( LocalizationManager.GetLanguageCode() );
 					// 取り込んだ言語設定を反映して、ダウンロードしなおす

@@ -332,7 +332,7 @@ public class HomeManager : SingletonBase< HomeManager >
 			}
 
 			//	呼んでおかないとEventSystemが反応しない。
-			GameObject go = GameObject.Instantiate( get_prefab(ePrefab.Curtain) ) as GameObject;
+			GameObject go = GameObject.Instantiate( get_prefab(ePrefab.Curtain) );
 
 			go.transform.SetParent( this.transform, false );
 
@@ -1005,8 +1005,8 @@ public class HomeManager : SingletonBase< HomeManager >
 				m_startupPrfabCue.Enqueue(SingletonBase<HomeContainer>.Instance.m_uiStartupPrefabs[(int)Home.eStartupUi.TutorialEnd]);
 			}
 			//フレンドイベント結果確認
-			Network.FriendRankingEventData fred_data = TelrorexComm.networkData.friendRankingEventData;
-			if(fred_data.clear_level_list != null && fred_data.clear_level_list.Length > 0)
+			Network.FriendRankingEventData friend_event_data = TelrorexComm.networkData.friendRankingEventData;
+			if(friend_event_data.clear_level_list != null && friend_event_data.clear_level_list.Length > 0)
 			{
 				m_startupPrfabCue.Enqueue(SingletonBase<HomeContainer>.Instance.m_uiStartupPrefabs[(int)Home.eStartupUi.FriendRankingEventResult]);
 			}

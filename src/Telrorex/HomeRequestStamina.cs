@@ -84,11 +84,11 @@ namespace Telrorex
 					
 					foreach(FriendData friendData in friendDataList)
 					{
-						GameObject requstStaimCellObj = UiManager.Instance.Instantiate(_friendCellPrefab,UiManager.TAG_DEFAULT,_grid.transform);
-						HomeRequestStaminaCell requstStainCell = requstStaimCellObj.GetComponent<HomeRequestStaminaCell>();
-						requstStainCell.onCellChecked += new HomeRequestStaminaCell.OnCheckCell (callbackOnStaminaCellChecked);
-						requstStainCell.RefData = friendData;
-						_staminaCellList.Add(requstStainCell);
+						GameObject cellObj = UiManager.Instance.Instantiate(_friendCellPrefab,UiManager.TAG_DEFAULT,_grid.transform);
+						HomeRequestStaminaCell cell = cellObj.GetComponent<HomeRequestStaminaCell>();
+						cell.onCellChecked += new HomeRequestStaminaCell.OnCheckCell (callbackOnStaminaCellChecked);
+						cell.RefData = friendData;
+						_staminaCellList.Add(cell);
 					}
 					
 					_grid.repositionNow = true;
@@ -115,8 +115,8 @@ namespace Telrorex
 		void callbackOnStaminaCellChecked( HomeRequestStaminaCell requestStaminaCell ,bool cellToggle ){
 			if(cellToggle)_friendRequestList.Add( requestStaminaCell.UserID);
 			else if(_friendRequestList.Count > 0) {
-				int removeIndex = _friendRequestList.FindIndex( cellID =>{
-					return cellID == requestStaminaCell.UserID;
+				int removeIndex = _friendRequestList.FindIndex( userId =>{
+					return userId == requestStaminaCell.UserID;
 				});
 				// If the ID is not found FindIndex returns -1 and RemoveAt throws.
 				_friendRequestList.RemoveAt(removeIndex);

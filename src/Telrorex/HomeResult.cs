@@ -1100,11 +1100,11 @@ namespace Telrorex
             }
             else
             {
-                GameDef.eEVENT_TYPE next_event_type = TelrorexComm.networkData.gameStartData.playingEventType;
+                GameDef.eEVENT_TYPE played_event_type = TelrorexComm.networkData.gameStartData.playingEventType;
 
                 // 現在プレリリースイベント開催中
                 if (TelrorexComm.Event.eventType == GameDef.eEVENT_TYPE.PRE_RELEASE &&
-                    next_event_type == GameDef.eEVENT_TYPE.PRE_RELEASE)
+                    played_event_type == GameDef.eEVENT_TYPE.PRE_RELEASE)
                 {
                     var event_result = HomeResultManager.Instance.prereleaseEventResult;
                     if (event_result != null && event_result.event_base != null)
@@ -1117,8 +1117,8 @@ namespace Telrorex
                     }
                 }
                 // 現在旅行イベント開催中
-                if (next_event_type == GameDef.eEVENT_TYPE.TRAVEL
-                    && next_event_type != TelrorexComm.Event.eventType)
+                if (played_event_type == GameDef.eEVENT_TYPE.TRAVEL
+                    && played_event_type != TelrorexComm.Event.eventType)
                 {
                     // イベントに入った時は最初から挿して終わりです
                     m_reserveHidePause = true;
