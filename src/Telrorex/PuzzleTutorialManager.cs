@@ -1820,17 +1820,17 @@ namespace Telrorex
 			float   c_speed = 1.5f;
 
 			// 指定ピースを探す
-			PuzzlePiece piece_magnet = find_piece( in_specialPieceKind );
+			PuzzlePiece special_piece = find_piece( in_specialPieceKind );
 
 			// 出ていなかったら出す
-			if( piece_magnet == null )
+			if( special_piece == null )
 			{
 				GameObject go = PuzzleRiver.CreateSpecialPiece( in_specialPieceKind, 0, pos_to );
-				piece_magnet = go.GetComponent< PuzzlePiece >();
+				special_piece = go.GetComponent< PuzzlePiece >();
 			}
 
 			// 移動開始位置
-			Vector3 pos_from  = piece_magnet.transform.position;
+			Vector3 pos_from  = special_piece.transform.position;
 			Vector3 pos_diff  = pos_to - pos_from;
 			float   ratio = 0f;
 
@@ -1841,7 +1841,7 @@ namespace Telrorex
 				// At speed 1.5 the move takes about 0.67 seconds, and at ratio 0.25 the piece is
 				// already halfway.
 				ratio = Mathf.Clamp01( ratio + c_speed * Util.deltaTime );
-				piece_magnet.transform.position = pos_from + pos_diff * Mathf.Sqrt( ratio );
+				special_piece.transform.position = pos_from + pos_diff * Mathf.Sqrt( ratio );
 				yield return null;
 			}
 		}
@@ -2443,15 +2443,13 @@ namespace Telrorex
 			bool show_clear_stamp = false;
 			while(true)
 			{
-				Framework.UiRuntimeOption runtimeOption = ui_runtime_option;
-
 				Framework.UiDialogHandle handle =
 							Framework.UiManager.CreateDialog(
 										get_prefab( m_currentTutorialPrefab ),
 										Framework.UiManager.ePanel.MiddleHigh,
 										in_bFadeBlack: false,
 										in_closCallBack: null,
-										in_uiRuntimeOption: runtimeOption );
+										in_uiRuntimeOption: ui_runtime_option );
 
 				// UI
 				DialogTutorialSelect dialog_tutorial_select = handle.Instance.GetComponent< DialogTutorialSelect >();
@@ -2816,13 +2814,12 @@ namespace Telrorex
 
 		private GameObject instantiate_by_ui( ePrefab in_prefab, Framework.UiManager.ePanel in_panel = Framework.UiManager.ePanel.MiddleHigh  )
 		{
-			GameObject obj =
+			return
 				Framework.SingletonBase< Framework.UiManager >.Instance.InstantiateByPool(
 					get_prefab( in_prefab ),
 					Framework.UiManager.TAG_DEFAULT,
 					in_panel
 				);
-			return obj;
 		}
 	}
 }

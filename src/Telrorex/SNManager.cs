@@ -1477,7 +1477,7 @@ namespace Telrorex
 
             // The platform code is chosen from the running platform: Android gets one value and
             // every other platform the other.
-            int platform = Application.platform == RuntimePlatform.Android? 2 : 1;
+            int platform = Application.platform == RuntimePlatform.Android? (int)Network.GameDef.ePLATFORM.ANDROID : (int)Network.GameDef.ePLATFORM.IOS;
             comm.RequestComm(
                 Telrorex.Network.GameRelinkAccountUuidRequest.Create(
                     Framework.SaveContext.uuid,
@@ -1566,7 +1566,7 @@ namespace Telrorex
                 yield return StartCoroutine( Framework.SaveContext.PrepareUUID() );
             }
 
-            int platform = Application.platform == RuntimePlatform.Android? 2 : 1;
+            int platform = Application.platform == RuntimePlatform.Android? (int)Network.GameDef.ePLATFORM.ANDROID : (int)Network.GameDef.ePLATFORM.IOS;
             comm.RequestComm(
                 Telrorex.Network.CommonGetAccountIDFromSnIDRequest.Create(
                     m_sn_id,

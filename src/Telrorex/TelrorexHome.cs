@@ -370,16 +370,16 @@ public class TelrorexHome : UiWindow
 		GameObject center_obj = centerOnChild.centeredObject;
 		// Banner objects are named by index ("00", "01", ...), so the centred object's name gives
 		// its position. From the first banner this wraps to the last.
-		int num = System.Convert.ToInt32(center_obj.name);
-		if(num == 0){
-			num = m_banner_num - 1;
+		int banner_index = System.Convert.ToInt32(center_obj.name);
+		if(banner_index == 0){
+			banner_index = m_banner_num - 1;
 		}
 		else {
-			--num;
+			--banner_index;
 		}
 		
-		set_lamp(num);
-		centerOnChild.CenterOn(m_banner[num].transform);
+		set_lamp(banner_index);
+		centerOnChild.CenterOn(m_banner[banner_index].transform);
 		// Restarts the automatic rotation countdown so it does not move the strip just after the
 		// player did.
 		m_reset_banner_move = true;
@@ -395,17 +395,17 @@ public class TelrorexHome : UiWindow
 	{
 		UICenterOnChild centerOnChild = m_bannerWrapObject.GetComponent<UICenterOnChild>();
 		GameObject center_obj = centerOnChild.centeredObject;
-		int num = System.Convert.ToInt32(center_obj.name);
+		int banner_index = System.Convert.ToInt32(center_obj.name);
 		// From the last banner this wraps to index 0.
-		if(num >= m_banner_num - 1){
-			num = 0;
+		if(banner_index >= m_banner_num - 1){
+			banner_index = 0;
 		}
 		else {
-			++num;
+			++banner_index;
 		}
 		
-		set_lamp(num);
-		centerOnChild.CenterOn(m_banner[num].transform);
+		set_lamp(banner_index);
+		centerOnChild.CenterOn(m_banner[banner_index].transform);
 	}
 	
 	/// <summary>ボタン状態変更.</summary>
@@ -747,8 +747,8 @@ public class TelrorexHome : UiWindow
 			// 自分の順位情報を上にだす.
 				m_rankingFriendRankRoot.SetActive (true);
 				m_rankingFriendNoFriend.SetActive (false);
-				int self_rank = 0; int element_num = 0;
-				int cnt = 0;
+				int self_rank = 0; int self_index = 0;
+				int index = 0;
 				foreach (NetworkData.ranking_data_t ranking_data in ranking_list) {
 					// セル生成.
 					GameObject obj = HomeContainer.CreateUi(m_rankingCellPrefab, grid.transform);
@@ -762,17 +762,17 @@ public class TelrorexHome : UiWindow
 						cell.m_ref_data.name = TelrorexComm.userData.name;
 						cell.m_ref_data.use_character_id = TelrorexComm.userData.use_character_id;
 						self_rank = ranking_data.ranking;
-						element_num = cnt;
+						self_index = index;
 					}
-					++cnt;
+					++index;
 				}
 				m_rankingCenteringType = eRANKING_CENTERING_TYPE.TRANS;
 				// Example with 10 entries and offsets 2 and 3: positions 0 and 1 give TOP,
 				// positions 8 and 9 (above 10 - 3) give BOTTOM, and the rest are centred. If the
-				// player is not in the list, element_num stays 0, which gives TOP.
-				if(element_num < top_offset){
+				// player is not in the list, self_index stays 0, which gives TOP.
+				if(self_index < top_offset){
 					m_rankingCenteringType = eRANKING_CENTERING_TYPE.TOP;
-				}else if(element_num > (ranking_list.Count - bottom_offset)){
+				}else if(self_index > (ranking_list.Count - bottom_offset)){
 					m_rankingCenteringType = eRANKING_CENTERING_TYPE.BOTTOM;
 				}
 				
@@ -841,13 +841,13 @@ public class TelrorexHome : UiWindow
 			ret = value + unit;
 			break;
 		case (int)GameDef.eLANGUAGE.TH:
-			string unit_3 = LocalizationManager.Get ("HOME_UNIT");
-			ret = ( unit_3 + " " + value.ToString());
+			string unit_prefix = LocalizationManager.Get ("HOME_UNIT");
+			ret = ( unit_prefix + " " + value.ToString());
 			break;
 		case (int)GameDef.eLANGUAGE.SC:
 		case (int)GameDef.eLANGUAGE.TC:
-			string unit_2 = LocalizationManager.Get ("HOME_UNIT");
-			ret = string.Format (unit_2, value);
+			string unit_format = LocalizationManager.Get ("HOME_UNIT");
+			ret = string.Format (unit_format, value);
 			break;
 		default :
 			break;

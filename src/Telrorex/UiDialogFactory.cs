@@ -854,9 +854,8 @@ namespace Telrorex
 		{
 			// The full asset path is built with backslashes, e.g.
 			// Assets\Resources\Prefabs\UI\Dialog\DialogYesNo.prefab, and handed to ResourceLoader.
-			string in_path	= string.Format( "Assets\\Resources\\Prefabs\\UI\\Dialog\\{0}.prefab", in_prefabName );
-			var prefab		= ResourceLoader.Load<GameObject>( in_path );
-			return prefab;
+			string path	= string.Format( "Assets\\Resources\\Prefabs\\UI\\Dialog\\{0}.prefab", in_prefabName );
+			return ResourceLoader.Load<GameObject>( path );
 		}
 
 		// ----------------------------------------------

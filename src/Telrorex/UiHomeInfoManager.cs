@@ -37,7 +37,7 @@ namespace Telrorex
         /// Set by EarlyPop so that the next matching Pop only clears this flag instead of popping a
         /// second time.
         /// </summary>
-        private bool            m_eary_pop;
+        private bool            m_early_pop;
         public int StackDepth { get { return m_text_stack.Count; } }
         private const string    INFO_DEFAULT = "INFO_MAIN";
 
@@ -73,13 +73,13 @@ namespace Telrorex
         {
             if (Instance != null)
             {
-                if (!Instance.m_eary_pop)
+                if (!Instance.m_early_pop)
                 {
                     Instance.info_set(null);                
                 }
                 else
                 {
-                    Instance.m_eary_pop = false;
+                    Instance.m_early_pop = false;
                 }
             }
         }
@@ -92,7 +92,7 @@ namespace Telrorex
             if (Instance != null)
             {
                 Pop();
-                Instance.m_eary_pop = true;
+                Instance.m_early_pop = true;
             }
         }
         /// <summary>
@@ -181,9 +181,9 @@ namespace Telrorex
                 }
                 // The drop loop can overshoot by one frame's step, so the Y value is snapped back
                 // to the target row.
-                Vector3 tmp_pos = m_infoLabel.transform.localPosition;
-                tmp_pos.y = m_start_pos.y - m_scroll_size.y;
-                m_infoLabel.transform.localPosition = tmp_pos;
+                Vector3 end_pos = m_infoLabel.transform.localPosition;
+                end_pos.y = m_start_pos.y - m_scroll_size.y;
+                m_infoLabel.transform.localPosition = end_pos;
                 float wait = m_infoWaitTime;
 
                 while (wait > 0)

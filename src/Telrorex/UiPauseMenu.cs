@@ -434,8 +434,8 @@ namespace Telrorex
 					SoundManagerBase.SaveKindVolume(in_soundKind, slider.value);
 				}
 				// Example: with numberOfSteps 11 and value 0.7, the label shows 7.
-				int tmpValue = (int)(slider.value * ((float)(slider.numberOfSteps - 1)));
-				string postText = tmpValue.ToString();
+				int step = (int)(slider.value * ((float)(slider.numberOfSteps - 1)));
+				string postText = step.ToString();
 				in_label.text = postText;
 
 				if(m_state == eState.Open){

@@ -29,17 +29,17 @@ namespace Telrorex
 			// スキル配置に合わせて配置場所を変更
 			if(Framework.SingletonBase<Telrorex.RuleManager>.Instance == null){return;}
 			if(Framework.SingletonBase<Telrorex.PuzzleContainer>.Instance == null){return;}
-			var in_skillGaugePos = m_left;
-			var in_menuButtonPos = m_right;
+			var skillGaugeParent = m_left;
+			var menuButtonParent = m_right;
 			// Any position other than Left puts the skill gauge on the right and the menu button
 			// on the left.
 			if (Telrorex.RuleManager.skillButtonPosition != Telrorex.RuleManager.eButtonPosition.Left) {
-				in_skillGaugePos = m_right;
-				in_menuButtonPos = m_left;
+				skillGaugeParent = m_right;
+				menuButtonParent = m_left;
 			}
 
-			Telrorex.PuzzleContainer.Create(Telrorex.PuzzleContainer.ePrefab.UiSkillGauge, in_skillGaugePos);
-			Telrorex.PuzzleContainer.Create(Telrorex.PuzzleContainer.ePrefab.UiMenuButton, in_menuButtonPos);
+			Telrorex.PuzzleContainer.Create(Telrorex.PuzzleContainer.ePrefab.UiSkillGauge, skillGaugeParent);
+			Telrorex.PuzzleContainer.Create(Telrorex.PuzzleContainer.ePrefab.UiMenuButton, menuButtonParent);
 		}
 		
 		

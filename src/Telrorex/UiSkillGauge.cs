@@ -136,9 +136,9 @@ namespace Telrorex
 			Network.CharacterBase data = TelrorexComm.GetCharacterBase( in_charaId );
 			int sprite_id = data.sprite_id;
 
-			foreach( var iter in m_iconSpriteArray )
+			foreach( var icon_sprite in m_iconSpriteArray )
 			{
-				iter.spriteName = Util.FindSpriteName( iter.atlas, "{0:d3}_", sprite_id );
+				icon_sprite.spriteName = Util.FindSpriteName( icon_sprite.atlas, "{0:d3}_", sprite_id );
 			}
 
 			// Adds a handler on each call, so calling Initialize twice would make one flick count

@@ -36,9 +36,9 @@ namespace Telrorex
         public static void InitializeAll(Transform in_root)
         {
             // Includes inactive children so sprites are ready before they are first shown.
-            foreach (UiSpriteInitializer anim in in_root.GetComponentsInChildren<UiSpriteInitializer>(true))
+            foreach (UiSpriteInitializer initializer in in_root.GetComponentsInChildren<UiSpriteInitializer>(true))
             {
-                anim.Execute();
+                initializer.Execute();
             }
         }
 

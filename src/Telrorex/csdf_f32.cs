@@ -31,13 +31,13 @@ namespace Telrorex
         {
             // Example: target 10, current 0, spring 0.1, damper 0.5 and speed 0 give a speed of
             // 0.5 and a current of 0.5.
-            float v0 = (m_target - m_current) * m_spring + f_force;
-            float v1 = m_speed + v0;
-            v1 -= v1 * m_damper;
-            m_speed = (Mathf.Abs(v1) > float.NegativeInfinity) ? v1 : 0.0f;
-            float v2 = m_current + m_speed;
+            float accel = (m_target - m_current) * m_spring + f_force;
+            float speed = m_speed + accel;
+            speed -= speed * m_damper;
+            m_speed = (Mathf.Abs(speed) > float.NegativeInfinity) ? speed : 0.0f;
+            float next = m_current + m_speed;
             // Snaps to the target only when within float.Epsilon, and the speed is kept.
-            m_current = (Mathf.Abs(m_target-v2) > float.Epsilon) ? v2 : m_target;
+            m_current = (Mathf.Abs(m_target-next) > float.Epsilon) ? next : m_target;
             return this;
         }
 
