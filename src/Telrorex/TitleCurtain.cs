@@ -81,13 +81,14 @@ namespace Telrorex
 				// after this open.
 				m_animator.ResetTrigger("close");
 				m_animator.SetTrigger("open");
+				// Set before the routine starts: its first check runs at once and reads this flag.
+				m_isOpen = true;
 				if (UiPauseMenuButton.Instance != null)
 				{
 					// The pause button collider is re-enabled only after the open loop state is
 					// reached, not when the open starts.
 					StartCoroutine(this.routine_pause_menu_button_set_active());
 				}
-				m_isOpen = true;
 			}
 		}
 
